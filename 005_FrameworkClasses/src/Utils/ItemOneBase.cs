@@ -1,0 +1,27 @@
+using System.Xml.Serialization;
+using System.Windows;
+using System.Windows.Controls;
+using EvtaDor;
+using EvtaDor.Graphics;
+using EvtaDor.Graphics.ProgressBarUtils;
+using EvtaDor.Delegates;
+using FrameworkClasses.Graphics;
+
+
+namespace FrameworkClasses.Utils
+{
+    public class ItemOneBase : IOneItem
+    {
+		OneItemData                 _data;
+        public OneItemData Data     { get { return this._data; } set { this._data = value; } }
+
+
+		/// <summary>
+		/// Data must be set before Reset, otherwise it throws NullReferenceException.
+		/// </summary>
+		public virtual void		Reset()
+		{
+			Data.Reset();
+		}
+    }
+}

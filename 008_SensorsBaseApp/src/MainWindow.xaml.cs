@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace SensorsBaseApp
+{
+    public partial class MainWindow : Window
+    {
+    }
+}

@@ -41,7 +41,7 @@ namespace CommunBase.Data
                     }
                     else
                     {
-                        if ((toTextFormat & EnumCommunToTextFormat.NumberFormat) == 0)
+                        if ((toTextFormat & (EnumCommunToTextFormat.NumberHex | EnumCommunToTextFormat.NumberDec)) == 0)
                         {
                             sb.Append("*");
                         }
@@ -119,8 +119,8 @@ namespace CommunBase.Data
 
         }
         /// <summary>
-        /// Text only, with "*" marking non-printable bytes, because NumberNone alone is caught by
-        /// the NumberFormat check.
+        /// Text only, with "*" marking non-printable bytes, because NumberNone selects no number
+        /// format.
         /// </summary>
         public override string ToString()
         {

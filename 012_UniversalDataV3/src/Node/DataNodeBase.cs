@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UniversalDataV3.Constants;
 using UniversalDataV3.DataStore;
 using UniversalDataV3.Values;
-using UniversalDataV3.Xml;
 
 namespace UniversalDataV3.Node
 {
@@ -92,14 +91,23 @@ namespace UniversalDataV3.Node
             DataList = 64,
             Items = 128,
             Value = 256,
-            All = Root | Patient | Visit | Measure | Device | DataSet | DataList | Items | Value
+            All = Root | Patient | Visit | Measure | Device | DataSet | DataList | Items | Value,
+            // other names of the same levels
+            High = Patient, Middle = Measure, Low = Value, Data = Device, Program = Device, ReportResult = Device,
+            Set = DataSet, Full = All, RootData = None, Undefined = None, BeforeMin = None
         }
         [Flags]
         public enum EnumAddChildType
         {
             None = 0,
             WithoutNode = 1,
-            WithSubItems = 2
+            WithSubItems = 2,
+            OnlyThis = 4,
+            AddToChildren = 8,
+            UpdateChildParents = 16,
+            Condition = 32,
+            ForComments = 64,
+            RealChild = 128
 
         }
 

@@ -15,6 +15,8 @@ namespace UniversalDataV3.NodeLoadSaveUpdate
       Load,
       Save,
       Update,
+      Add,
+      LoadOfItems,
     }
     EnumActionProcessed actionProcessed = EnumActionProcessed.Load;
 
@@ -122,9 +124,11 @@ namespace UniversalDataV3.NodeLoadSaveUpdate
       switch(actionProcessed)
       { 
         case EnumActionProcessed.Load:
+        case EnumActionProcessed.LoadOfItems:
           dataNode.Load();
           break;
         case EnumActionProcessed.Save:
+        case EnumActionProcessed.Add:
           dataNode.Save();
           break;
         case EnumActionProcessed.Update:

@@ -3,10 +3,9 @@ using System.Linq;
 using System.Xml.Serialization;
 
 using UniversalDataV3.Compare;
-using UniversalDataV3.Constants.ConstantTypes;
+using static UniversalDataV3.Constants.ConstantTypes;
 using UniversalDataV3.Values;
 using UniversalDataV3.ValuesItems;
-using UniversalDataV3.ValuesItems.Interface;
 
 namespace UniversalDataV3.Values
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using UniversalDataV3.Constants.ConstantTypes;
+using static UniversalDataV3.Constants.ConstantTypes;
 
 namespace UniversalDataV3.Values
 {

@@ -27,7 +27,7 @@ namespace UniversalDataV3.Values
         /// <summary>
         /// Create instance with specified values.
         /// </summary>
-        public DataValuePoint3DBase(DataValuePoint2DBase source)
+        public DataValuePoint3DBase(DataValuePoint3DBase source)
         {
             // No type tag is passed to the base here; the new value's state comes only from what
             // source.CopyTo writes into it. A null source throws NullReferenceException.

@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 
 using UniversalDataV3.Compare;
-using UniversalDataV3.Constants.ConstantTypes;
-using UniversalDataV3.Validate;
-using UniversalDataV3.ValuesInfos.Interface;
+using static UniversalDataV3.Constants.ConstantTypes;
 
 namespace UniversalDataV3.ValuesInfos
 {

@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 
 using UniversalDataV3.Compare;
 using UniversalDataV3.Constants;
-using UniversalDataV3.Constants.ConstantTypes;
+using static UniversalDataV3.Constants.ConstantTypes;
 using UniversalDataV3.Values;
 
 namespace UniversalDataV3.ValuesItems
@@ -78,16 +78,15 @@ namespace UniversalDataV3.ValuesItems
 	}
 	
 	/// <summary>
-	/// Adds the ItemsTimeSpanPrimitive flag on top of ItemsDateTimePrimitive, so the stored type
-	/// carries both flags plus the element type.
+	/// The stored type is ItemsDateTimePrimitive plus the element type.
 	/// </summary>
 	public class DataValueItemsDateTimePrimitiveBase : DataValueItemsDateTimeValueBase
 	{
 		public DataValueItemsDateTimePrimitiveBase(EnumDataValueType valueType) 
-			: base(EnumDataValueType.ItemsTimeSpanPrimitive | valueType) { }
+			: base(valueType) { }
 			
 		public DataValueItemsDateTimePrimitiveBase(EnumDataValueType valueType, string name) 
-			: base(EnumDataValueType.ItemsTimeSpanPrimitive | valueType, name) { }
+			: base(valueType, name) { }
 	}
 	#endregion
 		

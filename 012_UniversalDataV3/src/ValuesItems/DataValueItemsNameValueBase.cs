@@ -4,7 +4,7 @@ using System.Linq;
 using System.Xml.Serialization;
 
 using UniversalDataV3.Constants;
-using UniversalDataV3.Constants.ConstantTypes;
+using static UniversalDataV3.Constants.ConstantTypes;
 using UniversalDataV3.Values;
 
 namespace UniversalDataV3.ValuesItems
@@ -248,6 +248,31 @@ namespace UniversalDataV3.ValuesItems
 		public DataValueItemsNamePrimitiveDouble(string name, 
 			ItemNamePrimitiveDouble[] items)
 			: base(EnumDataValueType.Double, name) 
+		{
+			values.AddRange(items);
+		}
+	}
+	#endregion
+
+	#region DataValueItemsNamePrimitiveString
+	public class DataValueItemsNamePrimitiveString : DataValueItemsNamePrimitiveBase<ItemNamePrimitiveString>
+	{
+		public DataValueItemsNamePrimitiveString() 
+			: base(EnumDataValueType.String) { }
+			
+		public DataValueItemsNamePrimitiveString(string name) 
+			: base(EnumDataValueType.String, name) { }
+			
+		public DataValueItemsNamePrimitiveString(string name, 
+			List<ItemNamePrimitiveString> items)
+			: base(EnumDataValueType.String, name) 
+		{
+			values.AddRange(items);
+		}
+		
+		public DataValueItemsNamePrimitiveString(string name, 
+			ItemNamePrimitiveString[] items)
+			: base(EnumDataValueType.String, name) 
 		{
 			values.AddRange(items);
 		}

@@ -5,7 +5,6 @@ using UniversalDataV3.Convert;
 using SConstants = UniversalDataV3.Constants.ConstantTypes;
 using SConvert = UniversalDataV3.Convert;
 using SValues = UniversalDataV3.Values;
-using SContainers = UniversalDataV3.Containers;
 
 namespace UniversalDataV3.ValuesOthers
 {

@@ -15,8 +15,7 @@ namespace UniversalDataV3.Viewers
 
         public ViewerDataMatrix2DUC()
         {
-            // InitializeComponent loads the XAML markup, which declares no child elements, so the
-            // control renders empty.
+            // The markup shows the tiles of the MatrixToShow set as DataContext.
             InitializeComponent();
         }
 

@@ -1,0 +1,7 @@
+namespace UniversalDataV3.Export
+{
+    public class ExportParams
+    {
+        public string separator = string.Empty;
+    }
+}

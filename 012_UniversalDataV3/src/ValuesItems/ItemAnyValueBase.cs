@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+using System.Xml.Serialization;
+using UniversalDataV3.Compare;
+using UniversalDataV3.Convert;
+
+namespace UniversalDataV3.ValuesItems
+{
+    /// <summary>
+    /// One item of a series; its named parts (converInfos) give its text form and comparison.
+    /// </summary>
+    public class ItemAnyValueBase
+    {
+        [XmlIgnore]
+        public Convernfo[] converInfos = null;
+
+        public ItemAnyValueBase()
+        {
+            InitExt();
+        }
+
+        protected virtual void InitExt()
+        {
+        }
+
+        [XmlIgnore]
+        public string[] ValueNames
+        {
+            get { return DataConvert.GetValueNames(converInfos); }
+        }
+
+        public bool ValueToString(string valueName, out string valueStr, DataConvert.EnumStringFormat stringFormat = DataConvert.EnumStringFormat.Default)
+        {
+            return DataConvert.GetValueStr(converInfos, valueName, out valueStr, stringFormat);
+        }
+
+        public bool ValueFromString(string valueName, string valueStr, DataConvert.EnumStringFormat stringFormat = DataConvert.EnumStringFormat.Default)
+        {
+            return DataConvert.SetValueStr(converInfos, valueName, valueStr, stringFormat);
+        }
+
+        /// <summary>
+        /// Records the first part that differs, or "Type" when the items are of different classes.
+        /// </summary>
+        public virtual void Compare(ItemAnyValueBase itemTarget, ref List<CompareResult> compareResult)
+        {
+            string nameValue = null;
+            if (itemTarget.GetType() != GetType())
+            {
+                nameValue = "Type";
+            }
+            else if (converInfos != null)
+            {
+                for (int i = 0; i < converInfos.Length && nameValue == null; i++)
+                {
+                    if (!Equals(converInfos[i].delegateGetValue(), itemTarget.converInfos[i].delegateGetValue()))
+                    {
+                        nameValue = converInfos[i].nameValue;
+                    }
+                }
+            }
+            if (nameValue != null && compareResult != null)
+            {
+                compareResult.Add(new CompareResult() { NameClass = GetType().Name, NameValue = nameValue });
+            }
+        }
+
+        public string ToString(DataConvert.EnumOutType type, DataConvert.EnumStringFormat format)
+        {
+            return DataConvert.ToString(converInfos, type, format);
+        }
+
+        public override string ToString()
+        {
+            return ToString(DataConvert.EnumOutType.Full, DataConvert.EnumStringFormat.Info);
+        }
+    }
+}

@@ -66,7 +66,8 @@ namespace UniversalDataV3.ValuesItems
 
         public string ToString(DataConvert.EnumOutType type, DataConvert.EnumStringFormat format)
         {
-            return DataConvert.ToString(converInfos, type, format);
+            string str = DataConvert.ToString(converInfos, type, format);
+            return str.EndsWith(", ") ? str.Substring(0, str.Length - 2) : str;
         }
 
         public override string ToString()

@@ -2,7 +2,7 @@ using System.IO;
 
 namespace EvtaDor.DirsAndFiles
 {
-    class Dirs
+    public class Dirs
     {
         /// <summary>
         /// With no parts, returns an empty string. A rooted part discards the parts before it.

@@ -5,7 +5,7 @@ namespace EvtaDor.Collections {
 	/// <summary>
 	/// To presentation values of list in ComboBox
 	/// </summary>
-	internal class ListAddRemove<T> {
+	public class ListAddRemove<T> {
 		/// <summary>
 		/// Stays null until ReferenceToList is called; adding a box, Add or Remove before that
 		/// throws when the list is read.

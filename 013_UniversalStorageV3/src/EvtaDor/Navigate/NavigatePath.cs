@@ -4,7 +4,7 @@ namespace EvtaDor.Navigate {
 	/// <summary>
 	/// FolderBrowserDialog prt
 	/// </summary>
-	internal class NavigatePath {
+	public class NavigatePath {
 		private string dirPath = string.Empty;
 		/// <summary>
 		/// Shown as the dialog description unless the caller sets HeaderText.

@@ -1,7 +1,6 @@
 using System;
 using InTheHand.Net;
 using InTheHand.Net.Sockets;
-using InTheHand.Windows.Forms;
 using InTheHand.Net.Bluetooth.AttributeIds;
 using System.Threading.Tasks;
 using System.Windows;

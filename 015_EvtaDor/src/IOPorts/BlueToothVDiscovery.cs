@@ -61,7 +61,7 @@ return device;
 //-------------------------------------------------------------------------
 public static BluetoothAddress LocalMacAddress(int index = 0)
 {
-BluetoothRadio radio = BluetoothRadio.PrimaryRadio;
+BluetoothRadio radio = BluetoothRadio.Default;
 BluetoothAddress localAdress = radio.LocalAddress;
 return localAdress;
 }
@@ -81,28 +81,13 @@ DlgSimpleDataGrid dlgSimpleDataGrid = new DlgSimpleDataGrid();
 GroupStyle GS;
 
 List<BTDevice> devicesBT = new List<BTDevice>();
-var localEp = new BluetoothEndPoint(LocalMacAddress(), BluetoothService.SerialPort);
-var bluetoothClient = new BluetoothClient(localEp);
-BluetoothComponent bluetoothComponent = new BluetoothComponent(bluetoothClient);
-// Requests up to 255 devices; progress batches are appended to devicesBT and shown only when
-// discovery completes.
-bluetoothComponent.DiscoverDevicesAsync(255, true, true, true, true, null);
-
-bluetoothComponent.DiscoverDevicesProgress += delegate(
-object sender,
-DiscoverDevicesEventArgs e)
+var bluetoothClient = new BluetoothClient();
+// Requests up to 255 devices on a worker thread; the found devices are shown back on the UI thread
+// when discovery completes.
+Task.Run(() => bluetoothClient.DiscoverDevices(255)).ContinueWith(t =>
 {
-  BluetoothComponent bTcomponent = (BluetoothComponent)sender;
-  for (int i = 0; i < e.Devices.Length; ++i)
-  {
-    devicesBT.Add(new BTDevice() {bluetoothDeviceInfo = e.Devices[i]});
-  }
-};
-
-bluetoothComponent.DiscoverDevicesComplete += delegate(
-object sender,
-DiscoverDevicesEventArgs e)
-{
+if (t.Status == TaskStatus.RanToCompletion)
+  foreach (var deviceInfo in t.Result) devicesBT.Add(new BTDevice() {bluetoothDeviceInfo = deviceInfo});
 // The dialog may already be closed when discovery ends; the grid is only filled while it is still
 // visible.
 if (dlgSimpleDataGrid != null && dlgSimpleDataGrid.IsVisible == true)
@@ -116,7 +101,7 @@ columnName.Header = HeaderText + "Nalezeno: " + devicesBT.Count.ToString();
 if (devicesBT.Count>0) columnName.Width = new DataGridLength(200, DataGridLengthUnitType.Star);
 }
 timer.Stop();
-};
+}, TaskScheduler.FromCurrentSynchronizationContext());
 
  // Starts every dialog with an empty list.
  devicesBT.Clear();
@@ -157,7 +142,7 @@ timer.Stop();
  dlgSimpleDataGrid.DG.Columns.Clear();
  dlgSimpleDataGrid.Close();
  dlgSimpleDataGrid = null;
- bluetoothComponent.Dispose();
+ bluetoothClient.Dispose();
  }
  catch (Exception)
  {
@@ -203,15 +188,14 @@ public string TargetAddress { get => bAdr; set => bAdr=value; }
 //-------------------------------------------------------------------------
 public bool Start()
 {
-var localEp = new BluetoothEndPoint(BlueToothVDiscoveryV01.LocalMacAddress(), BluetoothService.SerialPort);
 localClient = null;
 ns = null;
-localClient = new BluetoothClient(localEp);
-// Parse runs outside the try, so a null or malformed TargetAddress throws to the caller instead of
-// returning false.
-BluetoothAddress adr= BluetoothAddress.Parse(TargetAddress);
+localClient = new BluetoothClient();
 try
 {
+// A null or malformed TargetAddress (the default "---") fails here and returns false like a failed
+// connection.
+BluetoothAddress adr= BluetoothAddress.Parse(TargetAddress);
 localClient.Connect(adr, BluetoothService.SerialPort);
 }
 
@@ -253,7 +237,7 @@ localClient = null;
 public class BTDevice
 {
 public string Name { get { return bluetoothDeviceInfo.DeviceName; } }
-public string Paired { get { return bluetoothDeviceInfo.Remembered ? "   Spárovaná zařízení" : "   Nespárovaná zařízení";}}
+public string Paired { get { return bluetoothDeviceInfo.Authenticated ? "   Spárovaná zařízení" : "   Nespárovaná zařízení";}}
 public BluetoothDeviceInfo bluetoothDeviceInfo=null;
 public string GetAddresStr()
 {

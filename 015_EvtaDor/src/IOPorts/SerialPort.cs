@@ -51,7 +51,7 @@ set { baudRate = value; }
 }
 //---------------------------------------------------------------------------------
 public enum EnumBaudRate { None = 0, R9600Baud = 9600, R57600Baud = 57600
-                , R115200Baud = 115200 , R230400Baoud = 230400 , R250000Baud=250000};
+                , R115200Baud = 115200 , R230400Baoud = 230400 , R250000Baud=250000, Use_2000000_TeensyDef = 2000000};
 EnumBaudRate baudRateByEnum;
 public EnumBaudRate BaudRateByEnum
 {

@@ -139,6 +139,11 @@ namespace EvtaDor.Setup
                         break;
                     }
                 case EnumLocationType.StartUpExe:
+                case EnumLocationType.Exe:
+                case EnumLocationType.ExeDir:
+                case EnumLocationType.ExeOfLibsDir:
+                case EnumLocationType.LocalApplicationData:
+                case EnumLocationType.LocalAndUserLocal:
                 case EnumLocationType.ActualUserApplicationData:
                 case EnumLocationType.AllUsersApplicationData:
                     {
@@ -187,6 +192,11 @@ namespace EvtaDor.Setup
                         break;
                     }
                 case EnumLocationType.StartUpExe:
+                case EnumLocationType.Exe:
+                case EnumLocationType.ExeDir:
+                case EnumLocationType.ExeOfLibsDir:
+                case EnumLocationType.LocalApplicationData:
+                case EnumLocationType.LocalAndUserLocal:
                 case EnumLocationType.ActualUserApplicationData:
                 case EnumLocationType.AllUsersApplicationData:
                     {
@@ -222,6 +232,11 @@ namespace EvtaDor.Setup
                         break;
                     }
                 case EnumLocationType.StartUpExe:
+                case EnumLocationType.Exe:
+                case EnumLocationType.ExeDir:
+                case EnumLocationType.ExeOfLibsDir:
+                case EnumLocationType.LocalApplicationData:
+                case EnumLocationType.LocalAndUserLocal:
                 case EnumLocationType.ActualUserApplicationData:
                 case EnumLocationType.AllUsersApplicationData:
                     {

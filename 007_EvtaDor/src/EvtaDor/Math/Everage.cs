@@ -15,6 +15,7 @@ namespace EvtaDor.Math
         int items = 0;
 
         List<int> values = new List<int>();
+        List<double> valuesDouble = new List<double>();
 
         public Everage(EnumEverageType everageType) : this(everageType, 10)
         {
@@ -51,6 +52,7 @@ namespace EvtaDor.Math
                     // Changing the window length throws away the history, so averaging restarts
                     // from scratch.
                     values.Clear();
+                    valuesDouble.Clear();
                 }
             }
         }
@@ -83,6 +85,39 @@ namespace EvtaDor.Math
                         // The float cast truncates toward zero, for example 1, 2 and 2 give 1. The
                         // int sum can overflow with large readings or a long unbounded window.
                         return (int)((float)sum / (float)values.Count);
+                }
+            }
+
+            return 0;
+        }
+
+        /// <summary>
+        /// The same window for double readings, kept apart from the int one; the mean is not rounded.
+        /// </summary>
+        public double NextValue(double newValue)
+        {
+            if (type == EnumEverageType.None)
+            {
+                return newValue;
+            }
+
+            lock (this)
+            {
+                if (items > 0 && valuesDouble.Count == items)
+                {
+                    valuesDouble.RemoveAt(0);
+                }
+                valuesDouble.Add(newValue);
+
+                switch (type)
+                {
+                    case EnumEverageType.Simple:
+                        double sum = 0;
+                        foreach (double value in valuesDouble)
+                        {
+                            sum += value;
+                        }
+                        return sum / valuesDouble.Count;
                 }
             }
 

@@ -130,12 +130,12 @@ namespace EvtaDor.Others
                 float oldDif = center.value - item.value;
                 float newDif = center.value - value;
 
-                if ( Math.Abs(newDif) < Math.Abs(oldDif))
+                if ( System.Math.Abs(newDif) < System.Math.Abs(oldDif))
                 {
                     continue;
                 }
 
-                if (Math.Sign(oldDif) != Math.Sign(newDif))
+                if (System.Math.Sign(oldDif) != System.Math.Sign(newDif))
                     continue;
 
                 return item.t;

@@ -6,6 +6,7 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Documents;
 using EvtaDor.Xml;
+using EvtaDor.FileStorage;
 
 namespace XUtil.FileStorage
 {

@@ -29,11 +29,11 @@ namespace EvtaDor.Collections
             {
                 lineNr ++;
                 
-                // The callback sees extension lines before normal parsing; the line is then still
-                // processed as text below.
+                // Extension lines go to the callback only; they are no part of any text.
                 if( extraLine != null && line.StartsWith(extLineStartWith))
                 {
                     extraLine(line);
+                    continue;
                 }
 
                 // A comment or new key closes the pending entry, so its value is stored before the

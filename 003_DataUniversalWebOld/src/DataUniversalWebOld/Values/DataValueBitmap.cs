@@ -1,7 +1,6 @@
 using System.Windows.Media.Imaging;
 using System.IO;
 using System;
-using DataUniversalWebOld.Types;
 
 namespace DataUniversalWebOld.Values
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Xml.Serialization;
-using DataValueType;
 
 namespace DataUniversalWebOld.Values
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Xml.Serialization;
-using DataValueType;
 using DataUniversalWebOld.ValuesItems;
 
 namespace DataUniversalWebOld.Values

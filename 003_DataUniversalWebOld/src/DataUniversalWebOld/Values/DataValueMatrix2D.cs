@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Text;
 using System.Xml.Serialization;
-using DataValueType;
 
 namespace DataUniversalWebOld.Values
 {
@@ -530,7 +529,7 @@ namespace DataUniversalWebOld.Values
         {
             // "F10" always writes ten decimal places, so 1.5 becomes "1.5000000000". Digits past
             // the tenth decimal are lost, so 1e-11 becomes "0.0000000000".
-            return values[x, y].ToString("F10");
+            return values[x, y].ToString("F10", System.Globalization.CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -541,8 +540,8 @@ namespace DataUniversalWebOld.Values
         /// <param name="value">tekst</param>
         public override void ValueFromString(int x, int y, string value)
         {
-            // double.Parse reads the text under the current culture.
-            values[x, y] = double.Parse(value);
+            // Invariant culture: the decimal separator must never be the cell separator ",".
+            values[x, y] = double.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 

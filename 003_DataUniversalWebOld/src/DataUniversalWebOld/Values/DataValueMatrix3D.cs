@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Text;
 using System.Xml.Serialization;
-using DataValueType;
 
 namespace DataUniversalWebOld.Values
 {
@@ -286,8 +285,8 @@ namespace DataUniversalWebOld.Values
             get
             {
                 StringBuilder sb = new StringBuilder();
-                // Within each z layer, cells are written row by row with ',' between cells and ';'
-                // between rows.
+                // Cells are written row by row with ',' between cells and ';' between rows; the
+                // rows of layer z follow those of layer z - 1.
                 for (int z = 0; z < sizeZ; ++z )
                 {
                     for (int y = 0; y < sizeY; ++y )
@@ -300,8 +299,8 @@ namespace DataUniversalWebOld.Values
                         sb.Remove(sb.Length - 1, 1);
                         sb.Append(";");
                     }
-                    sb.Remove(sb.Length - 1, 1);
                 }
+                sb.Remove(sb.Length - 1, 1);
                 return sb.ToString();
             }
             set
@@ -321,9 +320,10 @@ namespace DataUniversalWebOld.Values
                 for (int z = 0; z < splitedY.Length; z++)
                 {
                     string[] values = splitedY[z].Split(',');
-                    for (int x = 0; x < values.Length; x++)
+                    // Row z is row z % sizeY of layer z / sizeY; cells outside the array are skipped.
+                    for (int x = 0; x < values.Length && x < sizeX && z < sizeY * sizeZ; x++)
                     {
-                        ValueFromString(x, z, 0, values[x]);
+                        ValueFromString(x, z % sizeY, z / sizeY, values[x]);
                     }
                 }
 
@@ -542,7 +542,7 @@ namespace DataUniversalWebOld.Values
         {
             // "F10" always writes ten decimals, so 2.25 becomes "2.2500000000". Anything finer
             // than that is lost.
-            return values[x, y, z].ToString("F10");
+            return values[x, y, z].ToString("F10", System.Globalization.CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -554,8 +554,8 @@ namespace DataUniversalWebOld.Values
         /// <param name="value">tekst</param>
         public override void ValueFromString(int x, int y, int z, string value)
         {
-            // double.Parse reads the text under the current culture.
-            values[x, y, z] = double.Parse(value);
+            // Invariant culture: the decimal separator must never be the cell separator ",".
+            values[x, y, z] = double.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 

@@ -1,5 +1,4 @@
 using System;
-using DataUniversalWebOld.Types;
 
 namespace DataUniversalWebOld.Values
 {

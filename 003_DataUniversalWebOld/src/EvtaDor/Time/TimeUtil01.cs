@@ -6,7 +6,7 @@ namespace EvtaDor.Time
     /// 3 min 4.005 s gives "02h03m04s005ms" from TimeToStringHourMinSecMil, and 75 s gives "15s"
     /// from TimeToStringSec.
     /// </summary>
-    class TimeUtil01
+    public class TimeUtil01
     {
         public static string TimeToStringSec(TimeSpan timeSpan)
         {

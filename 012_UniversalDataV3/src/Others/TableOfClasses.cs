@@ -8,8 +8,8 @@ using UniversalDataV3.Values;
 namespace UniversalDataV3.Others
 {
     /// <summary>
-    /// Finds the class of a stored type tag: every concrete value class of this assembly with a
-    /// parameterless constructor, keyed by the tag that constructor gives.
+    /// Finds the class of a stored type tag: every concrete value class of the Values* namespaces
+    /// with a parameterless constructor, keyed by the tag that constructor gives.
     /// </summary>
     public static class TableOfClasses
     {
@@ -23,9 +23,10 @@ namespace UniversalDataV3.Others
                 {
                     Type[] types;
                     try { types = typeof(TableOfClasses).Assembly.GetTypes(); }
+                    // a runtime without WPF cannot load the viewer types; the value types still load
                     catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
                     Dictionary<ConstantTypes.EnumDataValueType, Type> tableNew = new Dictionary<ConstantTypes.EnumDataValueType, Type>();
-                    foreach (Type type in types.Where(t => t.IsPublic && !t.IsAbstract && !t.IsGenericTypeDefinition && typeof(DataValueExtBase).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null))
+                    foreach (Type type in types.Where(t => t.Namespace != null && t.Namespace.StartsWith("UniversalDataV3.Values") && t.IsPublic && !t.IsAbstract && !t.IsGenericTypeDefinition && typeof(DataValueExtBase).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null))
                     {
                         ConstantTypes.EnumDataValueType tag = ((DataValueExtBase)Activator.CreateInstance(type)).DataValueType;
                         if (tag != ConstantTypes.EnumDataValueType.Nulovy && !tableNew.ContainsKey(tag)) tableNew.Add(tag, type);

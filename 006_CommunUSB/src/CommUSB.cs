@@ -34,7 +34,7 @@ namespace CommunUSB
     internal class CommUSB : CommBase<CommUSBSetup, DlgConfiguration>
     {
         // obsluha externiho zarizeni
-        protected USBFTDI.USBFTDI usb = new USBFTDI.USBFTDI();
+        protected global::USBFTDI.USBFTDI usb = new global::USBFTDI.USBFTDI();
 
         // konstruktor
 
@@ -95,7 +95,7 @@ namespace CommunUSB
                 }
                 // Set only after the device is open and configured, so a failed open never marks
                 // the channel as running.
-                running = true;
+                base.IntStart();
 
                 return CommunResult.crNoError;
             }
@@ -111,7 +111,7 @@ namespace CommunUSB
             CloseExtDevice();
 
             // The channel is marked stopped even though closing returns no status.
-            running = false;
+            base.IntStop();
 
             return CommunResult.crNoError;
         }

@@ -12,7 +12,13 @@ namespace CommunBase.Interfaces
         OK = 0,
         NotImplemeted = 1,
         ChannelClosed = 2,
-        Failure = 4
+        Failure = 4,
+        /// <summary>
+        /// Device not found, or no data received yet (poll again).
+        /// </summary>
+        crResourceNotAvailable = 8,
+        crNoError = OK,
+        crDeviceNotOpened = ChannelClosed
     }
     [Flags]
     public enum ConfigType

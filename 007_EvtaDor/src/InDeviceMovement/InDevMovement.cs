@@ -6,9 +6,7 @@ using CommunUSB;
 using ProtocolAsciiHex;
 using DeviceBase;
 using DeviceBase.Data;
-using DeviceBase.Exception;
 
-using InOutDeviceBase;
 using DeviceBase.PacketPart;
 
 namespace InDeviceMovement

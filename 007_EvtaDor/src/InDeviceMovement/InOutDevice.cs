@@ -3,7 +3,6 @@ using DeviceBase;
 using DeviceBase.Data;
 using CommunBase;
 using CommunUSB;
-using DeviceBase.Exception;
 using System.IO.Ports;
 
 namespace InDeviceMovement

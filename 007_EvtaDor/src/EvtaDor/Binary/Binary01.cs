@@ -3,7 +3,7 @@ using EvtaDor.Binary;
 
 namespace EvtaDor.Binary
 {
-    static class Binary01
+    public static class Binary01
     {
 
         /// <summary>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace EvtaDor.Math
 {
-    class Everage
+    public class Everage
     {
         EnumEverageType type = EnumEverageType.None;
         public EnumEverageType Type

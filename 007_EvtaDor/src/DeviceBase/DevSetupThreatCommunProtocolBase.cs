@@ -210,7 +210,8 @@ namespace DeviceBase
         }
 
         /// <summary>
-        /// The dialog is created once; later calls show it again and refresh its data.
+        /// The dialog is created once (told the running state); later calls show it again and
+        /// refresh its data.
         /// </summary>
         protected virtual DeviceResult IntConfigure()
         {
@@ -218,6 +219,7 @@ namespace DeviceBase
             {
                 dlgConfigure = new TDlg();
                 dlgConfigure.SetCommun(this);
+                dlgConfigure.ChangeState(StateThis.IsStarted);
             }
             dlgConfigure.Show();
             dlgConfigure.ChangeData();

@@ -4,7 +4,7 @@
 namespace System.Windows.Media
 {
     public struct Color { }
-    public sealed class Colors { }
+    public sealed class Colors { public static Color Black { get { return default(Color); } } }
 }
 
 namespace System.Windows.Media.Imaging

@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using EvtaDor.DirsAndFiles.SpecialDirs;
 
 namespace FrameworkClasses.Common
 {

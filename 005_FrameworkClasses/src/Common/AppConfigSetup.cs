@@ -1,5 +1,5 @@
 using System.Xml.Serialization;
-using EvtaDor.DirsAndFiles.SpecialDirs;
+using static EvtaDor.DirsAndFiles.SpecialDirs;
 
 namespace FrameworkClasses.Common
 {

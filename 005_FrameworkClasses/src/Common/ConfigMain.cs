@@ -2,9 +2,7 @@ using FrameworkClasses.Common;
 using Microsoft.Win32;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using UniversalStorage.StorageManager;
 using EvtaDor.Classes;
-using EvtaDor.DirsAndFiles.SpecialDirs;
 
 namespace FrameworkClasses.Common
 {

@@ -1,5 +1,4 @@
 using System;
-using EvtaDor.DirsAndFiles.SpecialDirs;
 
 namespace FrameworkClasses.Common
 {

@@ -27,7 +27,7 @@ namespace FrameworkClasses.Common
         {
             /// <summary>
             /// Codes group by range: 1 to 5 are login errors, 10 and 11 are logged with a timeout
-            /// or block, and 20 and 30 are logged but unchecked.
+            /// or block, 20 is logged with a preset (unchecked) code, 30 with a checked code, 40 active.
             /// </summary>
             None = 0,           // .....info yet not loaded...
             ErrUserIdent = 1,  // only one: user ident not exist
@@ -39,8 +39,9 @@ namespace FrameworkClasses.Common
             LoggedTimeOut = 10, // only one: timeout  - logged user can use smula - send to server
 
             LoggedBolcked = 11, // only one: LoggedBolcked user can use smula - send to server
-            LoggedOK = 20, // only one: user loged but unchecked, can reload code
-            LoggedPreSet = 30, // only one: user loged but unchecked, can reload code
+            LoggedPreSet = 20, // only one: user loged but unchecked, can reload code
+            LoggedOK = 30, // only one: user loged, code checked
+            Active = 40,
         }
 
 

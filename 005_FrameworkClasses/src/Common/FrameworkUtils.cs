@@ -15,7 +15,7 @@ namespace FrameworkClasses.Common
 
     public static T ButtonToEnum<T>(object sender, bool showWarning = true)
     {
-      string buttonName = (string)((Button)sender).Tag;
+      string buttonName = (string)((Button)sender).Tag ?? ((Button)sender).Name;
       T tmp = default(T);
       try
       {

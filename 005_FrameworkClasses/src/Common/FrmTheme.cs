@@ -63,12 +63,6 @@ namespace FrameworkClasses.Common
     [XmlArray("ColorStops")]
     public List<BrushColorStop> stops = new List<BrushColorStop>();
 
-    public BrushSolidColor()
-    {
-      stops.Add(new BrushColorStop());
-      stops.Add(new BrushColorStop());
-    }
-
     private LinearGradientBrush brush = null;
 
     [XmlIgnore]

@@ -1,6 +1,5 @@
 namespace FrameworkClasses.Common
 {
-  using FrameworkClasses.Communication;
   using System;
   using System.Xml.Serialization;
 

@@ -5,9 +5,6 @@ using System.Windows;
 using FrameworkClasses.Common;
 using System.Windows.Media.Media3D;
 using FrameworkClasses.TaskBase;
-using FrameworkClasses.PersonalyKartoteka;
-using FrameworkClasses.General3DObjects;
-using EvtaDor.TypeFace;
 using EvtaDor.DirsAndFiles;
 
 namespace FrameworkClasses.Common

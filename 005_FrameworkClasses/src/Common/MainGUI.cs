@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using FrameworkClasses.GUI;
-using FrameworkClasses.Language;
 
 namespace FrameworkClasses.Common
 {

@@ -1,9 +1,7 @@
-using FrameworkClasses.Language;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using EvtaDor.DirsAndFiles;
-using EvtaDor.DirsAndFiles.SpecialDirs;
 
 namespace FrameworkClasses.Common
 {

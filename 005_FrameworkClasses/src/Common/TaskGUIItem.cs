@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using FrameworkClasses.GUI;
-using FrameworkClasses.Language;
-using FrameworkClasses.Module.PDN;
 using static FrameworkClasses.Common.MainParamsBase;
 using static FrameworkClasses.Module.ModuleItems; // EnumGroupsRows;
 

@@ -80,7 +80,7 @@ namespace FrameworkClasses.Common
 
         //-------------------------------------------------------------------
         
-        actualUserState = preSet ? FrameworkConstsBase.EnumUserState.IsPreSet : FrameworkConstsBase.EnumUserState.IsValid;
+        actualUserState = preSet ? FrameworkConstsBase.EnumUserState.LoggedPreSet : FrameworkConstsBase.EnumUserState.LoggedOK;
 
         //-------------------------------------------------------------------
 

@@ -1,8 +1,6 @@
 using FrameworkClasses.Common;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using UniversalStorage.StorageManager;
-using UniversalStorage.UniConstants;
 using static FrameworkClasses.Common.FrameworkConstants;
 
 namespace FrameworkClasses.Common

@@ -152,10 +152,10 @@ namespace FrameworkClasses.GUI
             }
             lCorrect.Content = text;
             lCorrect.Foreground = EvtaDor.Graphics.Brushes.GetSolidColorBrush(System.Windows.Media.Colors.Black);
-            // The colours nest by rising state: black below LoggedIdentify, then red, purple from
+            // The colours nest by rising state: black below LoggedTimeOut, then red, purple from
             // LoggedPreSet, green from LoggedOK and blue from Active, each later test overriding
             // the earlier one.
-            if(UserAndPswd.actualUserState >= FrameworkConstsBase.EnumUserState.LoggedIdentify) {
+            if(UserAndPswd.actualUserState >= FrameworkConstsBase.EnumUserState.LoggedTimeOut) {
                 lCorrect.Foreground = EvtaDor.Graphics.Brushes.GetSolidColorBrush(System.Windows.Media.Colors.Red);
                 if(UserAndPswd.actualUserState >= FrameworkConstsBase.EnumUserState.LoggedPreSet) {
                     lCorrect.Foreground = EvtaDor.Graphics.Brushes.GetSolidColorBrush(System.Windows.Media.Colors.Purple);

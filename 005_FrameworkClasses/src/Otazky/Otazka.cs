@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using UniversalStorageDataWIN;
 using UniversalStorageMainWIN;
 using FrameworkClasses.ModuleBase;
-using FrameworkClasses.UniversalData;
 
 
 namespace FrameworkClasses.Otazky

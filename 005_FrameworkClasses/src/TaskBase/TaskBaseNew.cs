@@ -7,12 +7,9 @@ using System.Windows;
 using System.Windows.Controls;
 using EvtaDor;
 using EvtaDor.Graphics;
-using EvtaDor.System01;
 using FrameworkClasses.Common;
-using FrameworkClasses.Graphics;
 using FrameworkClasses.Utils;
 using EvtaDor.Time;
-using EvtaDor.Graphics.Polozky;
 using FrameworkClasses.ModuleBase;
 
 

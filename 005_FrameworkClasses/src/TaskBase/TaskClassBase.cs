@@ -900,7 +900,7 @@ namespace FrameworkClasses.TaskBase
                     ret = false;
                 }
             }
-            TaskOnLevelChange(up ? TaskConstants.EnumLevelChange.LevelIncrease : TaskConstants.EnumLevelChange.LevelDecrease);
+            TaskOnLevelChange(up ? TaskConstants.EnumLevelChange.Up : TaskConstants.EnumLevelChange.Down);
             return ret;
         }
 

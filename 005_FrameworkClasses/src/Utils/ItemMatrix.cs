@@ -9,7 +9,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using EvtaDor.Delegates;
 using EvtaDor.Graphics;
-using UniversalData;
 #endregion
 
 namespace FrameworkClasses.Utils {

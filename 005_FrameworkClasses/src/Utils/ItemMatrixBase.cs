@@ -4,9 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using EvtaDor;
 using EvtaDor.Graphics;
-using EvtaDor.Graphics.ProgressBarUtils;
 using EvtaDor.Delegates;
-using FrameworkClasses.Graphics;
 
 
 namespace FrameworkClasses.Utils

@@ -4,7 +4,6 @@ using System.Windows.Media.Imaging;
 using EvtaDor;
 using EvtaDor.Graphics;
 using EvtaDor.Delegates;
-using FrameworkClasses.Graphics;
 using FrameworkClasses.Common;
 
 

@@ -14,13 +14,14 @@ namespace CommonTestsAndGamesWIN03.Utils
         /// </summary>
         public static string NameForNewTaskVariant(List<String> existed)
         {
-            var dlg = new EvtaDor.DialogsWPF.DlgSimpleTextBox();
-            dlg.TextTitle = "Nové zadání";
-            dlg.TextInfo = "Název nového zadání";
-            dlg.TextEdit = string.Empty;
-            dlg.Width = 300;
             while (true)
             {
+                // A dialog shows only once, so each round gets a new one.
+                var dlg = new EvtaDor.DialogsWPF.DlgSimpleTextBox();
+                dlg.TextTitle = "Nové zadání";
+                dlg.TextInfo = "Název nového zadání";
+                dlg.TextEdit = string.Empty;
+                dlg.Width = 300;
                 // A null dialog result counts as confirmation, so only an explicit false cancels.
                 if (dlg.ShowDialog() ?? true)
                 {

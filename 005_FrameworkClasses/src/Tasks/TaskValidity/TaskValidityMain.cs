@@ -7,13 +7,10 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using EvtaDor;
 using EvtaDor.Graphics;
-using EvtaDor.Graphics.Polozky;
 using FrameworkClasses.Common;
 using FrameworkClasses.ModuleBase;
 using FrameworkClasses.Utils;
 using FrameworkClasses.TaskBase;
-using FrameworkClasses.DataTask;
-using FrameworkClasses.Graphics;
 using System.Text.RegularExpressions;
 
 
@@ -145,7 +142,7 @@ namespace FrameworkClasses.Tasks.TaskValidity
                 polozky.Add(polozka);
 
                 // Before login the row keeps "---" and no user data is read.
-                if (UserAndPswd.actualUserState < UserAndPswd.EnumActualUserState.Logged)
+                if (UserAndPswd.actualUserState < FrameworkConstsBase.EnumUserState.LoggedTimeOut)
                     continue;
 
                 // Any failure reading one value marks only that row with the error text and
@@ -210,7 +207,7 @@ namespace FrameworkClasses.Tasks.TaskValidity
                         text = FrameworkCommon.GetText("FWUserState" + UserAndPswd.actualUserState, null, null, null, FrameworkCommon.EnumGetText.NNN);
 
                         // User type is appended only once the user is at least logged in.
-                        if (UserAndPswd.actualUserState >= UserAndPswd.EnumActualUserState.Logged)
+                        if (UserAndPswd.actualUserState >= FrameworkConstsBase.EnumUserState.LoggedTimeOut)
                             text += " [" + FrameworkCommon.GetText("FWUserType" + (UserAndPswd.actualUserType & FrameworkConstsBase.EnumUserType.UserTypeMask), null, null, null, FrameworkCommon.EnumGetText.NNN) + "]";
                     }
 

@@ -1,0 +1,4 @@
+namespace FrameworkClasses.Common
+{
+    public class MainParamsBase { }
+}

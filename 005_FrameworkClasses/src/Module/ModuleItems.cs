@@ -1,0 +1,4 @@
+namespace FrameworkClasses.Module
+{
+    public class ModuleItems { }
+}

@@ -1,0 +1,4 @@
+namespace FrameworkClasses.TaskBase
+{
+    public class TaskConstClassBase { }
+}

@@ -1,0 +1,17 @@
+// Stand-in for WPF's PresentationFramework, for tests under Mono only: empty shells of the types that the
+// framework's boot and task discovery (FrameworkWIN: FrameworkCommon and its cached lambdas, TaskClassBase) name
+// in fields. No behaviour.
+namespace System.Windows
+{
+    public class Window { }
+}
+
+namespace System.Windows.Controls
+{
+    public class Button { }
+    public class ColumnDefinition { }
+    public class Grid { }
+    public class RowDefinition { }
+    public class StackPanel { }
+    public class TextBlock { }
+}

@@ -79,6 +79,9 @@ namespace ProjectTests.FrameworkWINTests
             Assert.True(File.Exists(Path.Combine(dir, "Setup", "Framework", "UserSetupCommun.xml")));
             Assert.EndsWith(Path.Combine("Setup", "CommonTestsAndGames", "Tasks"), framework.GetDirSpecial(FrameworkConstants.EnumDirSpecial.AppTasksSetup));
             Assert.Single(Directory.GetFiles(Server("StartUp")));
+            // The config dialog's monitor lists.
+            var types = framework.ServerAppDataFiles.LoadFileAsXmlClass<MonitorsTypesAndFiles>("10MonitorConfig", "MonitorsTypes.xml").Result;
+            Assert.Equal(1920, framework.ServerAppDataFiles.LoadFileAsXmlClass<MonitorsParams>("10MonitorConfig", types.monitorsFiles[0].monitorsFile + ".xml").Result.Monitors[0].resWidth);
         }
 
         [Fact]

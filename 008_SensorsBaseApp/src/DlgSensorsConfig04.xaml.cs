@@ -3,19 +3,11 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 
 using EvtaDor;
-using EvtaDor.Files;
-using EvtaDor.IO;
-using EvtaDor.GUI;
-using EvtaDor.Debug.Log;
-using EvtaDor.Debug.Report;
-using EvtaDor.Debug.Save;
 
 using EvtaDor.DialogsWPF;
 using EvtaDor.Enum;
-using EvtaDor.Delegates.DalegatesUniversal;
+using EvtaDor.Delegates;
 using EvtaDor.GUIControls;
-using EvtaDor.GUIDialogs;
-using EvtaDor.GUIDialogPaths;
 
 using HWDevices;
 

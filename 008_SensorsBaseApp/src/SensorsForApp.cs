@@ -1,9 +1,8 @@
 using EvtaDor.DialogsWPF;
-using EvtaDor.Xml.XmlSerialization;
 using EvtaDor.Setup;
 using System.IO;
 using System.Reflection;
-using EvtaDor.DirsAndFiles.SpecialDirs;
+using static EvtaDor.DirsAndFiles.SpecialDirs;
 
 namespace SensorsBaseApp
     {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
-using EvtaDor.Delegates.DalegatesUniversal;
-using EvtaDor.Math.Everage;
+using EvtaDor.Math;
 using EvtaDor.IOPorts;
 using System.Xml.Serialization;
 
@@ -95,7 +94,7 @@ namespace SensorsBaseApp
         /// Everage type
         /// </summary>
         [XmlElement("EverageType")]
-        public EnumEverageType everageType = EnumEverageType.EverageEmpty;
+        public EnumEverageType everageType = EnumEverageType.None;
 
         /// <summary>
         /// Everage items count

@@ -8,7 +8,10 @@ using System.Windows;
 using UniversalDataV3.Values;
 using UniversalDataV3.ValuesItems;
 
+#if UNISTORE3 // issue 8: UniversalStorageV3
 using UniversalStorageV3.Main;
+using EvtaDorUniStore;
+#endif
 
 using EvtaDor.Graphics;
 using EvtaDor.Setup;
@@ -17,9 +20,7 @@ using UniversalDataV3.ValuesOthers;
 using UniversalDataV3.Measure;
 
 using UniversalDataV3.Node;
-using EvtaDorUniStore;
 
-using EvtaDor.DialogsWPF.Utils01;
 
 
 
@@ -81,6 +82,7 @@ namespace SensorsBaseApp.Applications
         /// </summary>
         static double[] data = new double[10];
 
+#if UNISTORE3
         static StorageMain storage = null;
 
         /// <summary>
@@ -102,6 +104,7 @@ namespace SensorsBaseApp.Applications
             }
             set { storage = value; }
         }
+#endif
 
 
         static UniversalDataV3.ValuesItems.DataValueItemsNumberPoint3DDouble deviceAccel = new UniversalDataV3.ValuesItems.DataValueItemsNumberPoint3DDouble("Accel");
@@ -219,9 +222,11 @@ namespace SensorsBaseApp.Applications
                 group.Items.Add(new UniversalDataV3.Values.DataValuePrimitiveInt32("Speed", SensorsForApp.Setup.Items.sensorSpeed));
                 group.Items.Add(new UniversalDataV3.ValuesOthers.DataValueTimeSpan("Duration", ts));
 
+#if UNISTORE3
                 EvtaDorUniStore.Dlgs01.CommentToInfoItem(AppMainWindow, EvtaDor.DialogsWPF.Utils01.EnumToWhat.File, measureData.Device, EvtaDorUniStore.Dlgs01.EnumDlgToWhat.CommentMeasure);
                 Storage.MinLevel = UniversalDataV3.Node.DataNodeBase.EnumType.Set;
                 Storage.SaveWithProgressDevice(measureData.Device);
+#endif
             }
             if ((AppType == EnumAppType.Test) || (AppType == EnumAppType.Measure))
             {

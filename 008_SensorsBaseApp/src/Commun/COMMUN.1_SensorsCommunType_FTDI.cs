@@ -25,10 +25,10 @@ namespace SensorsBaseApp.Commun
             // Stale bytes are purged before configuring so the first read starts with fresh data.
             usb.PurgeQueuesDevice();
             System.Threading.Thread.Sleep(100);
-            usb.SerialSetDataCharacteristics(FTDIConstants.FTDataBits.FT_DATA_BITS_8, FTDIConstants.FTStopBits.FT_STOP_BITS_1, FTDIConstants.FTParity.FT_PARITY_NONE);
+            usb.SerialSetDataCharacteristics(FTDIConstants.FTDataBits.Bits_8, FTDIConstants.FTStopBits.Bits_1, FTDIConstants.FTParity.None);
             // A setter exception here means no usable baud rate is configured, so Start reports
             // failure.
-            try { usb.SerialBaudRate = SensorsForApp.Setup.Items.sensorUSBFTDISpeed; }
+            try { usb.SerialBaudRate = (FTDIConstants.FTBaudRate)(uint)SensorsForApp.Setup.Items.sensorUSBFTDISpeed; }
             catch { MessageBox.Show("Neni nastavena prenosova rychlost!", "USB - CHYBA"); return false; }
             System.Threading.Thread.Sleep(100);
 

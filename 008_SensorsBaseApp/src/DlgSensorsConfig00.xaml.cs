@@ -100,6 +100,7 @@ namespace SensorsBaseApp
         {
             // SelectedItem is null when nothing in the list is selected, and it is the "---"
             // string when the placeholder is chosen. Either value is stored as the port name.
+            this.sensorsConfigApp.connectType = Enum02<SensorsSetup.EnumConnectType>.FromComboBox(this.ConnectType);
             this.sensorsConfigApp.sensorComPort = (string)this.COMPort.SelectedItem;
             this.sensorsConfigApp.sensorComPortSpeed = Enum02<SerialPortV01.EnumBaudRate>.FromComboBox(this.COMPortSpeed);
 
@@ -116,16 +117,15 @@ namespace SensorsBaseApp
         #region DialogActions
 
         /// <summary>
-        /// Fires whenever the combo selection changes, including while SetValues fills it. The
-        /// choice is written to the settings at once, not only in GetValues. After that, only the
-        /// group box for the chosen connection stays enabled.
+        /// Fires whenever the combo selection changes, including while SetValues fills it. Only the
+        /// group box for the chosen connection stays enabled; GetValues stores the choice.
         /// </summary>
         private void ConnectTypeOnSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            this.sensorsConfigApp.connectType = Enum02<SensorsSetup.EnumConnectType>.FromComboBox(this.ConnectType);
-            this.gbSerialPort.IsEnabled = (this.sensorsConfigApp.connectType == SensorsSetup.EnumConnectType.COM);
-            this.gbUSNFTDI.IsEnabled = (this.sensorsConfigApp.connectType == SensorsSetup.EnumConnectType.USBFTDI);
-            this.gbBlueTooth.IsEnabled = (this.sensorsConfigApp.connectType == SensorsSetup.EnumConnectType.BlueTooth);
+            var connectType = Enum02<SensorsSetup.EnumConnectType>.FromComboBox(this.ConnectType);
+            this.gbSerialPort.IsEnabled = (connectType == SensorsSetup.EnumConnectType.COM);
+            this.gbUSNFTDI.IsEnabled = (connectType == SensorsSetup.EnumConnectType.USBFTDI);
+            this.gbBlueTooth.IsEnabled = (connectType == SensorsSetup.EnumConnectType.BlueTooth);
         }
 
         private void COMPortOnDropDownOpened(object sender, EventArgs eventArgs)

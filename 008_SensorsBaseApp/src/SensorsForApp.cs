@@ -69,6 +69,11 @@ namespace SensorsBaseApp
         // --- --- --- --- --- --- --- --- --- --- --- ---
 
         /// <summary>
+        /// The loaded settings (WindowsRehabMovement reads them as Items)
+        /// </summary>
+        public static SensorsSetup Items => Setup.Items;
+
+        /// <summary>
         /// Setup universal
         /// </summary>
         public static SetupWrapper<SensorsSetup> Setup

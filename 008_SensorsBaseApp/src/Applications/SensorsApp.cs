@@ -162,8 +162,7 @@ namespace SensorsBaseApp.Applications
 
         /// <summary>
         /// All counters and collected series are cleared before the device starts, so a run never
-        /// mixes with the previous one. AppMainWindow must be set before Start, or the colour
-        /// change throws and the message box reports it.
+        /// mixes with the previous one. Without AppMainWindow (the external API) no colour is shown.
         /// </summary>
         public static void Start()
         {
@@ -183,7 +182,7 @@ namespace SensorsBaseApp.Applications
                 if (( AppType ==  EnumAppType.Test)  ||  ( AppType ==  EnumAppType.Measure))   time = DateTime.Now;
 
                 communBase.DeviceStart();
-                AppMainWindow.InfoBorder.Background = EvtaDor.Graphics.Brushes.GetSolidColorBrush(System.Windows.Media.Colors.LightGreen);
+                if (AppMainWindow != null) AppMainWindow.InfoBorder.Background = EvtaDor.Graphics.Brushes.GetSolidColorBrush(System.Windows.Media.Colors.LightGreen);
             }
             catch (Exception e)
             {
@@ -199,7 +198,7 @@ namespace SensorsBaseApp.Applications
 
             communBase.DeviceStop();
 
-            AppMainWindow.InfoBorder.Background = EvtaDor.Graphics.Brushes.GetSolidColorBrush(System.Windows.Media.Colors.LightGray);
+            if (AppMainWindow != null) AppMainWindow.InfoBorder.Background = EvtaDor.Graphics.Brushes.GetSolidColorBrush(System.Windows.Media.Colors.LightGray);
             if (AppType == EnumAppType.Measure)
             {
                 // The record is built only after the device has stopped, so no receive-thread

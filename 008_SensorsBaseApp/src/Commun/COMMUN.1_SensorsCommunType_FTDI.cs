@@ -37,6 +37,7 @@ namespace SensorsBaseApp.Commun
 
         public void Stop()
         {
+            if (!usb.IsOpen) return;
             // Queues are purged and given time to settle before the handle is closed.
             usb.PurgeQueuesDevice();
             System.Threading.Thread.Sleep(100);

@@ -34,7 +34,8 @@ namespace SensorsBaseApp.Commun
             }
 
             // identifikace druhu paketu
-            while (paket[paketPos] < 'A') paketPos++;
+            while ((paketPos < paketPocet) && (paket[paketPos] < 'A')) paketPos++;
+            if (paketPos >= paketPocet) return SensorsCommunConsts.EnumPaketType.None;
             // Post-increment leaves paketPos on the first byte after the type letter, where the
             // sub-parsers begin.
             switch ((char)paket[paketPos++])
@@ -153,74 +154,82 @@ namespace SensorsBaseApp.Commun
                     double ayf = GetNumberFromPaket(ref paket, ref paketPos, paketCount);
                     double azf = GetNumberFromPaket(ref paket, ref paketPos, paketCount);
 
-                    #region [accel]
-                    // Each raw axis goes to the device axis chosen by the orientation flags; the
-                    // first matching flag wins. If no flag is set, the axis keeps its own place.
-                    // Up maps to the negated Z axis.
-                    if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Xfront))
-                    { data.Ax = axf; }
-                    else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Xback))
-                    { data.Ax = -axf; }
-                    else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Xright))
-                    { data.Ay = axf; }
-                    else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Xleft))
-                    { data.Ay = -axf; }
-                    else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Xup))
-                    { data.Az = -axf; }
-                    else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Xdown))
-                    { data.Az = axf; }
-                    else
-                    { data.Ax = axf; }
-
-                    if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Yfront))
-                    { data.Ax = ayf; }
-                    else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Yback))
-                    { data.Ax = -ayf; }
-                    else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Yright))
-                    { data.Ay = ayf; }
-                    else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Yleft))
-                    { data.Ay = -ayf; }
-                    else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Yup))
-                    { data.Az = -ayf; }
-                    else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Ydown))
-                    { data.Az = ayf; }
-                    else
-                    { data.Ay = ayf; }
-
-                    if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Zfront))
-                    { data.Ax = azf; }
-                    else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Zback))
-                    { data.Ax = -azf; }
-                    else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Zright))
-                    { data.Ay = azf; }
-                    else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Zleft))
-                    { data.Ay = -azf; }
-                    else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Zup))
-                    { data.Az = -azf; }
-                    else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Zdown))
-                    { data.Az = azf; }
-                    else
-                    { data.Az = azf; }
-                    #endregion
+                    Orient(axf, ayf, azf, ref data.Ax, ref data.Ay, ref data.Az);
                 }
 
                 else if (paket[paketPos] == 'G')
                 {
-                    // Gyro and magnetometer values are stored without the orientation remap.
-                    data.Gx = GetNumberFromPaket(ref paket, ref paketPos, paketCount);
-                    data.Gy = GetNumberFromPaket(ref paket, ref paketPos, paketCount);
-                    data.Gz = GetNumberFromPaket(ref paket, ref paketPos, paketCount);
+                    double gxf = GetNumberFromPaket(ref paket, ref paketPos, paketCount);
+                    double gyf = GetNumberFromPaket(ref paket, ref paketPos, paketCount);
+                    double gzf = GetNumberFromPaket(ref paket, ref paketPos, paketCount);
+                    Orient(gxf, gyf, gzf, ref data.Gx, ref data.Gy, ref data.Gz);
                 }
 
                 else if (paket[paketPos] == 'M')
                 {
-                    data.Mx = GetNumberFromPaket(ref paket, ref paketPos, paketCount);
-                    data.My = GetNumberFromPaket(ref paket, ref paketPos, paketCount);
-                    data.Mz = GetNumberFromPaket(ref paket, ref paketPos, paketCount);
+                    double mxf = GetNumberFromPaket(ref paket, ref paketPos, paketCount);
+                    double myf = GetNumberFromPaket(ref paket, ref paketPos, paketCount);
+                    double mzf = GetNumberFromPaket(ref paket, ref paketPos, paketCount);
+                    Orient(mxf, myf, mzf, ref data.Mx, ref data.My, ref data.Mz);
                 }
                 paketPos++;
             }
             return true;
+        }
+
+        /// <summary>
+        /// Each raw axis goes to the device axis chosen by the orientation flags; the first
+        /// matching flag wins. If no flag is set, the axis keeps its own place. Up maps to the
+        /// negated Z axis.
+        /// </summary>
+        static void Orient(double axf, double ayf, double azf, ref double x, ref double y, ref double z)
+        {
+            #region [accel]
+            if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Xfront))
+            { x = axf; }
+            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Xback))
+            { x = -axf; }
+            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Xright))
+            { y = axf; }
+            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Xleft))
+            { y = -axf; }
+            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Xup))
+            { z = -axf; }
+            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Xdown))
+            { z = axf; }
+            else
+            { x = axf; }
+
+            if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Yfront))
+            { x = ayf; }
+            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Yback))
+            { x = -ayf; }
+            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Yright))
+            { y = ayf; }
+            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Yleft))
+            { y = -ayf; }
+            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Yup))
+            { z = -ayf; }
+            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Ydown))
+            { z = ayf; }
+            else
+            { y = ayf; }
+
+            if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Zfront))
+            { x = azf; }
+            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Zback))
+            { x = -azf; }
+            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Zright))
+            { y = azf; }
+            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Zleft))
+            { y = -azf; }
+            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Zup))
+            { z = -azf; }
+            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Zdown))
+            { z = azf; }
+            else
+            { z = azf; }
+            #endregion
         }
 
         public static bool ZpracujPaketButtons(DataButtons dataButtons, ref byte[] paket, int count)

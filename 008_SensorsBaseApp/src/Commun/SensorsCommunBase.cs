@@ -78,19 +78,6 @@ namespace SensorsBaseApp.Commun
         public SensorsCommunBase()
         {
             if (!SensorsForApp.Setup.IsLoaded) SensorsForApp.Setup.LoadOrCreate();
-            iTestCommun = null;
-            switch (SensorsForApp.Setup.Items.connectType)
-            {
-                case SensorsSetup.EnumConnectType.COM:
-                    iTestCommun = new SensorsCommunCOM();
-                    break;
-                case SensorsSetup.EnumConnectType.USBFTDI:
-                    iTestCommun = new SensorsBaseApp.Commun.SensorsCommunFTDI();
-                    break;
-                case SensorsSetup.EnumConnectType.BlueTooth:
-                    iTestCommun = new SensorsBaseApp.Commun.SensorsCommunBT();
-                    break;
-            }
 
 
             CommunType = SensorsCommunConsts.EnumCommunType.OnlyOneSensorNoAddress;
@@ -108,8 +95,22 @@ namespace SensorsBaseApp.Commun
         public void DeviceStart()
         {
             dataFromDevice.Reset();
-            // Without a transport (an unknown connect type) the start does nothing and no thread
-            // is created.
+            // The transport follows the connect type set now, so a change in Config applies on the
+            // next start. Without a transport (an unknown connect type) the start does nothing and
+            // no thread is created.
+            iTestCommun = null;
+            switch (SensorsForApp.Setup.Items.connectType)
+            {
+                case SensorsSetup.EnumConnectType.COM:
+                    iTestCommun = new SensorsCommunCOM();
+                    break;
+                case SensorsSetup.EnumConnectType.USBFTDI:
+                    iTestCommun = new SensorsBaseApp.Commun.SensorsCommunFTDI();
+                    break;
+                case SensorsSetup.EnumConnectType.BlueTooth:
+                    iTestCommun = new SensorsBaseApp.Commun.SensorsCommunBT();
+                    break;
+            }
             if (iTestCommun == null) return;
             if (iTestCommun.Start())
             {
@@ -118,6 +119,7 @@ namespace SensorsBaseApp.Commun
                     // The device is stopped first, then configured. The 200 ms pauses space out
                     // the commands for the device; the stream itself is started later by the
                     // receive thread.
+                    dataFromDevice.data.Add(0, new T());
                     Thread.Sleep(200);
                     SendCmd(SensorsCommunConsts.EnumPaketCmds.StartStop, 0);
                     Thread.Sleep(200);
@@ -257,6 +259,8 @@ namespace SensorsBaseApp.Commun
                 }
                 else
                 {
+                    // Without an enabled channel there is nothing to poll.
+                    if ((channels == null) || !channels.Contains(true)) { Thread.Sleep(10); continue; }
                     if ((channels != null) && (channels.Length > 0))
                     {
                         // Polling cycles through channels 1..Length-1. Each wrap publishes the
@@ -272,7 +276,9 @@ namespace SensorsBaseApp.Commun
                         else
                             continue;
 
-                        while (!receiveStop)
+                        // A sensor that does not answer within 200 ms is skipped for this turn.
+                        DateTime sent = DateTime.Now;
+                        while (!receiveStop && ((DateTime.Now - sent).TotalMilliseconds < 200))
                         {
                             paketCheckDone = CheckReceivedPaket();
                             if (paketCheckDone == SensorsCommunConsts.EnumPaketCheck.OK)
@@ -305,11 +311,12 @@ namespace SensorsBaseApp.Commun
                 receiveBufferCount = iTestCommun.ReadBuffer(ref receiveBuffer, 100);
                 if (receiveBufferCount < 0)                         //      některá chyba načítání 
                 {
+                    receiveBufferCount = receivedBufferPos = 0;
                     MessageBox.Show("Komunikace ztracena !", "!!! Chyba !!!");
                     return SensorsCommunConsts.EnumPaketCheck.CommonError;
                 }
                 receivedBufferPos = paketBufferStartPos = 0;
-                if (receiveBufferCount == 0) return SensorsCommunConsts.EnumPaketCheck.None;
+                if (receiveBufferCount == 0) { Thread.Sleep(1); return SensorsCommunConsts.EnumPaketCheck.None; }
             }
 
             while (receivedBufferPos < receiveBufferCount)

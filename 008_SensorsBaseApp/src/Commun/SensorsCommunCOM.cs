@@ -10,12 +10,14 @@ namespace SensorsBaseApp.Commun
     {
         public bool Start()
         {
-            return true;
+            PortName = SensorsForApp.Setup.Items.sensorComPort;
+            BaudRateByEnum = SensorsForApp.Setup.Items.sensorComPortSpeed;
+            return Open();
         }
 
         public void Stop()
         {
-            base.Stop();
+            Close();
         }
 
         public void Send(string paketOut)
@@ -28,7 +30,9 @@ namespace SensorsBaseApp.Commun
         /// </summary>
         public int ReadBuffer(ref byte[] buffer, int bufferSize)
         {
-            return serialPort.Read(buffer, 0, bufferSize);
+            // No byte within the read timeout is an empty read, not an error.
+            try { return serialPort.Read(buffer, 0, bufferSize); }
+            catch (System.TimeoutException) { return 0; }
         }
     }
 }

@@ -34,7 +34,13 @@ namespace SensorsBaseApp.Commun
             /// <summary>
             /// many sensors in RS485
             /// </summary>
-            ManySensorsWithAdresses = 0x02
+            ManySensorsWithAdresses = 0x02,
+
+            /// <summary>
+            /// names WindowsRehabMovement uses
+            /// </summary>
+            Binary = ManySensorsWithAdresses,
+            FullData = OnlyOneSensorNoAddress
             }
 
         #endregion communication
@@ -117,6 +123,10 @@ namespace SensorsBaseApp.Commun
             Extra = 0x06,
             Speed = 0x07,
             SingleValue = 0x09,
+            /// <summary>
+            /// station detect (WindowsRehabMovement): a sensor answers with its info frame
+            /// </summary>
+            Board2Station = Info,
             }
 
         /// <summary>

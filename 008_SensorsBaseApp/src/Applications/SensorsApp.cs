@@ -182,13 +182,19 @@ namespace SensorsBaseApp.Applications
                 if (( AppType ==  EnumAppType.Test)  ||  ( AppType ==  EnumAppType.Measure))   time = DateTime.Now;
 
                 communBase.DeviceStart();
-                if (AppMainWindow != null) AppMainWindow.InfoBorder.Background = EvtaDor.Graphics.Brushes.GetSolidColorBrush(System.Windows.Media.Colors.LightGreen);
+                if (AppMainWindow != null) ShowRunning(true);
             }
             catch (Exception e)
             {
                 MessageBox.Show(e.ToString(), "!!! Exception - Start !!!");
             }
         }
+
+        /// <summary>
+        /// The window is touched only here, so the API runs without a window (and without WPF).
+        /// </summary>
+        static void ShowRunning(bool run) { AppMainWindow.InfoBorder.Background = EvtaDor.Graphics.Brushes.GetSolidColorBrush(run ? System.Windows.Media.Colors.LightGreen : System.Windows.Media.Colors.LightGray); }
+        static void ShowOnWindow(Action action) { System.Windows.Application.Current.Dispatcher.BeginInvoke(action); }
 
         public static void Stop()
         {
@@ -198,7 +204,7 @@ namespace SensorsBaseApp.Applications
 
             communBase.DeviceStop();
 
-            if (AppMainWindow != null) AppMainWindow.InfoBorder.Background = EvtaDor.Graphics.Brushes.GetSolidColorBrush(System.Windows.Media.Colors.LightGray);
+            if (AppMainWindow != null) ShowRunning(false);
             if (AppType == EnumAppType.Measure)
             {
                 // The record is built only after the device has stopped, so no receive-thread
@@ -259,7 +265,7 @@ namespace SensorsBaseApp.Applications
                 // sample rates.
                 if (((dataNumber % 100) == 0) && (AppMainWindow != null))
                 {
-                    System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                    ShowOnWindow(new Action(() =>
                     {
                         ts = DateTime.Now - time;
                         AppMainWindow.InfoText.Text = "Čas: " + EvtaDor.Time.TimeUtil01.TimeToStringHourMinSec(ts) + " / Počet dat: " + dataNumber.ToString();

@@ -35,7 +35,7 @@ namespace HWDevices
         /// <param name="dataAGM"></param>
         static public void Process(SensorsBaseApp.Data.DataAccelGyroMag dataAGM)
             {
-            if (!run)
+            if (!run || dataAGM == null)
                 return;
 
             values[0] = dataAGM.Ax;

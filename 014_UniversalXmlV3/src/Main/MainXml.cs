@@ -322,6 +322,18 @@ namespace UniversalXmlV3.Main
             }
         }
 
+        public void Save(string directory, string fileName, DataValueExtBase dataValueBase)
+        {
+            storeType = EnumStoreType.Store;
+            itemProcessed = 0;
+            stopRequest = false;
+            ValueToXml(directory, fileName, dataValueBase, false);
+            if (delegateEventProgress != null)
+            {
+                delegateEventProgress(Int32.MaxValue);
+            }
+        }
+
         /// <summary>
         /// Update rewrites a value's XML only if its data changed and its comments only if they
         /// changed; Store always writes both.
@@ -332,6 +344,7 @@ namespace UniversalXmlV3.Main
             itemProcessed = 0;
             stopRequest = false;
             ValueToXml(directory, fileName, dataValueBase,false);
+            storeType = EnumStoreType.Store;
             if (delegateEventProgress != null)
             {
                 delegateEventProgress(Int32.MaxValue);
@@ -344,6 +357,7 @@ namespace UniversalXmlV3.Main
             itemProcessed = 0;
             stopRequest = false;
             ValueToXml(directory, 0xFFFF, dataValueBase, false);
+            storeType = EnumStoreType.Store;
             if (delegateEventProgress != null)
             {
                 delegateEventProgress(Int32.MaxValue);
@@ -356,6 +370,7 @@ namespace UniversalXmlV3.Main
             itemProcessed = 0;
             stopRequest = false;
             ValuesToXml(directory, string.Empty, dataValueBases);
+            storeType = EnumStoreType.Store;
             if (delegateEventProgress != null)
             {
                 delegateEventProgress(Int32.MaxValue);

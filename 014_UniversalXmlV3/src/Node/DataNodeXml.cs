@@ -226,6 +226,15 @@ namespace UniversalXmlV3.Node
         }
 
         /// <summary>
+        /// Vrati potomka podle poradi, null mimo rozsah
+        /// </summary>
+        public override DataNodeBase GetChild(ushort number)
+        {
+            DataNodeBase[] nodes = GetChildren();
+            return number < nodes.Length ? nodes[number] : null;
+        }
+
+        /// <summary>
         /// Prida udaju na prvni volne misto za existujici udaje v tomto uzlu
         /// </summary>
         /// <param name="dataValueChild">datova hodnota</param>
@@ -278,19 +287,7 @@ namespace UniversalXmlV3.Node
         public override void RemoveChild(DataNodeBase dataValueChild)
         {
             // The cast throws InvalidCastException for a node that is not a DataNodeXmlBase.
-            DataNodeXmlBase child = (DataNodeXmlBase)dataValueChild;
-            // Without a file name the child is a folder and its whole subtree is deleted
-            // recursively.
-            if (String.IsNullOrEmpty(child.FileName))
-            {
-                // pokud nemame jmeno souboru, odstran cely adresar
-                Directory.Delete(child.DirName, true);
-            }
-            else
-            {
-                // pokud mame jmeno souboru, odstran jenom soubor ,ktery musi byt jistotu v zadanem adresari
-                File.Delete(Path.Combine(child.DirName, child.FileName));
-            }
+            ((DataNodeXmlBase)dataValueChild).Delete();
         }
 
         /// <summary>
@@ -300,7 +297,7 @@ namespace UniversalXmlV3.Node
         {
             // Creates the directory first so the store can write into it.
             if (!Directory.Exists(dirName)) Directory.CreateDirectory(dirName);
-            iDataStore.Save(dirName, dataValue);
+            ((MainXml)iDataStore).Save(dirName, fileName, dataValue);
         }
 
         /// <summary>
@@ -310,7 +307,7 @@ namespace UniversalXmlV3.Node
         {
             // A missing directory leaves the current value unchanged instead of failing.
             if (!Directory.Exists(dirName)) return;
-            dataValue = iDataStore.Load(dirName, true);
+            dataValue = iDataStore.Load(dirName, fileName, true);
         }
 
         /// <summary>
@@ -327,8 +324,10 @@ namespace UniversalXmlV3.Node
         public override void Delete()
         {
             // Removes the whole subtree on disk; the in-memory value and the cached child count
-            // are not reset.
-            Directory.Delete(dirName, true);
+            // are not reset. A value stored as a file beside its siblings ("V0000003") removes
+            // only its own files.
+            if (String.IsNullOrEmpty(fileName) || fileName == "Value") Directory.Delete(dirName, true);
+            else foreach (string ext in new[] { ".xml", ".cmt", ".dat" }) File.Delete(Path.Combine(dirName, fileName + ext));
         }
 
         /// <summary>

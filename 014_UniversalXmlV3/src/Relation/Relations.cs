@@ -5,7 +5,7 @@ using System.Text;
 using System.IO;
 using System.Xml;
 using UniversalDataV3.Relations;
-using UniversalDataV3.Constants.ConstantTypes;
+using static UniversalDataV3.Constants.ConstantTypes;
 
 namespace UniversalXmlV3.Relation
 {

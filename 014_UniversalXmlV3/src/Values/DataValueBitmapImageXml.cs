@@ -4,7 +4,6 @@ using System.Xml;
 
 using UniversalDataV3.Values;
 using UniversalDataV3.ValuesGraphics;
-using UniversalDataV3.ValuesList;
 using UniversalDataV3.Convert;
 
 namespace UniversalXmlV3.Values

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Xml;
 using UniversalDataV3.Values;
-using Utils;
 
 using UniversalDataV3.Convert;
 

@@ -1,11 +1,9 @@
 using System.Windows;
 using System.Xml;
 
-using UniversalDataV3.ValuesList;
 using UniversalDataV3.Constants;
 using UniversalDataV3.Values;
 using UniversalDataV3.ValuesGraphics;
-using Utils;
 
 namespace UniversalXmlV3.Values
 {

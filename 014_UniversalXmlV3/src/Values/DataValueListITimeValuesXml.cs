@@ -154,9 +154,8 @@ namespace UniversalXmlV3.Values
                 // before the break adds one new item, whether or not it is an item element.
                 while (xtr.Read())
                 {
-                    // Reading stops at the first node named like the masked DataValueType, which
-                    // is the name ToXml gives to the item elements.
-                    if (xtr.Name == (dataValueItemsAnyValueBase.DataValueType & ConstantTypes.EnumDataValueType.VTMaskSub).ToString()) break;
+                    // Items are empty elements, so the loop ends at the closing VS.
+                    if (xtr.NodeType == XmlNodeType.EndElement) break;
 
                     if (dataValueItemsAnyValueBase.DataType == ConstantTypes.EnumDataValueType.DVTTimeValues)
                     {

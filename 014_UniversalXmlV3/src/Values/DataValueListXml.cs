@@ -66,9 +66,8 @@ namespace UniversalXmlV3.Values
                 // attribute, for which null is passed on.
                 while (xtr.Read())
                 {
-                    // Stops at the first node named like the masked DataValueType, which is the
-                    // item element name DataTo writes.
-                    if (xtr.Name == (dataValueListBase.DataValueType & ConstantTypes.EnumDataValueType.VTMaskSub).ToString()) break;
+                    // Items are empty elements, so the loop ends at the closing VS.
+                    if (xtr.NodeType == XmlNodeType.EndElement) break;
 
                     string value = null;
                     try

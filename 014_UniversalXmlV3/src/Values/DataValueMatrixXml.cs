@@ -4,7 +4,6 @@ using System.Xml;
 using System.Windows;
 
 
-using Utils;
 using UniversalDataV3;
 using UniversalDataV3.Values;
 using UniversalDataV3.ValuesGraphics;

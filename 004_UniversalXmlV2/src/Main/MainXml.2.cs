@@ -121,7 +121,7 @@ namespace UniversalXmlV2.Main
                     string valueType = xmlR.ReadElementContentAsString("ValueType", "");
 
                     // cteni typu hodnoty
-                    EnumDataValueType dataValueType = strToType[valueType];
+                    EnumDataValueType dataValueType = strToType.TryGetValue(valueType, out var knownType) ? knownType : (EnumDataValueType)Enum.Parse(typeof(EnumDataValueType), valueType);
 
                     // uzivatelske cislo
                     string userIdent = xmlR.ReadElementContentAsString("UserIdent", "");

@@ -97,7 +97,7 @@ namespace UniversalXmlV2.Main
             {"Point2DDouble", EnumDataValueType.Point2DDouble},
             {"Point2DString", EnumDataValueType.Point2DString},
 
-            {"ListDBool", EnumDataValueType.ListBool},
+            {"ListBool", EnumDataValueType.ListBool},
             {"ListByte", EnumDataValueType.ListByte},
             {"ListInt32", EnumDataValueType.ListInt32},
             {"ListInt64", EnumDataValueType.ListInt64},
@@ -574,8 +574,7 @@ namespace UniversalXmlV2.Main
                 // pokud se ma zapsat
                 if (xmlW != null)
                 { 
-                    // Only the low type bits choose the serializer. Graphics values have a reader
-                    // case but no writer case, so they reach the default branch here.
+                    // Only the low type bits choose the serializer.
                     switch (dataValueBase.DataValueType & EnumDataValueType.PrimitiveMask)
                     {
                         // PRIMITIVE
@@ -618,6 +617,11 @@ namespace UniversalXmlV2.Main
                         case EnumDataValueType.Version:
                             DataValueVersion dataValueVersion = (DataValueVersion)dataValueBase;
                             UniversalXmlV2.Values.DataValueVersionXml.ToXml(xmlW,dataValueVersion);
+                            break;
+
+                        // GRAPHICS
+                        case EnumDataValueType.Graphics:
+                            UniversalXmlV2.Values.DataValueGraphicsXml.ToXml(xmlW, (UniversalDataV3.ValuesGraphics.DataValueGraphicsBase)dataValueBase);
                             break;
 
                         default:

@@ -6,7 +6,7 @@ using System.IO;
 using UniversalDataV3.Node;
 using UniversalDataV3.Values;
 using UniversalDataV3.DataStore;
-using UniversalDataV3.Constants.ConstantTypes;
+using static UniversalDataV3.Constants.ConstantTypes;
 
 using UniversalXmlV2.Main;
 
@@ -215,9 +215,9 @@ namespace UniversalXmlV2.Node
 		{
 			DataNodeXmlBase dataNodeChild = (DataNodeXmlBase)dataValueChild;
 
-			// Directory children are deleted recursively with all contents; file children only
-			// lose their ".xml"-less path as given.
-			if (String.IsNullOrEmpty(dataNodeChild.FileName))
+			// Directory children (no file name, or "Value" of a high child) are deleted recursively
+			// with all contents; file children lose their .xml, .cmt and .dat files.
+			if (String.IsNullOrEmpty(dataNodeChild.FileName) || dataNodeChild.FileName == "Value")
 			{
 				// Directory
 				Directory.Delete(((DataNodeXmlBase)dataValueChild).DirName, true);
@@ -225,7 +225,8 @@ namespace UniversalXmlV2.Node
 			else
 			{
 				// remove file
-				File.Delete(Path.Combine(dataNodeChild.DirName, dataNodeChild.FileName));
+				foreach (string extension in new[] { ".xml", ".cmt", ".dat" })
+					File.Delete(Path.Combine(dataNodeChild.DirName, dataNodeChild.FileName + extension));
 			}
 		}
 

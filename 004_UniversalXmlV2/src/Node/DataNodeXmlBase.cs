@@ -6,7 +6,6 @@ using System.IO;
 
 using UniversalDataV3.Node;
 using UniversalDataV3.Values;
-using UniversalDataV3.Constants.ConstantTypes;
 using UniversalXmlV2.Main;
 
 namespace UniversalXmlV2.Node

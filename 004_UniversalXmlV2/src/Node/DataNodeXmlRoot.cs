@@ -5,7 +5,6 @@ using UniversalDataV3.Values;
 using UniversalDataV3.DataStore;
 
 using UniversalXmlV2.Main;
-using UniversalDataV3.Constants.ConstantTypes;
 using UniversalDataV3.ValuesInfos;
 
 namespace UniversalXmlV2.Node

@@ -7,7 +7,7 @@ using System.Xml;
 
 using UniversalDataV3.Constants;
 using UniversalDataV3.Relations;
-using UniversalDataV3.Constants.ConstantTypes;
+using static UniversalDataV3.Constants.ConstantTypes;
 
 namespace UniversalXmlV2.Others
 {
@@ -111,6 +111,7 @@ namespace UniversalXmlV2.Others
 
 			// Every file in the folder is read as a relation, whatever its name or extension.
 			string[] arrayFileNamePacks = Directory.GetFiles(Path.Combine(directory, "Relations"));
+			Array.Sort(arrayFileNamePacks, StringComparer.Ordinal);
 
 			foreach (string iFileName in arrayFileNamePacks)
 			{

@@ -8,7 +8,6 @@ using UniversalDataV3.Values;
 namespace UniversalXmlV2.Values
 {
     using System;
-    using UniversalDataV3.Constants.ConstantTypes;
     /// <summary>
     /// Writes and reads the fields shared by all values; the element order here must match on both
     /// sides because reading is sequential.
@@ -18,11 +17,12 @@ namespace UniversalXmlV2.Values
         public static void ToXml(XmlTextWriter xtw, DataValueExtBase dataValueBase)
         {
             xtw.WriteElementString("Name", dataValueBase.Name);
-            xtw.WriteElementString("DateTime", dataValueBase.DateTime.ToString("yyyy'y'MM'm'dd'd' HH'h'mm'm'ss's'fff"));
+            // A DateTime or Valid never set is written as an empty element and left unset on read.
+            xtw.WriteElementString("DateTime", dataValueBase.DateTimeXMLSpecified ? dataValueBase.DateTime.ToString("yyyy'y'MM'm'dd'd' HH'h'mm'm'ss's'fff") : string.Empty);
             xtw.WriteElementString("DescIdent", dataValueBase.DescIdent.ToString());
-            // Valid is written lowercase because ReadElementContentAsBoolean accepts the XML forms
+            // Valid is written lowercase because XmlConvert.ToBoolean accepts the XML forms
             // "true" and "false".
-            xtw.WriteElementString("Valid", dataValueBase.Valid.ToString().ToLower());
+            xtw.WriteElementString("Valid", dataValueBase.ValidSpecified ? dataValueBase.Valid.ToString().ToLower() : string.Empty);
         }
 
         public static void FromXml(XmlTextReader xtr, DataValueExtBase dataValueBase)
@@ -30,9 +30,12 @@ namespace UniversalXmlV2.Values
             dataValueBase.Name = xtr.ReadElementContentAsString("Name", "");
 
             string date = xtr.ReadElementContentAsString("DateTime", "");
-            dataValueBase.DateTime = DateTime.ParseExact(date, "yyyy'y'MM'm'dd'd' HH'h'mm'm'ss's'fff", null);
+            if (date.Length > 0)
+                dataValueBase.DateTime = DateTime.ParseExact(date, "yyyy'y'MM'm'dd'd' HH'h'mm'm'ss's'fff", null);
             dataValueBase.DescIdent = xtr.ReadElementContentAsString("DescIdent", "");
-            dataValueBase.Valid = xtr.ReadElementContentAsBoolean("Valid", "");
+            string valid = xtr.ReadElementContentAsString("Valid", "");
+            if (valid.Length > 0)
+                dataValueBase.Valid = XmlConvert.ToBoolean(valid);
         }
     }
 

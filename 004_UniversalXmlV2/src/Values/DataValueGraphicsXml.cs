@@ -4,7 +4,7 @@ using System;
 using System.Xml;
 
 using UniversalDataV3.Constants;
-using UniversalDataV3.Constants.ConstantTypes;
+using static UniversalDataV3.Constants.ConstantTypes;
 using UniversalDataV3.Values;
 using UniversalDataV3.ValuesGraphics;
 

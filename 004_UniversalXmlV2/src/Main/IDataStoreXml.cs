@@ -1,0 +1,8 @@
+using UniversalDataV3.DataStore;
+
+namespace UniversalXmlV2.Main
+{
+    public interface IDataStoreXml : IDataStoreBase
+    {
+    }
+}

@@ -30,9 +30,8 @@ namespace SensorsBaseApp.Applications
     public class SensorsApp
     {
         /// <summary>
-        /// The static constructor loads the setup before anything else, because communBase's own
-        /// constructor reads the connection type from it; static field initializers run before this
-        /// body, so communBase is already built by then.
+        /// The static constructor makes sure the setup is loaded; communBase reads the connection
+        /// type from it on every DeviceStart.
         /// </summary>
         static SensorsApp()
         {

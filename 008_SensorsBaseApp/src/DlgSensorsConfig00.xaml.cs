@@ -8,19 +8,11 @@ using System.IO.Ports;
 using ObmeVel;
 
 using EvtaDor;
-using EvtaDor.Files;
-using EvtaDor.IO;
-using EvtaDor.GUI;
-using EvtaDor.Debug.Log;
-using EvtaDor.Debug.Report;
-using EvtaDor.Debug.Save;
 
 using EvtaDor.DialogsWPF;
 using EvtaDor.Enum;
-using EvtaDor.Delegates.DalegatesUniversal;
+using EvtaDor.Delegates;
 using EvtaDor.GUIControls;
-using EvtaDor.GUIDialogs;
-using EvtaDor.GUIDialogPaths;
 
 using EvtaDor.USB.FTDI;
 using EvtaDor.IOPorts;
@@ -108,6 +100,7 @@ namespace SensorsBaseApp
         {
             // SelectedItem is null when nothing in the list is selected, and it is the "---"
             // string when the placeholder is chosen. Either value is stored as the port name.
+            this.sensorsConfigApp.connectType = Enum02<SensorsSetup.EnumConnectType>.FromComboBox(this.ConnectType);
             this.sensorsConfigApp.sensorComPort = (string)this.COMPort.SelectedItem;
             this.sensorsConfigApp.sensorComPortSpeed = Enum02<SerialPortV01.EnumBaudRate>.FromComboBox(this.COMPortSpeed);
 
@@ -124,16 +117,15 @@ namespace SensorsBaseApp
         #region DialogActions
 
         /// <summary>
-        /// Fires whenever the combo selection changes, including while SetValues fills it. The
-        /// choice is written to the settings at once, not only in GetValues. After that, only the
-        /// group box for the chosen connection stays enabled.
+        /// Fires whenever the combo selection changes, including while SetValues fills it. Only the
+        /// group box for the chosen connection stays enabled; GetValues stores the choice.
         /// </summary>
         private void ConnectTypeOnSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            this.sensorsConfigApp.connectType = Enum02<SensorsSetup.EnumConnectType>.FromComboBox(this.ConnectType);
-            this.gbSerialPort.IsEnabled = (this.sensorsConfigApp.connectType == SensorsSetup.EnumConnectType.COM);
-            this.gbUSNFTDI.IsEnabled = (this.sensorsConfigApp.connectType == SensorsSetup.EnumConnectType.USBFTDI);
-            this.gbBlueTooth.IsEnabled = (this.sensorsConfigApp.connectType == SensorsSetup.EnumConnectType.BlueTooth);
+            var connectType = Enum02<SensorsSetup.EnumConnectType>.FromComboBox(this.ConnectType);
+            this.gbSerialPort.IsEnabled = (connectType == SensorsSetup.EnumConnectType.COM);
+            this.gbUSNFTDI.IsEnabled = (connectType == SensorsSetup.EnumConnectType.USBFTDI);
+            this.gbBlueTooth.IsEnabled = (connectType == SensorsSetup.EnumConnectType.BlueTooth);
         }
 
         private void COMPortOnDropDownOpened(object sender, EventArgs eventArgs)

@@ -1,11 +1,6 @@
 // Stand-in for WPF's PresentationFramework, for tests under Mono only: empty shells of the types that the
 // framework's boot and task discovery (FrameworkWIN: FrameworkCommon and its cached lambdas, TaskClassBase) name
-// in fields. No behaviour.
-namespace System.Windows
-{
-    public class Window { }
-}
-
+// in fields (Window and TextBlock: SensorsShells.cs). No behaviour.
 namespace System.Windows.Controls
 {
     public class Button { }
@@ -13,5 +8,4 @@ namespace System.Windows.Controls
     public class Grid { }
     public class RowDefinition { }
     public class StackPanel { }
-    public class TextBlock { }
 }

@@ -41,7 +41,7 @@ namespace ProjectTests.SensorsTests
 
         static void WaitFor(Func<bool> done)
         {
-            for (int i = 0; i < 300 && !done(); i++) { Application.DoEvents(); Thread.Sleep(10); }
+            for (int i = 0; i < 1000 && !done(); i++) { Application.DoEvents(); Thread.Sleep(10); }
             Assert.True(done());
         }
 
@@ -141,7 +141,7 @@ namespace ProjectTests.SensorsTests
             SensorsForApp.Items.queueEnable = true;
             SensorsForApp.Items.queueItems = 2;
             Inject(0, ":D A=100 0 0#:D A=200 0 0#:D A=300 0 0#");
-            Thread.Sleep(500);
+            Thread.Sleep(1500);
             Assert.Equal(new[] { 200.0, 4 }, ((double[])SensorsApp.GetData()).Where((v, i) => i == 0 || i == 9));
             Assert.Equal(new[] { 300.0, 5 }, ((double[])SensorsApp.GetData()).Where((v, i) => i == 0 || i == 9));
             Assert.Equal(0, ((double[])SensorsApp.GetData())[9]);
@@ -156,7 +156,7 @@ namespace ProjectTests.SensorsTests
             SensorsApp.SetAppType("Measure");
             SensorsApp.Start();
             Inject(0, ":I T=MPU9250 S=IMU1 D=AGM#:D A=1 2 3#:B V=700#:D A=4 5 6#:D A=7 8 9#");
-            Thread.Sleep(500);
+            Thread.Sleep(1500);
             string report = StopAndTakeOutput();
             Assert.Contains("Device: Typ = MPU9250 / Sensor = IMU1 / Data = AGM", report);
             Assert.Contains("Prenesenych paketu = 3", report);

@@ -24,7 +24,10 @@ namespace FrameworkClasses.Common
     ViewPort3D = 0x00000008,
 
     // Vlastní control uživatele
-    ControlUser = 0x00000010
+    ControlUser = 0x00000010,
+
+    // older names (WindowsRehabMovement)
+    Simple = Grid, Text = Grid, Item1 = Grid, Viewport3D = ViewPort3D, Canvas3D = ViewPort3D
   }
 
   /// <summary>
@@ -63,6 +66,10 @@ namespace FrameworkClasses.Common
 
     // Třetí
     Third = 0x00000004,
+
+    // older names (WindowsRehabMovement)
+    Item1 = First, One = First, Main1 = First, Number1 = First, number1 = First, number_1 = First, Number2 = First,
+    Item2 = Second, Two = Second, Main2 = Second, number2 = Second,
   }
 
   /// <summary>
@@ -89,7 +96,11 @@ namespace FrameworkClasses.Common
     VisibleOff,
 
     // Popřípadě se pro akutní button perná pudle glby že je první a že je v RadioButSelectu Vybrán dá ten select
-    SelectFirst
+    SelectFirst,
+
+    // older names (WindowsRehabMovement)
+    Press = SelectFirst, Run = SelectFirst, Pushed = SelectFirst, Active_Inactive = SelectFirst, Down = SelectFirst, InvisibleEnable = SelectFirst, TextsChange = SelectFirst,
+    Plain = Normal, Standart = Normal, Inactive_Active = Normal, Enable = Normal
   }
 
 

@@ -387,6 +387,9 @@ namespace FrameworkClasses.Common
             AppTasksSetup,
 
             NoneOrBasic,
+
+            // the data root (WindowsRehabMovement)
+            ApplicationData,
         }
 
         //----------------------------------------
@@ -428,7 +431,10 @@ namespace FrameworkClasses.Common
             MiddleDown,
             MiddleUp,
             Move,
-            Wheel
+            Wheel,
+
+            // older names (WindowsRehabMovement)
+            MouseDown = LeftDown, MouseMove = Move, MouseUp = LeftUp, Enter = None, IncY = None
         }
 
         //----------------------------------------

@@ -21,7 +21,11 @@ namespace FrameworkClasses.TaskBase
     Desc,
     Author,
     Created,
-    Version
+    Version,
+    // older names (WindowsRehabMovement)
+    TaskInternalName = Name, InternalName = Name, EnumTaskInternalName = Name, TaskName = Name,
+    CreateDate = Created, Date = Created, DateCreate = Created, DateCreator = Created, EnumTaskCreationDate = Created, TaskDate = Created,
+    TaskVersion = Version, VersionTask = Version, EnumTaskVersion = Version, DateFinisher = Version
   }
 
   /// <summary>

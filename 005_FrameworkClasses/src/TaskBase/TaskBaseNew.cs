@@ -63,6 +63,9 @@ namespace FrameworkClasses.TaskBase
             IntData,
 
             ExtReturn,
+
+            // older names (WindowsRehabMovement)
+            TaskNew = IntNew, BTNNew = IntNew, NEW = IntNew, BTNStart = UsrStart, Start = IntStart, START = IntStart, RESUME = IntStart,
         }
 
 
@@ -102,6 +105,10 @@ namespace FrameworkClasses.TaskBase
             /// e.g. ToNext | OK gives 0x00010003.
             /// </summary>
             OK = 0x00010000,
+
+            // older names (WindowsRehabMovement)
+            DONE = OK, Done = OK, Change = OK, AllowStart = OK, ModuleRunning = OK, Init = OK, ok_end = OK,
+            Nothing = None, MenuButtonsPrevVisible = None,
         }
 
 
@@ -150,7 +157,10 @@ namespace FrameworkClasses.TaskBase
             State = 0x01,
             Level = 0x02,
             Score = 0x04,
-            Time = 0x08
+            Time = 0x08,
+
+            // older names (WindowsRehabMovement)
+            LevelMinusPlus = Level, Timer = Time, DistStart = None, Control = None, Values = None
         }
 
 

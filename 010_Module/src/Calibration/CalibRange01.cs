@@ -1,9 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using EvtaDor.Math.Angular;
 
-using SensorsBaseApp.SensorsForApp.Setup;
+using static SensorsBaseApp.SensorsForApp;
 
 using WindowsRehabMovement.Data;
 

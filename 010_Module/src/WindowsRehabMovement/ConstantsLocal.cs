@@ -1,7 +1,6 @@
 using System;
 
 using EvtaDor.Setup;
-using EvtaDor.Xml.XmlSerialization;
 using EvtaDor.DirsAndFiles;
 
 namespace WindowsRehabMovement

@@ -3,13 +3,12 @@ using System;
 using SensorsBaseApp;
 using SensorsBaseApp.Commun;
 using SensorsBaseApp.Data;
+using static SensorsBaseApp.SensorsForApp;
 
 using System.Windows;
 using Framework = FrameworkClasses;
 using System.Diagnostics;
-using FrameworkClasses.Controllers;
 using FrameworkClasses.TaskBase;
-using FrameworkClasses.Controllers.Local;
 using WindowsRehabMovement.Data;
 
 namespace WindowsRehabMovement
@@ -27,8 +26,6 @@ namespace WindowsRehabMovement
 			new SensorsCommunBase<DataMovement>();
 		protected DataMovement moveData = new DataMovement();
 
-		ButtonEvent buttonEvent = new ButtonEvent();
-
 		protected bool calibRangeFomTaskYes = false;
 		protected double calibZeroPitch = 0;
 		protected double calibZeroRoll = 0;
@@ -42,6 +39,8 @@ namespace WindowsRehabMovement
 			sensorsCommun.OnInfoFromDevice += OnInfoFromDevice;
 			sensorsCommun.OnDataFromDevice += OnDataFromDevice;
 			sensorsCommun.OnButtonFromDevice += OnButtonFromDevice;
+			// one sensor streams by itself; a task that polls sets its own
+			sensorsCommun.ReceiveOnly = true;
 		}
 		#endregion
 
@@ -77,7 +76,7 @@ namespace WindowsRehabMovement
 
 		private void OnButtonFromDevice(DataButtons dataButtons)
 		{
-			buttonEvent.Reset();
+			ButtonEvent buttonEvent = new ButtonEvent();
 			buttonEvent.address = dataButtons.address;
 			buttonEvent.ident = dataButtons.ident;
 			buttonEvent.timeActive = dataButtons.timeActive;
@@ -93,8 +92,7 @@ namespace WindowsRehabMovement
 				buttonEvent.cmdType = SensorsDataConsts.EnumCommandType.TaskLogic2;
 			}
 			// Device callbacks arrive off the UI thread, so the command is posted to the WPF
-			// dispatcher; the queued delegate reads the shared buttonEvent field when it runs, not
-			// a copy taken at post time.
+			// dispatcher, each press with its own event.
 			Application.Current.Dispatcher
 				.BeginInvoke((Action)delegate
 				{
@@ -187,6 +185,12 @@ namespace WindowsRehabMovement
 			OnDataMove01 = 2,
 			OnCmd = 4,
 			CalibYes = 8,
+			AccelMagn = 0x10, ActivateRollCalib = 0x20, ActivateYawCalib = 0x40, ConfiguredSensor2D = 0x80,
+			ConfiguredSensor3D = 0x100, DataInfoTask = 0x200, DeactivatePitchCalib = 0x400, GetData1 = 0x800,
+			GetData2 = 0x1000, MovePitch = 0x2000, MoveRollAngle = 0x4000, MoveZAcceler = 0x8000,
+			ProvideDataToTask = 0x10000, SensorAccelBad = 0x20000, SensorAccelConnected = 0x40000,
+			SensorAccelDataMove = 0x80000, SetResolution1 = 0x100000, SetResolution2 = 0x200000, Settings = 0x400000,
+			Xxx2001 = 0x800000, rotationAndAccelerationTask64 = 0x1000000,
 		};
 		#endregion
 	}

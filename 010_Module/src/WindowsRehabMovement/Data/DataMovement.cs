@@ -2,9 +2,8 @@ using System;
 
 
 using SensorsBaseApp.Data;
-using SensorsBaseApp.SensorsForApp.Setup;
+using static SensorsBaseApp.SensorsForApp;
 
-using EvtaDor.Math.Angular;
 
 namespace WindowsRehabMovement.Data
 {
@@ -14,9 +13,9 @@ namespace WindowsRehabMovement.Data
     /// </summary>
     public class DataMovement : DataAccelGyroMag
     {
-        private EvtaDor.Math.Everage evarageAx = new EvtaDor.Math.Everage(EvtaDor.Math.Everage.EnumEverageType.None, 10);
-        private EvtaDor.Math.Everage evarageAy = new EvtaDor.Math.Everage(EvtaDor.Math.Everage.EnumEverageType.None, 10);
-        private EvtaDor.Math.Everage evarageAz = new EvtaDor.Math.Everage(EvtaDor.Math.Everage.EnumEverageType.None, 10);
+        private EvtaDor.Math.Everage evarageAx = new EvtaDor.Math.Everage(EvtaDor.Math.EnumEverageType.None, 10);
+        private EvtaDor.Math.Everage evarageAy = new EvtaDor.Math.Everage(EvtaDor.Math.EnumEverageType.None, 10);
+        private EvtaDor.Math.Everage evarageAz = new EvtaDor.Math.Everage(EvtaDor.Math.EnumEverageType.None, 10);
 
         public double outAx = 0;
         public double outAy = 0;
@@ -55,7 +54,7 @@ namespace WindowsRehabMovement.Data
         public void Everage()
         {
             // With no averaging the raw sample passes through and the averagers are not fed.
-            if (Items.everageType == EvtaDor.Math.Everage.EnumEverageType.None)
+            if (Items.everageType == EvtaDor.Math.EnumEverageType.None)
             {
                 outAx = Ax;
                 outAy = Ay;

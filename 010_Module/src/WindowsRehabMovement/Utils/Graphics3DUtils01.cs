@@ -9,7 +9,7 @@ namespace WindowsRehabMovement.Utils
     /// Static helpers that build WPF 3D meshes, boxes, balls and tube segments and wrap them with
     /// transforms.
     /// </summary>
-    public class Graphics3DUtils01
+    public static class Graphics3DUtils01
     {
         /// <summary>
         /// Replaces any existing transform on the visual; transforms apply in the order given, so
@@ -39,7 +39,7 @@ namespace WindowsRehabMovement.Utils
         /// Mutates the passed group: the light is added as a child and the transform is set on the
         /// group itself, not on the returned visual.
         /// </summary>
-        public static ModelVisual3D ToVisual3D(Model3DGroup model3DGroup, Light lignt, params Transform3D[] transforms)
+        public static ModelVisual3D ToVisual3D(this Model3DGroup model3DGroup, Light lignt, params Transform3D[] transforms)
         {
             if (lignt != null)
                 model3DGroup.Children.Add(lignt);
@@ -121,7 +121,7 @@ namespace WindowsRehabMovement.Utils
                 mesh.TextureCoordinates.Add(new System.Windows.Point(1.0, 1.0));
 
                 var image = new ImageBrush();
-                image.ImageSource = new BitmapImage(new Uri(textFileName, UriKind.Relative));
+                image.ImageSource = new BitmapImage(new Uri(textFileName, UriKind.RelativeOrAbsolute));
 
                 var meshMaterial = new DiffuseMaterial(image);
 
@@ -346,7 +346,7 @@ namespace WindowsRehabMovement.Utils
             if (string.IsNullOrWhiteSpace(filePathName))
                 material = new DiffuseMaterial() { Brush = new SolidColorBrush() { Color = color } };
             else
-                material = new DiffuseMaterial() { Brush = new ImageBrush() { ImageSource = new BitmapImage(new Uri(filePathName, UriKind.Relative)) } };
+                material = new DiffuseMaterial() { Brush = new ImageBrush() { ImageSource = new BitmapImage(new Uri(filePathName, UriKind.RelativeOrAbsolute)) } };
             
 
             GeometryModel3D t = new GeometryModel3D(meshOut, material);

@@ -5,19 +5,15 @@ using System.Windows.Media.Animation;
 using System.Xml.Serialization;
 using System.Windows.Threading;
 
-using EvtaDor.SetupParams;
 using EvtaDor.Graphics;
-using EvtaDor.Serialization;
 using EvtaDor.Others;
 
 using Module.Tasks.TaskCviceni;
 
 using FrameworkClasses.Common;
 using FrameworkClasses.TaskBase;
-using FrameworkClasses.DataSensors;
 using FrameworkClasses.ModuleBase;
 
-using UniversalStorageDataWIN;
 
 namespace Module.Tasks.TaskCviceni
 {

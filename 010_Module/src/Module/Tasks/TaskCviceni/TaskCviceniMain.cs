@@ -5,7 +5,6 @@ using System.Windows;
 using FrameworkClasses;
 using FrameworkClasses.Common;
 using FrameworkClasses.ModuleBase;
-using FrameworkClasses.ModuleLoader;
 using FrameworkClasses.TaskBase;
 using SensorsBaseApp.Data;
 using System.Collections.Concurrent;

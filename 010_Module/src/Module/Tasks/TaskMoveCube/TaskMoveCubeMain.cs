@@ -11,18 +11,14 @@ namespace Module.Tasks.TaskMoveCube
 	using System.Windows.Media.Imaging;
 	using System.Windows.Shapes;
 	using FrameworkClasses.Common;
-	using FrameworkClasses.Logging;
-	using FrameworkClasses.Setup;
 	using FrameworkClasses.TaskBase;
 	using FrameworkClasses.ModuleBase;
 
-	using LibSensorsBase;
 
-	using Common;
 
 	using WindowsRehabMovement;
 	using SensorsBaseApp;
-	using FrameworkClasses.TaskBase.TaskConstants;
+	using static FrameworkClasses.TaskBase.TaskConstants;
 	using EvtaDor.Collections;
 	using System.IO;
 	using System.Windows.Media.Imaging;

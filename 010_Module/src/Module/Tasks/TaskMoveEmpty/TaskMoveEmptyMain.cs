@@ -6,18 +6,13 @@ namespace Module.Tasks.TaskMoveEmpty
 	using System.Windows.Ink;
 	using System.Windows.Media.Effects;
 	using FrameworkClasses.Common;
-	using FrameworkClasses.Logging;
-	using FrameworkClasses.Setup;
 	using FrameworkClasses.TaskBase;
 	using FrameworkClasses.ModuleBase;
 
-	using LibSensorsBase;
 
-	using Common;
 
 	using WindowsRehabMovement;
 	using SensorsBaseApp;
-	using FrameworkClasses.TaskBase.TaskConstants;
 
 	public class TaskMoveEmptyMain : TaskMoveClassBase<TaskSetupBase, TaskParamsBase>
 	{

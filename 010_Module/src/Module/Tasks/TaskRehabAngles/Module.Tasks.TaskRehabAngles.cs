@@ -8,7 +8,7 @@ using System.Windows.Threading;
 using System.Windows.Media;
 using WindowsRehabMovement;
 using FrameworkClasses.Common;
-using FrameworkClasses.TaskBase.TaskConstants;
+using static FrameworkClasses.TaskBase.TaskConstants;
 using FrameworkClasses.TaskBase;
 using SensorsBaseApp.Commun;
 using SensorsBaseApp;
@@ -89,7 +89,7 @@ namespace Module.Tasks.TaskRehabAngles
 			this.iFramework.ControlButtonsState(EnumControlButtonState.InvisibleEnable, buttonDirY, buttonDirY);
 
 			// set actions for supported sensors
-			TaskAction(EnumTaskAction.CalibZero);
+			CalibZeroFromTask();
 
 			this.sensorsCommun.CommunType =
 				SensorsBaseApp.Commun.SensorsCommunConsts.EnumCommunType.FullData;

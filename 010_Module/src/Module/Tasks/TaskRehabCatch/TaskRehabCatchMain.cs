@@ -13,19 +13,15 @@ using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using System.Media;
 
-using EvtaDor.SetupParams;
 using EvtaDor.Graphics;
-using EvtaDor.Serialization;
 using EvtaDor.Others;
 
 using Module.Tasks.TaskRehabCatch;
 
 using FrameworkClasses.Common;
 using FrameworkClasses.TaskBase;
-using FrameworkClasses.DataSensors;
 using FrameworkClasses.ModuleBase;
 
-using UniversalStorageDataWIN;
 using WindowsRehabMovement;
 
 

@@ -1,7 +1,7 @@
 using FrameworkClasses.Common;
 using FrameworkClasses.ModuleBase;
 using FrameworkClasses.TaskBase;
-using SensorsBaseApp.Commun.SensorsDataConsts;
+using static SensorsBaseApp.Commun.SensorsDataConsts;
 using System;
 using System.IO;
 using System.Windows;

@@ -5,7 +5,6 @@ using System.Windows.Media.Media3D;
 using System.Windows.Threading;
 using WindowsRehabMovement;
 using FrameworkClasses.Common;
-using FrameworkClasses.TaskBase.TaskConstants;
 using FrameworkClasses.TaskBase;
 using SensorsBaseApp.Commun;
 

@@ -163,7 +163,7 @@ namespace Module.Tasks.TaskRehabDesk
 
             InfoItemsDefault = TaskConstants.EnumInfoItemDefault.Score | TaskConstants.EnumInfoItemDefault.Level;
 
-            InfoItemsAdd(infoGroup: 1, infoItem: new InfoItemBase[]
+            InfoItemsAdd(1, new InfoItemBase[]
             {
                 hodnotaPitch,
                 hodnotaRoll,

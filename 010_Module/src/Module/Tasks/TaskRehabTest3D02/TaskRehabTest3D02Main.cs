@@ -9,7 +9,8 @@ using FrameworkClasses.ModuleBase;
 using System.Windows.Media.Media3D;
 using System.Windows.Media;
 
-using UtilsDeskTopVS2010;
+using Utils;
+using WindowsRehabMovement;
 using System.Xaml;
 using WindowsRehabMovement.Utils;
 using System.IO;

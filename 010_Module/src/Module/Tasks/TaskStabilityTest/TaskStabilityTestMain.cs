@@ -11,12 +11,8 @@ namespace Module.Tasks.TaskStabilityTest
 
 	using FrameworkClasses;
 	using FrameworkClasses.Common;
-	using FrameworkClasses.Language;
 	using FrameworkClasses.ModuleBase;
-	using FrameworkClasses.Platform;
-	using FrameworkClasses.Sensors;
 	using FrameworkClasses.TaskBase;
-	using FrameworkClasses.Universal;
 
 	using WindowsRehabMovement;
 

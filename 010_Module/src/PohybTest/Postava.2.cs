@@ -451,12 +451,13 @@ namespace PohybTest
 			timerPredcvivovani.Tick += TimerPredcvivovaniOnTick;
 		}
 		/// <summary>
-		/// Rebuilds the state for every part from PredcvicList and restarts the clock. PredcvicList
-		/// has to be set and contain the Repeat flag. Each item name has to match an EnumTransXYZ
-		/// value, or Enum.Parse throws.
+		/// Rebuilds the state for every part from PredcvicList and restarts the clock; without a
+		/// PredcvicList (a recording that did not load) nothing plays. PredcvicList has to contain
+		/// the Repeat flag. Each item name has to match an EnumTransXYZ value, or Enum.Parse throws.
 		/// </summary>
 		public static void Start()
 		{
+			if (PredcvicList == null) return;
 			predcvicPartsWorks.Clear();
 			predcvicOpakovat = false;
 

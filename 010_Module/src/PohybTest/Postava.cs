@@ -80,11 +80,13 @@ namespace PohybTest
 
         
         /// <summary>
-        /// Requires viewport3D and stackpanel to be set before the call. It must run only once,
-        /// because dataCallib.Add and select.Add throw on keys that already exist.
+        /// Requires viewport3D and stackpanel to be set before the call. The check boxes and the
+        /// calibration of a task opened before are dropped first.
         /// </summary>
         public static void CreatePostavy()
         {
+            select.Clear();
+            dataCallib.Clear();
             viewport3D.Camera = camera;
             panakVzor = new Clovek(Colors.Red, Colors.LightPink, "vzor");
             panakVzor.Panak.Transform = TransformGlobalVzor;

@@ -1118,7 +1118,7 @@ namespace Module.Tasks.TaskCviceni
         {
             string[] files = await iFramework.ServerAppDataFiles.GetFileNames(GetlPathFilesData(EnumIniDirCopy.SpecForModule), "Cviceni*.xml");
             cvicNames.Clear();
-            foreach (string file in files)
+            foreach (string file in files ?? new string[0])
             {
                 // Substring(7) cuts off the "Cviceni" prefix that the search pattern requires, so
                 // "CviceniSkok.xml" lists as "Skok".

@@ -45,7 +45,7 @@ namespace Module.Tasks.TaskMoveCube
 				new CubeTaskItem() { Ident = "1", Text = "Zelená", Sound = "Zelena.wma", Target = CubeTaskItem.EnumAseUp.PlusX, Color = Colors.Green, Picture = "Tvary-Zelena-Ctverec.png" },
 				new CubeTaskItem() { Ident = "2", Text = "Modrá", Sound = "Modra.wma", Target = CubeTaskItem.EnumAseUp.MinusX, Color = Colors.Blue, Picture = "Tvary-Modra-Kriz.png" },
 				new CubeTaskItem() { Ident = "3", Text = "Žlutá", Sound = "Zluta.wma", Target = CubeTaskItem.EnumAseUp.PlusY, Color = Colors.Yellow, Picture = "Tvary-Zluta-Hvezda.png" },
-				new CubeTaskItem() { Ident = "4", Text = "Hnědá", Sound = "Bila.wma", Target = CubeTaskItem.EnumAseUp.MinusY, Color = Colors.Brown, Picture = "Tvary-Hneda-Trojuhelnik.png" },
+				new CubeTaskItem() { Ident = "4", Text = "Hnědá", Sound = "Hneda.wma", Target = CubeTaskItem.EnumAseUp.MinusY, Color = Colors.Brown, Picture = "Tvary-Hneda-Trojuhelnik.png" },
 				new CubeTaskItem() { Ident = "5", Text = "Červená", Sound = "Cervena.wma", Target = CubeTaskItem.EnumAseUp.PlusZ, Color = Colors.Red, Picture = "Tvary-Cervena-Srdce.png" },
 				new CubeTaskItem() { Ident = "6", Text = "Černá", Sound = "Cerna.wma", Target = CubeTaskItem.EnumAseUp.MinusZ, Color = Colors.Black, Picture = "Tvary-Cerna-Kruh.png" },
 			}
@@ -110,14 +110,13 @@ namespace Module.Tasks.TaskMoveCube
 
 		protected override EnumTaskOnReturn TaskOnNew(EnumTaskAction action)
 		{
-			// A new TextBlock and Viewbox are made on every call, so the Contains check never
-			// matches and each call adds another Viewbox to the grid.
-			textBlock = new TextBlock() { Text = "---", Margin = new Thickness(5), FontWeight=FontWeights.Bold};
-			var vb = new Viewbox() { Child = textBlock};
-			if (!taskGUIItems[EnumNumber.Item1].grid.Children.Contains(vb))
+			// The word is created once; every New shows "---" until the next item is picked.
+			if (textBlock == null)
 			{
-				taskGUIItems[EnumNumber.Item1].grid.Children.Add(vb);
+				textBlock = new TextBlock() { Margin = new Thickness(5), FontWeight = FontWeights.Bold };
+				taskGUIItems[EnumNumber.Item1].grid.Children.Add(new Viewbox() { Child = textBlock });
 			}
+			textBlock.Text = "---";
 			if (!taskGUIItems[EnumNumber.Item1].grid.Children.Contains(mediaElement))
 			{
 				taskGUIItems[EnumNumber.Item1].grid.Children.Add(mediaElement);
@@ -128,7 +127,13 @@ namespace Module.Tasks.TaskMoveCube
 			}
 
 
-			return EnumTaskOnReturn.DONE;
+			// New goes on to Start, and Start to Next, which shows the item.
+			return EnumTaskOnReturn.DONE | EnumTaskOnReturn.ToStart;
+		}
+
+		protected override EnumTaskOnReturn TaskOnStart(EnumTaskAction action)
+		{
+			return EnumTaskOnReturn.OK | EnumTaskOnReturn.ToNext;
 		}
 
 		protected override EnumTaskOnReturn TaskOnNext(EnumTaskAction action)

@@ -72,6 +72,9 @@ namespace Module.Tasks.TaskRehabAngles
 			InfoItemsAdd(1, hodnotaX, hodnotaY);
 
 			ControlButtonsSet(EnumNumber.Second, buttonDirX, buttonDirY, "XXXXX", "CalibZero", "XXXXX", "Back");
+			// the dial canvas (in place of the base canvas)
+			taskGUIItems.Remove(EnumNumber.First);
+			taskGUIItems[EnumNumber.Second] = new TaskGUIItem() { number = EnumNumber.Second, guiItem = EnumGUIItem.Canvas };
 
 			// Pitch and roll drive the two arrows; this flag set chooses which sensor movements
 			// the framework reports to this task.
@@ -98,6 +101,8 @@ namespace Module.Tasks.TaskRehabAngles
 
 
 			base.TaskOnInit();
+			// no Start button: the dial is drawn right away
+			TaskAction(EnumTaskAction.IntNew);
 		}
 
 		protected override void TaskOnClose()
@@ -126,8 +131,7 @@ namespace Module.Tasks.TaskRehabAngles
 				case "CalibZero":
 					CalibZeroFromTask();
 					break;
-				// Toggles the X axis. The button is shown when the axis is off and hidden when it
-				// is on, so it offers only the way to bring the axis back.
+				// Toggles the X axis. The button is marked while the axis is shown.
 				case buttonDirX:
 					if (dirs.HasFlag(EnumDirs.DirX))
 					{

@@ -178,7 +178,7 @@ namespace Module.Tasks.TaskRehabCatch
             // Level shrinks the catcher: for a canvas height of 500 and level 2, 500*0.4*0.8 gives
             // a width of 160 and a height of 120. A level of 10 or more gives zero or negative
             // sizes.
-            double newIntendedHeight = taskGUIItems[EnumNumber.Number1].canvas.ActualHeight * sizeOfA * (1.0 - infoItemLevel.Value / 10);
+            double newIntendedHeight = taskGUIItems[EnumNumber.Number1].canvas.ActualHeight * sizeOfA * (1.0 - infoItemLevel.Value / 10.0);
             userImage = new Image()
             {
                 Source = new BitmapImage(new Uri(dataPossible[IdentFileUser], UriKind.Absolute)),
@@ -232,7 +232,7 @@ namespace Module.Tasks.TaskRehabCatch
         {
             // Level shrinks the falling pictures the same way as the catcher, starting from 20% of
             // canvas height.
-            double newIntendedHeight = taskGUIItems[EnumNumber.Number1].canvas.ActualHeight * sizeOfB * (1.0 - infoItemLevel.Value / 10);
+            double newIntendedHeight = taskGUIItems[EnumNumber.Number1].canvas.ActualHeight * sizeOfB * (1.0 - infoItemLevel.Value / 10.0);
 
             FallingThing fallingThing = new FallingThing()
             {

@@ -100,6 +100,7 @@ namespace Module.Tasks.TaskRehabCup
       InfoItemsAdd(1, hodnotaPitch, hodnotaRoll, angleLimit, angleMax);
 
       ControlButtonsSet(EnumNumber.number_1, "Start", "Stop", "CalibZero", "Back");
+      ControlButtonsSet(EnumNumber.Second, buttonAngleLimitMinus, buttonAngleLimitPlus, "XXXXX", buttonAngleMaxMinus, buttonAngleMaxPlus);
 
       taskGUIItems[EnumNumber.number_1] = new TaskGUIItem { number = EnumNumber.number_1, guiItem = EnumGUIItem.Viewport3D };
       // Stop before Play rewinds the clip, so each tick starts the beep from the beginning.
@@ -117,7 +118,7 @@ namespace Module.Tasks.TaskRehabCup
         TaskGridGlobal.Children.Add(mediaElement);
 
       base.TaskOnInit();
-
+      CreateCup();
     }
 
     //======================================================================================================================

@@ -661,7 +661,7 @@ namespace Module.Tasks.TaskRehabDesk
                         // picks a random item in the list
                         Point p = listPoints[random.Next(listPoints.Count - 1)];
                         // picks a random direction
-                        int decision = random.Next(0, 3);
+                        int decision = random.Next(0, 4);
 
                         // it will stop when the first case it encounters is a wall
                         do

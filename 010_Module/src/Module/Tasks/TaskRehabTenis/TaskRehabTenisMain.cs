@@ -316,9 +316,8 @@ namespace Module.Tasks.TaskRehabTenis
             ball.Width = ball.Height = 20 + 0.1 * taskGUIItems[EnumNumber.number1].canvas.Height / infoItemLevel.Value;
             taskGUIItems[EnumNumber.number1].canvas.Children.Add(ball);
 
-            // Passes half the canvas width as a position in -1..1, which UserMove then clamps to
-            // the right margin.
-            UserMove((int)(taskGUIItems[EnumNumber.number1].canvas.ActualWidth / 2));
+            // The paddle starts in the middle (position 0 of -1..1).
+            UserMove(0);
 
             dir = EnumDir.Center;
             Moving();

@@ -100,6 +100,8 @@ namespace Module.Tasks.TaskRehabTest3D01
       base.TaskOnInit();
       // While this task runs, the timer runs at 200; closing sets it to 300.
       TimerSpeed(200);
+      // no Start button: the view is built right away
+      TaskAction(EnumTaskAction.IntNew);
     }
 
     //====================================================================================================

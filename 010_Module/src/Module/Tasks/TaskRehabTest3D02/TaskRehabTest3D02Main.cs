@@ -107,7 +107,7 @@ namespace Module.Tasks.TaskRehabTest3D02
 
             ControlButtonsSet(EnumNumber.Number1
                 , "XXXXX", buttonStrackYes, "XXXXX", "Back");
-            ControlButtonsSet(EnumNumber.Number2
+            ControlButtonsSet(EnumNumber.Second
                 , buttonShowDefault,"XXXXX",buttonShowZoomIn,buttonShowZoomOut,"XXXXX",
                   buttonShowUp, buttonShowDown, "XXXXX", buttonShowLeft, buttonShowRight);
 
@@ -126,6 +126,8 @@ namespace Module.Tasks.TaskRehabTest3D02
             TimerSpeed(200);
 
             base.TaskOnInit();
+            // no Start button: the view is built right away
+            TaskAction(TaskConstants.EnumTaskAction.IntNew);
         }
 
         protected override void TaskOnClose()
@@ -216,7 +218,8 @@ namespace Module.Tasks.TaskRehabTest3D02
         protected override TaskConstants.EnumTaskOnReturn TaskOnNew(TaskConstants.EnumTaskAction action)
         {
             // The scene is built before Init is returned, so the points and transforms exist when
-            // data starts arriving.
+            // data starts arriving; the camera starts at the default view.
+            camera.MoveByButtons(Graphics3DCamera.EnumCameraMoveButtons.None);
             CreateWorld();
             return TaskConstants.EnumTaskOnReturn.Init;
         }

@@ -96,11 +96,12 @@ namespace Module.Tasks.TaskRotateTest
 			InfoItemsAdd(0, otoceni);
 
 			ControlButtonsSet(EnumNumber.Number2, FrameworkConstants.ControlButtonsDefault);
+			ControlButtonsSet(EnumNumber.Second, buttonAMinus, buttonAPlus);
 
 			taskGUIItems[EnumNumber.Number2] = new TaskGUIItem()
 			{
 				number = EnumNumber.Number2
-				, guiItem = EnumGUIItem.Canvas
+				, guiItem = EnumGUIItem.Grid
 			};
 
 			SensorsActions = EnumSensorsAction.ConfiguredSensor3D | EnumSensorsAction.ConfiguredSensor2D;
@@ -109,6 +110,7 @@ namespace Module.Tasks.TaskRotateTest
 		protected override void TaskOnInit()
 		{
 			TimerSpeed(100);
+			GraphicsInit();
 
 			base.TaskOnInit();
 		}

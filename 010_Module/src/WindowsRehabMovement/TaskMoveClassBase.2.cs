@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Threading;
 
 using SensorsBaseApp.Data;
 
@@ -29,7 +30,7 @@ namespace WindowsRehabMovement
 			moveData.Angles();
 			moveData.RabgePozNegOne();
 			// the task's timer belongs to the UI thread that created the task
-			timer.Dispatcher.BeginInvoke((Action)DataSimpleProcess);
+			timer.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)DataSimpleProcess);
 		}
 		#endregion
 

@@ -38,6 +38,7 @@ namespace UniversalStorageV3
             VisitMany = 262144,
             MeasureMany = 524288,
             DeviceMany = 1048576,
+            DeviceMultiple = DeviceMany,
             DataSetMany = 2097152,
 
             DataListMany = 4194304,

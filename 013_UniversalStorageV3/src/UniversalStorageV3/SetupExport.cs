@@ -8,7 +8,6 @@ using UniversalDataV3.ValuesInfos;
 using UniversalDataV3.InfGroups;
 using UniversalDataV3.Items;
 using EvtaDor.DirsAndFiles;
-using EvtaDor.Logs;
 
 namespace UniversalStorageV3
 {

@@ -1,7 +1,6 @@
 using System.Xml.Serialization;
 
 using EvtaDor.DirsAndFiles;
-using EvtaDor.Logs;
 
 namespace UniversalStorageV3
 {

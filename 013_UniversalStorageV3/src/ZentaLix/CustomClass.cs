@@ -4,7 +4,6 @@ using System.ComponentModel;
 
 using UniversalDataV3.Values;
 using UniversalDataV3.Constants;
-using UniversalDataV3.Dicts;
 
 using System.Windows.Forms;  //v fomu Dialogs
 using EvtaDor.DialogsWPF;

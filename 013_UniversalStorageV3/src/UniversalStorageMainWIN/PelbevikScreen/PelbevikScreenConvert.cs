@@ -77,7 +77,11 @@ namespace UniversalStorageMainWIN.PelbevikScreen
 
             // Both roots use the same subfolder name under the chosen paths; the old root is read
             // with the V2 XML reader and the new one with the V3 writer.
+#if UNIVERSALXMLV2 // until issue 7 brings UniversalXmlV2's nodes into the build
             DataNodeBase dataNodeRootOld = new UniversalXmlV2.Node.DataNodeXmlRoot(Path.Combine(dialog.SelectedPath, "UniversalStotage"));
+#else
+            DataNodeBase dataNodeRootOld = null;
+#endif
             DataNodeBase dataNodeRootNew = new UniversalXmlV3.Node.DataNodeXmlRoot(Path.Combine(dialog2.SelectedPath, "UniversalStotage"));
 
             // ************************** PelbevikScreen *****************************
@@ -259,9 +263,9 @@ namespace UniversalStorageMainWIN.PelbevikScreen
         {
             // Tady najistotu projdeme všechny uzly a najdeme konec measures. "Measure" element je vždy poslední.
             DataNodeBase dataNodeSaveTo = dataNodePatient;
-            // Follows the first child at each level until reaching a VALUE-type node; the loop
+            // Follows the first child at each level until reaching the Measure node; the loop
             // assumes every node on the way has at least one child.
-            while (dataNodeSaveTo.Value.DataType != DataValueBase.EnumType.VALUE)
+            while (dataNodeSaveTo.Type != DataNodeBase.EnumType.Measure)
             {
                 dataNodeSaveTo = dataNodeSaveTo.GetChildren()[0]; 
             }

@@ -4,29 +4,23 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Xml.Serialization;
-using UniversalStorageV3.Muj;
 using UniversalStorageV3.Viewer;
 using UniversalDataV3.Node;
 using System.IO;
 using UniversalStorageV3.Graphs;
 using UniversalDataV3;
 using UniversalStorageV3.ExportImport;
-using EvtaDor.GlobalObjectProperties;
 using EvtaDor.DialogsWPF;
 using System.Windows.Media;
 using EvtaDor.DirsAndFiles;
-using EvtaDor.BackUp;
 using System.Windows;
 using EvtaDor.Setup;
 using EvtaDor.Dialogs;
-using EvtaDor.Zippers;
 using System.Windows.Forms;
 using MessageBox = System.Windows.MessageBox;
-using EvtaDor.BackUpPeriodic;
 using EvtaDor.Xml;
-using UniversalStorageV3.Muj2;
+using EvtaDor.Navigate;
 using UniversalDataV3.ValuesInfos;
-using UniversalDataV3.Plugin;
 using UniversalDataV3.NodeLoadSaveUpdate;
 using UniversalDataV3.NodeMemory;
 using UniversalDataV3.InfGroups;
@@ -72,6 +66,11 @@ namespace UniversalStorageV3.Main
         MainWindow.EnumLockItem lockItems = MainWindow.EnumLockItem.MainLocation | MainWindow.EnumLockItem.XmlMainNodeType;
         public MainWindow.EnumLockItem LockItems { set { lockItems = value; } }
         public string TotalPath { get; set; }
+        /// <summary>
+        /// Base of the profiles, the last-used profile and the default data: TotalPath when set,
+        /// otherwise SetupDirBase.
+        /// </summary>
+        string SetupDir { get { return string.IsNullOrWhiteSpace(TotalPath) ? Constants.SetupDirBase : TotalPath; } }
         public string ProfileName
             {
             get { return profileName; }
@@ -82,14 +81,9 @@ namespace UniversalStorageV3.Main
                 // profile.
                 profileName = CheckProfileName(value);
                 // nastavime setup
-                string profileDir = TotalPath;
-                if (string.IsNullOrWhiteSpace(profileDir))
-                    {
-                    profileDir = Constants.SetupDirBase;
-                    }
                 // Setup files go under <TotalPath or SetupDirBase>/Profiles/<profile>. Both setup
                 // wrappers share this one path and differ only by FileName.
-                string newProfilePath = Path.Combine(profileDir, "Profiles", profileName);
+                string newProfilePath = Path.Combine(SetupDir, "Profiles", profileName);
                 setupGlobal.FilePath = setupExportImport.FilePath = newProfilePath;
                 // Both setups must be loaded before the branch below, because the database
                 // directory, sub-dir flag and version all come from setupGlobal.
@@ -104,29 +98,44 @@ namespace UniversalStorageV3.Main
                     }
                 else
                     {
-                    // Directory priority: xmlDatabaseDir from the setup when it is not blank,
-                    // otherwise SetupDirBase/DefaultDB. The fixed sub-folder is appended to either
-                    // when xmlDefaultSubDir is set.
-                    string directory = Path.Combine(Constants.SetupDirBase, "DefaultDB");
-                    if (!string.IsNullOrWhiteSpace(setupGlobal.Items.xmlDatabaseDir))
-                        {
-                        directory = setupGlobal.Items.xmlDatabaseDir;
-                        }
-                    if (setupGlobal.Items.xmlDefaultSubDir)
-                        {
-                        directory = Path.Combine(directory, "UniversalStotage");
-                        }
-
+                    string directory = DataDirectory;
                     switch (setupGlobal.Items.version)
                         {
+#if UNIVERSALXMLV2 // until issue 7 brings UniversalXmlV2's nodes into the build
                         case Constants.EnumStorageVersion.Version2: dataNodeRoot = new UniversalXmlV2.Node.DataNodeXmlRoot(directory); break;
+#endif
                         case Constants.EnumStorageVersion.Version3: dataNodeRoot = new UniversalXmlV3.Node.DataNodeXmlRoot(directory); break;
                         }
                     profileName2dataNodeRoot.Add(profileName, dataNodeRoot);
                     }
+                // Viewers already created show and save into the new profile's data.
+                if (viewerDetails != null) viewerDetails.DataNodeRoot = dataNodeRoot;
+                if (viewerTree != null) viewerTree.DataNodeRoot = dataNodeRoot;
                 }
             }
 
+        /// <summary>
+        /// Folder of the profile's data.
+        /// </summary>
+        public string DataDirectory
+            {
+            get
+                {
+                // Directory priority: xmlDatabaseDir from the setup when it is not blank,
+                // otherwise <TotalPath or SetupDirBase>/DefaultDB. The fixed sub-folder is
+                // appended to either when xmlDefaultSubDir is set.
+                string directory = Path.Combine(SetupDir, "DefaultDB");
+                if (!string.IsNullOrWhiteSpace(setupGlobal.Items.xmlDatabaseDir))
+                    {
+                    directory = setupGlobal.Items.xmlDatabaseDir;
+                    }
+                if (setupGlobal.Items.xmlDefaultSubDir)
+                    {
+                    directory = Path.Combine(directory, "UniversalStotage");
+                    }
+                return directory;
+                }
+            }
         /// <summary>
         /// Set only by the ProfileName setter, so it stays null until a profile has been assigned.
         /// </summary>
@@ -492,7 +501,7 @@ namespace UniversalStorageV3.Main
             // Descends by the first child until a Middle-type node is found. The new device is
             // added under that node, so on a branch with several children only the first is
             // followed.
-            while (node.Value.DataType != UniversalDataV3.Node.DataNodeBase.EnumType.Middle)
+            while (node.Type != UniversalDataV3.Node.DataNodeBase.EnumType.Middle)
                 {
                 node = node.GetChildren()[0];
                 }
@@ -631,18 +640,37 @@ namespace UniversalStorageV3.Main
         #endregion Load Save Update Add
 
         #region Backup
+        /// <summary>
+        /// Copies the profile's data into &lt;backupDirectory or the setup's backup folder&gt;/&lt;profile&gt;.
+        /// </summary>
         public void BackUp(string backupDirectory)
             {
+            CopyTree(DataDirectory, Path.Combine(string.IsNullOrEmpty(backupDirectory) ? SetupGlobal.databaseBackUpDir : backupDirectory, profileName));
             }
+        /// <summary>
+        /// Copies a backup made by BackUp over the profile's data and opens the data again.
+        /// </summary>
         public void Restore(string backupDirectory)
             {
+            CopyTree(Path.Combine(string.IsNullOrEmpty(backupDirectory) ? SetupGlobal.databaseBackUpDir : backupDirectory, profileName), DataDirectory);
+            profileName2dataNodeRoot.Remove(profileName);
+            ProfileName = profileName;
+            }
+        static void CopyTree(string from, string to)
+            {
+            Directory.CreateDirectory(to);
+            foreach (string dir in Directory.GetDirectories(from))
+                {
+                CopyTree(dir, Path.Combine(to, Path.GetFileName(dir)));
+                }
+            Dirs.CopyAllFiles(from, to);
             }
         #endregion backup
 
         #region export
         public bool Export(string headerText, string directory)
             {
-            if (string.IsNullOrEmpty(directory) || !string.IsNullOrEmpty(this.setupExportImport.Items.lastExportDir))
+            if (string.IsNullOrEmpty(directory))
                 {
                 directory = this.setupExportImport.Items.lastExportDir;
                 }
@@ -663,10 +691,24 @@ namespace UniversalStorageV3.Main
                 }
             }
 
+        /// <summary>
+        /// Writes the device of the node as one XML file (&lt;name or device name&gt;.xml) into the folder,
+        /// which is asked for when empty; the folder is kept as the last export folder.
+        /// </summary>
         public bool ExportExternal(string headerText, DataNodeBase dataNodeBase, ref string directory, string name)
             {
-            return false;
-
+            if (string.IsNullOrEmpty(directory))
+                {
+                NavigatePath selectDir = new NavigatePath() { NewFolderButtonEnable = true, HeaderText = headerText, DirPath = setupExportImport.Items.lastExportDir };
+                if (selectDir.Select() != DialogResult.OK)
+                    {
+                    return false;
+                    }
+                directory = selectDir.DirPath;
+                }
+            dataNodeBase.Load();
+            setupExportImport.Items.lastExportDir = directory;
+            return XmlSerialization.ClassToXmlFile(directory, (string.IsNullOrEmpty(name) ? dataNodeBase.Value.Name : name) + ".xml", (DataValueInfoDevice)dataNodeBase.Value);
             }
 
         public void Export()
@@ -678,7 +720,7 @@ namespace UniversalStorageV3.Main
         #region import
         public bool Import(string headerText, string directory)
             {
-            if (string.IsNullOrEmpty(directory) || !string.IsNullOrEmpty(this.setupExportImport.Items.lastImportDir))
+            if (string.IsNullOrEmpty(directory))
                 {
                 directory = this.setupExportImport.Items.lastImportDir;
                 }
@@ -698,10 +740,24 @@ namespace UniversalStorageV3.Main
                 }
             }
 
+        /// <summary>
+        /// Reads a device XML file (as ExportExternal writes it) picked in the folder into a memory node.
+        /// </summary>
         public bool ImportExternal(string headerText, string directory, ref DataNodeBase dataNodeBase)
             {
-            return false;
-
+            OpenFileDialog dlg = new OpenFileDialog() { Title = headerText, InitialDirectory = directory, Filter = "XML|*.xml" };
+            if (dlg.ShowDialog() != DialogResult.OK)
+                {
+                return false;
+                }
+            DataValueInfoDevice device = XmlSerialization.XmlFileToClass<DataValueInfoDevice>(Path.GetDirectoryName(dlg.FileName), Path.GetFileName(dlg.FileName));
+            if (device == null)
+                {
+                return false;
+                }
+            setupExportImport.Items.lastImportDir = Path.GetDirectoryName(dlg.FileName);
+            dataNodeBase = new DataNodeMemory(device);
+            return true;
             }
         #endregion import
         public IEnumerator GetEnumerator()
@@ -748,12 +804,12 @@ namespace UniversalStorageV3.Main
                     switch (searchLINQOutputType)
                         {
                         case EnumSearchLINQOutputType.StorageDataValueInfo:
-                            StorageDataValueInfo dataStorageDataValueInfo = new StorageDataValueInfo(dataNode.Value);
+                            StorageDataValueInfo dataStorageDataValueInfo = new StorageDataValueInfo(dataNode.Value, dataNode);
                             DataNodeBase nodeActual = dataNode;
                             while (nodeActual.Parent != null)
                                 {
                                 nodeActual = nodeActual.Parent;
-                                dataStorageDataValueInfo.AddPath(new StorageDataValue(nodeActual.Value));
+                                dataStorageDataValueInfo.AddPath(new StorageDataValue(nodeActual.Value, nodeActual));
                                 }
                             // Each result carries its path to the root, built parent by parent, so
                             // GetPathNodeType can later find any ancestor type.
@@ -767,8 +823,9 @@ namespace UniversalStorageV3.Main
                     }
 
                 // Expansion uses < Low, so nodes of the lowest wanted type are yielded but their
-                // children are never opened. This bounds the walk to the requested depth.
-                if (dataNode.Type >= searchLINQNodeTypeHigh && dataNode.Type < searchLINQNodeTypeLow)
+                // children are never opened. This bounds the walk to the requested depth; the nodes
+                // above High (the root) are opened too, since every search starts there.
+                if (dataNode.Type < searchLINQNodeTypeLow)
                     {
                     ExpandNode(dataNode);
                     }
@@ -820,6 +877,10 @@ namespace UniversalStorageV3.Main
             {
             searchLINQOutputType = outputType;
             return this;
+            }
+        public StorageDataValueInfo[] SearchByLINQ(DataNodeBase dataNodeMain, DataNodeBase.EnumType nodeType)
+            {
+            return SearchByLINQ(dataNodeMain, nodeType, null, EnumSearchByLINQParams.None);
             }
         public StorageDataValueInfo[] SearchByLINQ(DataNodeBase dataNodeMain, DataNodeBase.EnumType nodeType, Dictionary<DataNodeBase.EnumType, string> dataTypesAndNames, EnumSearchByLINQParams param)
             {
@@ -891,8 +952,8 @@ namespace UniversalStorageV3.Main
             List<string> list = new List<string>();
             // The Profiles folder is created first, so enumerating it cannot fail for a missing
             // directory.
-            Dirs.CreateIfNotExist(Constants.SetupDirBase, "Profiles");
-            foreach (string s in Directory.GetDirectories(System.IO.Path.Combine(Constants.SetupDirBase, "Profiles")))
+            Dirs.CreateIfNotExist(SetupDir, "Profiles");
+            foreach (string s in Directory.GetDirectories(System.IO.Path.Combine(SetupDir, "Profiles")))
                 {
                 list.Add(Path.GetFileNameWithoutExtension(s));
                 }
@@ -902,6 +963,10 @@ namespace UniversalStorageV3.Main
                 list.Insert(0, "Default");
                 }
             return list.ToArray();
+            }
+        static void ShutdownApplication()
+            {
+            if (System.Windows.Application.Current != null) System.Windows.Application.Current.Shutdown();
             }
         internal string CheckProfileName(string profileName)
             {
@@ -913,7 +978,7 @@ namespace UniversalStorageV3.Main
             SetupWrapper<SetupLastUsedProfile> lastUsedProfile = new SetupWrapper<SetupLastUsedProfile>(true)
                 {
                 LocationType = SpecialDirs.EnumLocationType.LocalAndUserLocal,
-                FilePath = Path.Combine(Constants.SetupDirBase, "Profiles"),
+                FilePath = Path.Combine(SetupDir, "Profiles"),
                 FileName = "LastUsedProfile"
                 };
             lastUsedProfile.LoadOrCreate();
@@ -935,9 +1000,11 @@ namespace UniversalStorageV3.Main
                 ie.Style = System.Windows.Forms.ComboBoxStyle.DropDown;
                 ie.ComboBoxValues = existProfiles.ToArray();
                 ie.ComboBoxValueAsString = profileName;
+                // Cancel ends a WPF program; elsewhere (MATLAB) the last-used profile stays.
                 if (ie.ShowDialog() != System.Windows.Forms.DialogResult.OK)
                     {
-                    System.Windows.Application.Current.Shutdown();
+                    ShutdownApplication();
+                    return profileName;
                     }
                 profileName = ie.ComboBoxValueAsString;
                 if (string.IsNullOrWhiteSpace(profileName))
@@ -955,7 +1022,7 @@ namespace UniversalStorageV3.Main
                 // GetAllProfiles lists it next time.
                 if (!existProfiles.Contains(profileName))
                     {
-                    Directory.CreateDirectory(Path.Combine(Constants.SetupDirBase, "Profiles", profileName));
+                    Directory.CreateDirectory(Path.Combine(SetupDir, "Profiles", profileName));
                     }
                 }
             return profileName;

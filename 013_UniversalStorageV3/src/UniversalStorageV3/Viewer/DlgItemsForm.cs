@@ -7,7 +7,6 @@ using System.Runtime.CompilerServices;
 
 using UniversalDataV3.Node;
 using UniversalDataV3.Values;
-using UniversalDataV3.Types;
 using UniversalDataV3.ValuesInfos;
 using UniversalDataV3.Constants;
 using UniversalDataV3.Convert;
@@ -46,7 +45,7 @@ namespace UniversalStorageV3.Viewer
                 {
                     // Only string-typed items are offered, grouped by info-group name as the
                     // category.
-                    if (item2.DataType == ConstantTypes.EnumDataValueType.StringData)
+                    if (item2.DataValueType == ConstantTypes.EnumDataValueType.PrimitiveString)
                     {
                         string name = ConstantLanguage.ItemToString (item2.Name,true);
                         String value = null; 

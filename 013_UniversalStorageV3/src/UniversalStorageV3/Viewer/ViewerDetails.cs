@@ -1,7 +1,5 @@
 using UniversalDataV3.Constants;
-using UniversalDataV3.Dicts;
 using UniversalDataV3.Node;
-using UniversalDataV3.Types;
 using System;
 using System.Windows.Forms;  //v fomu Dialogs
 using EvtaDor.DialogsWPF;

@@ -17,12 +17,9 @@ using UniversalDataV3.ValuesInfos;
 using UniversalDataV3.Convert;
 using UniversalDataV3.Constants;
 using UniversalDataV3.ValuesItems;
-using UniversalDataV3.ValuesFiles;
 using UniversalDataV3.InfGroups;
 using UniversalDataV3.Items;
-using UniversalDataV3.Opis;
 
-using UniversalDataV3.SaveConfigurations;
 using UniversalDataV3.Viewers;
 
 using DataConstantValueType = UniversalDataV3.Constants.ConstantTypes.EnumDataValueType;
@@ -349,7 +346,7 @@ namespace UniversalStorageV3.Viewer
                             strTyp = "Program";
                         if (node.Value.DataType == DataConstantValueType.Set)
                             strTyp = "Set";
-                        if (node.Value.DataType == DataConstantValueType.List)
+                        if (node.Value.DataType == DataConstantValueType.DataList)
                             strTyp = "List";
 
                         if (node.Value != null)
@@ -530,6 +527,9 @@ namespace UniversalStorageV3.Viewer
                     // Otherwise the list contents are added to the grid rows directly.
                     if (ViewerDataBase.View(data, false)) return;
 
+                    // The rows get their own ItemsSource (the grid's is dataToShow) and one column
+                    // showing each row's text; Back refills the level.
+                    List<object> rows = new List<object>();
                     switch (data.DataType)
                     {
                         case DataConstantValueType.ListAny:
@@ -540,13 +540,13 @@ namespace UniversalStorageV3.Viewer
                                 {
                                     if (dataString.ValueToString(i, out strIndexValue, DataConvert.EnumStringFormat.ForListBox))
                                     {
-                                        dgViewDetails.Items.Add(strIndexValue);
+                                        rows.Add(strIndexValue);
                                     }
                                     else
                                     {
                                         // A list element that cannot be converted still takes a
                                         // row, so the row order matches the element indexes.
-                                        dgViewDetails.Items.Add("!!! Chybna hodnota !!!");
+                                        rows.Add("!!! Chybna hodnota !!!");
                                     }
                                 }
                             }
@@ -561,7 +561,7 @@ namespace UniversalStorageV3.Viewer
                                 {
                                     if (dataAll.ValueToBase(i, out dataIndex))
                                     {
-                                        dgViewDetails.Items.Add(dataIndex);
+                                        rows.Add(dataIndex);
                                     }
                                 }
                             }
@@ -574,11 +574,17 @@ namespace UniversalStorageV3.Viewer
                                 {
                                     if (dataAll.ValueToBase(i, out dataIndex))
                                     {
-                                        dgViewDetails.Items.Add(dataIndex);
+                                        rows.Add(dataIndex);
                                     }
                                 }
                             }
                             break;
+                    }
+                    if (rows.Count > 0)
+                    {
+                        CreateNewColumns(new DataGridTextColumn() { Header = " Hodnota ", Width = new DataGridLength(1, DataGridLengthUnitType.Star), Binding = new Binding(".") });
+                        dgViewDetails.ItemsSource = null;
+                        dgViewDetails.ItemsSource = rows;
                     }
                 }
             }

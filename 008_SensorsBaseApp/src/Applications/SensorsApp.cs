@@ -8,7 +8,10 @@ using System.Windows;
 using UniversalDataV3.Values;
 using UniversalDataV3.ValuesItems;
 
+#if UNISTORE3 // issue 8: UniversalStorageV3
 using UniversalStorageV3.Main;
+using EvtaDorUniStore;
+#endif
 
 using EvtaDor.Graphics;
 using EvtaDor.Setup;
@@ -17,9 +20,7 @@ using UniversalDataV3.ValuesOthers;
 using UniversalDataV3.Measure;
 
 using UniversalDataV3.Node;
-using EvtaDorUniStore;
 
-using EvtaDor.DialogsWPF.Utils01;
 
 
 
@@ -29,9 +30,8 @@ namespace SensorsBaseApp.Applications
     public class SensorsApp
     {
         /// <summary>
-        /// The static constructor loads the setup before anything else, because communBase's own
-        /// constructor reads the connection type from it; static field initializers run before this
-        /// body, so communBase is already built by then.
+        /// The static constructor makes sure the setup is loaded; communBase reads the connection
+        /// type from it on every DeviceStart.
         /// </summary>
         static SensorsApp()
         {
@@ -81,6 +81,7 @@ namespace SensorsBaseApp.Applications
         /// </summary>
         static double[] data = new double[10];
 
+#if UNISTORE3
         static StorageMain storage = null;
 
         /// <summary>
@@ -102,6 +103,7 @@ namespace SensorsBaseApp.Applications
             }
             set { storage = value; }
         }
+#endif
 
 
         static UniversalDataV3.ValuesItems.DataValueItemsNumberPoint3DDouble deviceAccel = new UniversalDataV3.ValuesItems.DataValueItemsNumberPoint3DDouble("Accel");
@@ -159,8 +161,7 @@ namespace SensorsBaseApp.Applications
 
         /// <summary>
         /// All counters and collected series are cleared before the device starts, so a run never
-        /// mixes with the previous one. AppMainWindow must be set before Start, or the colour
-        /// change throws and the message box reports it.
+        /// mixes with the previous one. Without AppMainWindow (the external API) no colour is shown.
         /// </summary>
         public static void Start()
         {
@@ -180,13 +181,19 @@ namespace SensorsBaseApp.Applications
                 if (( AppType ==  EnumAppType.Test)  ||  ( AppType ==  EnumAppType.Measure))   time = DateTime.Now;
 
                 communBase.DeviceStart();
-                AppMainWindow.InfoBorder.Background = EvtaDor.Graphics.Brushes.GetSolidColorBrush(System.Windows.Media.Colors.LightGreen);
+                if (AppMainWindow != null) ShowRunning(true);
             }
             catch (Exception e)
             {
                 MessageBox.Show(e.ToString(), "!!! Exception - Start !!!");
             }
         }
+
+        /// <summary>
+        /// The window is touched only here, so the API runs without a window (and without WPF).
+        /// </summary>
+        static void ShowRunning(bool run) { AppMainWindow.InfoBorder.Background = EvtaDor.Graphics.Brushes.GetSolidColorBrush(run ? System.Windows.Media.Colors.LightGreen : System.Windows.Media.Colors.LightGray); }
+        static void ShowOnWindow(Action action) { System.Windows.Application.Current.Dispatcher.BeginInvoke(action); }
 
         public static void Stop()
         {
@@ -196,7 +203,7 @@ namespace SensorsBaseApp.Applications
 
             communBase.DeviceStop();
 
-            AppMainWindow.InfoBorder.Background = EvtaDor.Graphics.Brushes.GetSolidColorBrush(System.Windows.Media.Colors.LightGray);
+            if (AppMainWindow != null) ShowRunning(false);
             if (AppType == EnumAppType.Measure)
             {
                 // The record is built only after the device has stopped, so no receive-thread
@@ -219,9 +226,11 @@ namespace SensorsBaseApp.Applications
                 group.Items.Add(new UniversalDataV3.Values.DataValuePrimitiveInt32("Speed", SensorsForApp.Setup.Items.sensorSpeed));
                 group.Items.Add(new UniversalDataV3.ValuesOthers.DataValueTimeSpan("Duration", ts));
 
+#if UNISTORE3
                 EvtaDorUniStore.Dlgs01.CommentToInfoItem(AppMainWindow, EvtaDor.DialogsWPF.Utils01.EnumToWhat.File, measureData.Device, EvtaDorUniStore.Dlgs01.EnumDlgToWhat.CommentMeasure);
                 Storage.MinLevel = UniversalDataV3.Node.DataNodeBase.EnumType.Set;
                 Storage.SaveWithProgressDevice(measureData.Device);
+#endif
             }
             if ((AppType == EnumAppType.Test) || (AppType == EnumAppType.Measure))
             {
@@ -255,7 +264,7 @@ namespace SensorsBaseApp.Applications
                 // sample rates.
                 if (((dataNumber % 100) == 0) && (AppMainWindow != null))
                 {
-                    System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                    ShowOnWindow(new Action(() =>
                     {
                         ts = DateTime.Now - time;
                         AppMainWindow.InfoText.Text = "Čas: " + EvtaDor.Time.TimeUtil01.TimeToStringHourMinSec(ts) + " / Počet dat: " + dataNumber.ToString();

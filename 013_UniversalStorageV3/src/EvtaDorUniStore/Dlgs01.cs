@@ -94,7 +94,11 @@ namespace EvtaDorUniStore
             /// <summary>
             /// Uses fixed captions for a note on data being saved.
             /// </summary>
-            CommentSaveData
+            CommentSaveData,
+            /// <summary>
+            /// The note to a measurement being saved: the same captions.
+            /// </summary>
+            CommentMeasure = CommentSaveData
         }
         #endregion Konec schvalenych uprav z  17.01.2015
     }

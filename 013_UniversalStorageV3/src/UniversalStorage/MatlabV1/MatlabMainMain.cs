@@ -52,6 +52,8 @@ namespace UniversalStorage.MatlabV1
 
         public static void Configure()
         {
+            // Nothing to configure before Start has opened a storage.
+            if (Storage == null) return;
             Storage.Configure();
         }
 
@@ -227,7 +229,7 @@ namespace UniversalStorage.MatlabV1
                 infoDevice.valid = true;
                 try
                 {
-                    infoDevice.name = valueDevice.InfoGroups.GetGroupAndItem<DataValuePrimitiveString>(ConstantItems.Device.InfoGroups.Names.Basic, ConstantItems.Device.InfoGroups.BasicItems.Name).ToString();
+                    infoDevice.name = valueDevice.InfoGroups.GetGroupAndItem<DataValuePrimitiveString>(ConstantItems.Device.InfoGroups.Names.Basic, ConstantItems.Device.InfoGroups.BasicItems.Name).Value;
                 }
                 catch
                 {
@@ -268,7 +270,9 @@ namespace UniversalStorage.MatlabV1
             // The selection is cleared before the dialog result is added, so an exception from
             // SelectData leaves it empty.
             devices.Clear();
-            devices.AddRange(Storage.SelectData("Vyber Dat", true));
+            DataValueInfoDevice[] selected = Storage.SelectData("Vyber Dat", true);
+            // Cancel gives null and leaves the selection empty.
+            if (selected != null) devices.AddRange(selected);
 
             return devices.Count;
         }
@@ -652,7 +656,7 @@ namespace UniversalStorage.MatlabV1
                 }
                 DataValueInfoSet set = GetSetInternal(identSet);
                 DataValueInfoList list = GetListInternal(set, identList);
-                return (list as DataValueInfoItems).Items[indexItems].Name;
+                return list.Items[indexItems].Name;
             }
             catch
             {
@@ -750,7 +754,7 @@ namespace UniversalStorage.MatlabV1
 
                 if (!IsIdentValid(identItems))
                 {
-                    return (list as DataValueInfoItems).Items[indexData].Name;
+                    return list.Items[indexData].Name;
                 }
                 else
                 {
@@ -929,11 +933,11 @@ namespace UniversalStorage.MatlabV1
                         --indexInt;
                     }
 
-                    return (DataValueInfoItems)(list as DataValueInfoItems).Items[indexInt];
+                    return (DataValueInfoItems)list.Items[indexInt];
                 }
                 else
                 {
-                    return (DataValueInfoItems)(list as DataValueInfoItems).Items[identItems.ToString()];
+                    return (DataValueInfoItems)list.Items[identItems.ToString()];
                 }
             }
             catch
@@ -966,11 +970,11 @@ namespace UniversalStorage.MatlabV1
                             --indexInt;
                         }
 
-                        item = (list as DataValueInfoItems).Items[indexInt];
+                        item = list.Items[indexInt];
                     }
                     else
                     {
-                        item = (list as DataValueInfoItems).Items[identData.ToString()];
+                        item = list.Items[identData.ToString()];
                     }
                 }
                 else

@@ -77,11 +77,7 @@ namespace UniversalStorageMainWIN.PelbevikScreen
 
             // Both roots use the same subfolder name under the chosen paths; the old root is read
             // with the V2 XML reader and the new one with the V3 writer.
-#if UNIVERSALXMLV2 // until issue 7 brings UniversalXmlV2's nodes into the build
             DataNodeBase dataNodeRootOld = new UniversalXmlV2.Node.DataNodeXmlRoot(Path.Combine(dialog.SelectedPath, "UniversalStotage"));
-#else
-            DataNodeBase dataNodeRootOld = null;
-#endif
             DataNodeBase dataNodeRootNew = new UniversalXmlV3.Node.DataNodeXmlRoot(Path.Combine(dialog2.SelectedPath, "UniversalStotage"));
 
             // ************************** PelbevikScreen *****************************
@@ -125,24 +121,32 @@ namespace UniversalStorageMainWIN.PelbevikScreen
                     infoPatientOld.DateTime = devPelbevik.DateTime;
                 }
 
-                foreach (UniversalDataV3.ValuesInfos.DataValueInfoSet iDatSet in devPelbevik.Items.All)
-                {
-                    foreach (UniversalDataV3.ValuesInfos.DataValueInfoList iDatLis in iDatSet.Items.All)
-                    {
-                        foreach (UniversalDataV3.Values.DataValueExtBase iDat in iDatLis.Items.All)
-                        {
-                            // Names missing from the table are left as they are, so labels already
-                            // in the new scheme pass through unchanged.
-                            if (convertPointsNames.ContainsKey(iDat.Name))
-                            {
-                                iDat.Name = convertPointsNames[iDat.Name];
-                            }
-                        }
-                    }
-                }
+                RenamePoints(devPelbevik);
 
                 // Save.
                 SaveWithProgress("Save", ref dataNodePatientNew, devPelbevik);
+            }
+        }
+
+        /// <summary>
+        /// Prejmenuje body zarizeni ze starych nazvu na nove.
+        /// </summary>
+        public static void RenamePoints(UniversalDataV3.ValuesInfos.DataValueInfoDevice devPelbevik)
+        {
+            foreach (UniversalDataV3.ValuesInfos.DataValueInfoSet iDatSet in devPelbevik.Items.All)
+            {
+                foreach (UniversalDataV3.ValuesInfos.DataValueInfoList iDatLis in iDatSet.Items.All)
+                {
+                    foreach (UniversalDataV3.Values.DataValueExtBase iDat in iDatLis.Items.All)
+                    {
+                        // Names missing from the table are left as they are, so labels already
+                        // in the new scheme pass through unchanged.
+                        if (convertPointsNames.ContainsKey(iDat.Name))
+                        {
+                            iDat.Name = convertPointsNames[iDat.Name];
+                        }
+                    }
+                }
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UniversalStorageV3.Convert
 {
@@ -21,7 +22,8 @@ namespace UniversalStorageV3.Convert
             UniversalStorageV3.Convert.ConvertMain.Storage.ProfileName = UniversalStorageV3.Convert.ConvertMain.ProfileFrom;
 
             // Empty first and last names plus false select every patient in the profile.
-            UniversalDataV3.StorageDataValueInfo[] nodesPatients = UniversalStorageV3.Convert.ConvertMain.Storage.GetPetients(string.Empty, string.Empty, false);
+            // An empty profile gives null: nothing to take over.
+            UniversalDataV3.StorageDataValueInfo[] nodesPatients = UniversalStorageV3.Convert.ConvertMain.Storage.GetPetients(string.Empty, string.Empty, false) ?? new UniversalDataV3.StorageDataValueInfo[0];
             foreach (UniversalDataV3.StorageDataValueInfo nodesPatient in nodesPatients)
             {
                 // Load must run before value.dataValue is read; the cast assumes every node
@@ -35,9 +37,19 @@ namespace UniversalStorageV3.Convert
             UniversalStorageV3.Convert.ConvertMain.Storage.ProfileName = UniversalStorageV3.Convert.ConvertMain.ProfileTo;
             foreach (UniversalDataV3.ValuesInfos.DataValueInfoPatient infoPatient in patients)
             {
-                // The names are read per patient but are not used yet.
+                // The patient of the same name in the target, else the patient itself added there.
                 string nameFirst = UniversalDataV3.Opravy.GetNameFirst(infoPatient.InfoGroups.Get(UniversalDataV3.Constants.ConstantItems.Patient.InfoGroups.Basic));
                 string nameLast = UniversalDataV3.Opravy.GetNameLast(infoPatient.InfoGroups.Get(UniversalDataV3.Constants.ConstantItems.Patient.InfoGroups.Basic));
+                UniversalDataV3.StorageDataValueInfo[] found = UniversalStorageV3.Convert.ConvertMain.Storage.GetPetients(nameFirst, nameLast, true);
+                // The loaded patient holds its visits, measures and devices; the devices go under the
+                // target patient's Measure, the patient is added without them.
+                UniversalDataV3.ValuesInfos.DataValueInfoDevice[] devices = infoPatient.Items.All.SelectMany(v => v.Items.All).SelectMany(m => m.Items.All).ToArray();
+                infoPatient.Items.RemoveAll();
+                UniversalDataV3.Node.DataNodeBase nodePatient = found != null ? found[0].value.dataNode : UniversalStorageMainWIN.PelbevikScreen.PelbevikScreenConvert.CreatePatient(UniversalStorageV3.Convert.ConvertMain.Storage.DataNodeRoot, infoPatient);
+                foreach (UniversalDataV3.ValuesInfos.DataValueInfoDevice device in devices)
+                {
+                    UniversalStorageV3.Convert.ConvertMain.Storage.SaveWithProgress("Prevod dat", ref nodePatient, device);
+                }
             }
         }
     }

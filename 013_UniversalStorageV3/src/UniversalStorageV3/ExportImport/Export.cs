@@ -112,10 +112,6 @@ namespace UniversalStorageV3.ExportImport
                 //
                 foreach (StorageDataValueInfo storageDataValueInfoData in arrStorageDataValueInfoData)
                 {
-                    // Starts again from the chosen root for every data node, because dirExport is
-                    // reassigned further down.
-                    string dirExport = selectDir.DirPath.Trim();
-                    //
                     loadSaveUpdateProgress.LoadSaveUpdate(
                         LoadSaveUpdateProgress.EnumActionProcessed.LoadOfItems,
                         storageDataValueInfoData.value.dataNode, "Nacitani dat", storageDataValueInfoData.value.dataValue.Name,
@@ -123,131 +119,144 @@ namespace UniversalStorageV3.ExportImport
                     );
                     //
                     storageDataValueInfoData.value.dataValue = storageDataValueInfoData.value.dataNode.Value;
-                    //
-                    DataValueInfoDevice dataValueInfoDevice = (DataValueInfoDevice)storageDataValueInfoData.value.dataNode.Value;
-                    //
-                    MeasureData measureData = new MeasureData();
-                    // Set 0 is made the active set.
-                    measureData.FromDevice(dataValueInfoDevice);
-                    measureData.ActualSet( 0 );
-                    //
-                    //Pacient
-                    StringBuilder stringBuilderPath = new StringBuilder();
-                    // The folder name is "Patient-" followed by the first and last name and an
-                    // optional "(note)", then trimmed.
-                    stringBuilderPath.Append("Patient-");
-                    //
-                    DataValueInfoPatient dataValueInfoPatient = (DataValueInfoPatient)storageDataValueInfoData.GetPathNodeType(DataNodeBase.EnumType.Patient).dataValue;
-                    //
-                    InfoGroup infoGroup = dataValueInfoPatient.InfoGroups.Get(ConstantItems.Patient.InfoGroups.Basic);
-                    stringBuilderPath.Append(Opravy.GetNameFirst(infoGroup));
-                    stringBuilderPath.Append(" ");
-                    stringBuilderPath.Append(Opravy.GetNameLast(infoGroup));
-                    stringBuilderPath.Append(" ");
-                    // A missing or mistyped patient note is ignored so that the folder name is
-                    // still built.
-                    try
-                    {
-                        if( infoGroup.Items.Get( ConstantItems.Patient.InfoGroups.BasicItems.Note ) != null )
-                        {
-                            stringBuilderPath.Append(" (").Append(((DataValuePrimitiveString)infoGroup.Items.Get<DataValuePrimitiveString>(ConstantItems.Patient.InfoGroups.BasicItems.Note)).Value).Append(")");
-                        }
-                    }
-                    catch
-                    {
-                        //
-                    }
-                    //
-                    dirExport = Path.Combine(dirExport, stringBuilderPath.ToString().Trim());
-                    // Folders already present are reused, so a second export writes into the same
-                    // tree.
-                    Dirs.CreateIfNotExist(dirExport);
-                    //
-                    //Device
-                    stringBuilderPath.Remove(0, stringBuilderPath.Length);
-                    // Includes the device date in brackets so that several recordings of one
-                    // device get separate folders.
-                    stringBuilderPath.Append("Device-").Append(dataValueInfoDevice.Name);
-                    //
-                    InfoGroup infoGroupDevice = dataValueInfoDevice.InfoGroups.Get(ConstantItems.Patient.InfoGroups.Basic);
-                    try
-                    {
-                        if (infoGroupDevice.Items.Get(ConstantItems.Device.InfoGroups.BasicItems.Note) != null)
-                        {
-                            stringBuilderPath.Append(" (").Append(((DataValuePrimitiveString)infoGroupDevice.Items.Get<DataValuePrimitiveString>(ConstantItems.Device.InfoGroups.BasicItems.Note)).Value).Append(")");
-                        }
-                    }
-                    catch
-                    {
-                        //
-                    }
-                    // The folder name depends on the string TimeUtil01 returns; characters invalid
-                    // in paths would make the folder creation fail.
-                    stringBuilderPath.Append(" [").Append(TimeUtil01.DateTimeToString(dataValueInfoDevice.DateTime)).Append("]");
-                   
-                    
-                    dirExport = Path.Combine( dirExport, stringBuilderPath.ToString().Trim() );
-                    Dirs.CreateIfNotExist(dirExport);
-                    //
-                    string dirExportDevice = dirExport;
-                    // Every item is cast to DataValueInfoSet; any other item type throws
-                    // InvalidCastException.
-                    foreach (DataValueInfoSet dataValueInfoSet in dataValueInfoDevice.Items.All)
-                    {
-                        //Souborova podadresare datasetu
-                        dirExport = Path.Combine(dirExportDevice, "DataSet-" + dataValueInfoSet.Name);
-                        Dirs.CreateIfNotExist(dirExport);
-                        //
-                        string dirExportDataSet = dirExport;
-                        foreach (DataValueInfoList dataValueInfoList in dataValueInfoSet.Items.All)
-                        {
-                            dirExport = Path.Combine(dirExportDataSet, "DataList-" + dataValueInfoList.Name);
-                            Dirs.CreateIfNotExist(dirExport);
-                            //
-                            foreach (DataValueMatrix2DByte dataValueMatrix2DByte in dataValueInfoList.ItemsAllBase)
-                            {
-                                //Nachystam si StringBuildera pro radek textu
-                                StringBuilder stringBuilderMatrixLine = new StringBuilder();
-                                //Nachystam soubor a name
-                                TextWriter textWriter = new StreamWriter(
-                                    Path.Combine(
-                                        dirExport,
-                                        "Matrix-" + dataValueMatrix2DByte.Name + ".csv"
-                                    ), false, System.Text.Encoding.Default);
-                                // The writer is disposed even if a row fails, so no file handle is
-                                // left open.
-                                try
-                                {
-                                    //Zmenim data do textu
-                                    for (int y = 0; y < dataValueMatrix2DByte.SizeY; ++y)
-                                    {
-                                        // A single builder is reused for every row of this matrix.
-                                        stringBuilderMatrixLine.Clear();
-                                        // The row runs along x for a fixed y, so Values[x, y] is
-                                        // written with one CSV line per y.
-                                        for (int x = 0; x < dataValueMatrix2DByte.SizeX; ++x)
-                                        {
-                                            stringBuilderMatrixLine.Append(dataValueMatrix2DByte.Values[x, y]).Append(",");
-                                        }
-                                        // Removes the trailing comma. If SizeX is 0 the builder is
-                                        // empty and Remove(-1, 1) throws.
-                                        stringBuilderMatrixLine.Remove(stringBuilderMatrixLine.Length - 1, 1);
-                                        //
-                                        textWriter.WriteLine(stringBuilderMatrixLine.ToString());
-                                    }
-                                }
-                                finally
-                                {
-                                    if (textWriter != null)
-                                        textWriter.Dispose();
-                                }
-                            }
-                        }
-                    }
+                    DeviceToDirectory(selectDir.DirPath, storageDataValueInfoData);
                 }
             }
             //
             MessageBox.Show( "Export dokončen!", "Export" );
+        }
+
+        /// <summary>
+        /// Writes the matrices of a loaded device (its path holds the patient) as CSV files under
+        /// Patient-.../Device-.../DataSet-.../DataList-... in the directory.
+        /// </summary>
+        public static void DeviceToDirectory(string directory, StorageDataValueInfo storageDataValueInfoData)
+        {
+            // Starts again from the chosen root for every data node, because dirExport is
+            // reassigned further down.
+            string dirExport = directory.Trim();
+            //
+            DataValueInfoDevice dataValueInfoDevice = (DataValueInfoDevice)storageDataValueInfoData.value.dataNode.Value;
+            //
+            MeasureData measureData = new MeasureData();
+            // Set 0 is made the active set.
+            measureData.FromDevice(dataValueInfoDevice);
+            measureData.ActualSet( 0 );
+            //
+            //Pacient
+            StringBuilder stringBuilderPath = new StringBuilder();
+            // The folder name is "Patient-" followed by the first and last name and an
+            // optional "(note)", then trimmed.
+            stringBuilderPath.Append("Patient-");
+            //
+            DataValueInfoPatient dataValueInfoPatient = (DataValueInfoPatient)storageDataValueInfoData.GetPathNodeType(DataNodeBase.EnumType.Patient).dataValue;
+            //
+            InfoGroup infoGroup = dataValueInfoPatient.InfoGroups.Get(ConstantItems.Patient.InfoGroups.Basic);
+            stringBuilderPath.Append(Opravy.GetNameFirst(infoGroup));
+            stringBuilderPath.Append(" ");
+            stringBuilderPath.Append(Opravy.GetNameLast(infoGroup));
+            stringBuilderPath.Append(" ");
+            // A missing or mistyped patient note is ignored so that the folder name is
+            // still built.
+            try
+            {
+                if( infoGroup.Items.Get( ConstantItems.Patient.InfoGroups.BasicItems.Note ) != null )
+                {
+                    stringBuilderPath.Append(" (").Append(((DataValuePrimitiveString)infoGroup.Items.Get<DataValuePrimitiveString>(ConstantItems.Patient.InfoGroups.BasicItems.Note)).Value).Append(")");
+                }
+            }
+            catch
+            {
+                //
+            }
+            //
+            dirExport = Path.Combine(dirExport, stringBuilderPath.ToString().Trim());
+            // Folders already present are reused, so a second export writes into the same
+            // tree.
+            Dirs.CreateIfNotExist(dirExport);
+            //
+            //Device
+            stringBuilderPath.Remove(0, stringBuilderPath.Length);
+            // Includes the device date in brackets so that several recordings of one
+            // device get separate folders.
+            stringBuilderPath.Append("Device-").Append(dataValueInfoDevice.Name);
+            //
+            InfoGroup infoGroupDevice = dataValueInfoDevice.InfoGroups.Get(ConstantItems.Patient.InfoGroups.Basic);
+            try
+            {
+                if (infoGroupDevice.Items.Get(ConstantItems.Device.InfoGroups.BasicItems.Note) != null)
+                {
+                    stringBuilderPath.Append(" (").Append(((DataValuePrimitiveString)infoGroupDevice.Items.Get<DataValuePrimitiveString>(ConstantItems.Device.InfoGroups.BasicItems.Note)).Value).Append(")");
+                }
+            }
+            catch
+            {
+                //
+            }
+            // The folder name depends on the string TimeUtil01 returns; characters invalid
+            // in paths would make the folder creation fail.
+            stringBuilderPath.Append(" [").Append(TimeUtil01.DateTimeToString(dataValueInfoDevice.DateTime)).Append("]");
+           
+            
+            dirExport = Path.Combine( dirExport, stringBuilderPath.ToString().Trim() );
+            Dirs.CreateIfNotExist(dirExport);
+            //
+            string dirExportDevice = dirExport;
+            // Every item is cast to DataValueInfoSet; any other item type throws
+            // InvalidCastException.
+            foreach (DataValueInfoSet dataValueInfoSet in dataValueInfoDevice.Items.All)
+            {
+                //Souborova podadresare datasetu
+                dirExport = Path.Combine(dirExportDevice, "DataSet-" + dataValueInfoSet.Name);
+                Dirs.CreateIfNotExist(dirExport);
+                //
+                string dirExportDataSet = dirExport;
+                foreach (DataValueInfoList dataValueInfoList in dataValueInfoSet.Items.All)
+                {
+                    dirExport = Path.Combine(dirExportDataSet, "DataList-" + dataValueInfoList.Name);
+                    Dirs.CreateIfNotExist(dirExport);
+                    //
+                    // Only byte matrices are exported; other values of the list are skipped.
+                    foreach (DataValueMatrix2DByte dataValueMatrix2DByte in dataValueInfoList.ItemsAllBase.OfType<DataValueMatrix2DByte>())
+                    {
+                        //Nachystam si StringBuildera pro radek textu
+                        StringBuilder stringBuilderMatrixLine = new StringBuilder();
+                        //Nachystam soubor a name
+                        TextWriter textWriter = new StreamWriter(
+                            Path.Combine(
+                                dirExport,
+                                "Matrix-" + dataValueMatrix2DByte.Name + ".csv"
+                            ), false, System.Text.Encoding.Default);
+                        // The writer is disposed even if a row fails, so no file handle is
+                        // left open.
+                        try
+                        {
+                            //Zmenim data do textu
+                            for (int y = 0; y < dataValueMatrix2DByte.SizeY; ++y)
+                            {
+                                // A single builder is reused for every row of this matrix.
+                                stringBuilderMatrixLine.Clear();
+                                // The row runs along x for a fixed y, so Values[x, y] is
+                                // written with one CSV line per y.
+                                for (int x = 0; x < dataValueMatrix2DByte.SizeX; ++x)
+                                {
+                                    stringBuilderMatrixLine.Append(dataValueMatrix2DByte.Values[x, y]).Append(",");
+                                }
+                                // Removes the trailing comma. If SizeX is 0 the builder is
+                                // empty and Remove(-1, 1) throws.
+                                stringBuilderMatrixLine.Remove(stringBuilderMatrixLine.Length - 1, 1);
+                                //
+                                textWriter.WriteLine(stringBuilderMatrixLine.ToString());
+                            }
+                        }
+                        finally
+                        {
+                            if (textWriter != null)
+                                textWriter.Dispose();
+                        }
+                    }
+                }
+            }
         }
     }
 }

@@ -110,6 +110,15 @@ namespace UniversalStorageV3.Main
             // separate calls.
             cbConverFrom.ItemsSource = storage.GetAllProfiles();
             cbConverTo.ItemsSource = storage.GetAllProfiles();
+
+            // Locked items are disabled; the lock flags without a control here change nothing.
+            tabGlobal.IsEnabled = (lockItems & EnumLockItem.TabGlobal) == 0;
+            tabXml.IsEnabled = (lockItems & EnumLockItem.TabXml) == 0;
+            tabGraphs.IsEnabled = (lockItems & EnumLockItem.TabGraphs) == 0;
+            bXmlSelectPath.IsEnabled = cbXmlChangeEnable.IsEnabled = (lockItems & EnumLockItem.XmlDatabaseDir) == 0;
+            bSaveConfig.IsEnabled = (lockItems & EnumLockItem.ButtonsSave) == 0;
+            bViewerDetails.IsEnabled = bViewerTree.IsEnabled = (lockItems & EnumLockItem.GlobalBrowse) == 0;
+            bExport.IsEnabled = (lockItems & EnumLockItem.GlobalImportExport) == 0;
         }
 
         private void WindowOnLoaded(object sender, RoutedEventArgs e)
@@ -169,7 +178,7 @@ namespace UniversalStorageV3.Main
 
         private void XmlSelectPathOnClick(object sender, RoutedEventArgs e)
         {
-            // Unchecking the box makes the path textbox read-only again through its binding. After
+            // Unchecking the box disables the path textbox again through its binding. After
             // this, the path changes only through the dialog until the box is rechecked.
             cbXmlChangeEnable.IsChecked = false;
 

@@ -101,9 +101,7 @@ namespace UniversalStorageV3.Main
                     string directory = DataDirectory;
                     switch (setupGlobal.Items.version)
                         {
-#if UNIVERSALXMLV2 // until issue 7 brings UniversalXmlV2's nodes into the build
                         case Constants.EnumStorageVersion.Version2: dataNodeRoot = new UniversalXmlV2.Node.DataNodeXmlRoot(directory); break;
-#endif
                         case Constants.EnumStorageVersion.Version3: dataNodeRoot = new UniversalXmlV3.Node.DataNodeXmlRoot(directory); break;
                         }
                     profileName2dataNodeRoot.Add(profileName, dataNodeRoot);
@@ -497,6 +495,25 @@ namespace UniversalStorageV3.Main
                     }
                 dataNodePatient = storageDataValueInfos[0].value.dataNode;
                 }
+            DataNodeBase node2 = CreateDeviceNode(dataNodePatient, device);
+            // The device is wrapped in an in-memory node so its items can be handed to the
+            // progress saver as a source.
+            DataNodeMemory dataNodeMemory = new DataNodeMemory(device);
+            LoadSaveUpdateProgress lsup = new LoadSaveUpdateProgress() { Owner = Owner };
+            lsup.LoadSaveUpdate(LoadSaveUpdateProgress.EnumActionProcessed.Add
+                , node2
+                , headerText
+                , node2.Value.Name
+                , dataNodeMemory.Items);
+            return true;
+            }
+
+        /// <summary>
+        /// The node of the device under the patient's Measure, not yet written (the progress action
+        /// of SaveWithProgress writes it).
+        /// </summary>
+        public DataNodeBase CreateDeviceNode(DataNodeBase dataNodePatient, DataValueInfoDevice device)
+            {
             DataNodeBase node = dataNodePatient;
             // Descends by the first child until a Middle-type node is found. The new device is
             // added under that node, so on a branch with several children only the first is
@@ -509,16 +526,7 @@ namespace UniversalStorageV3.Main
             // action adds the data.
             DataNodeBase node2 = node.CreateChild(DataNodeBase.EnumAddChildType.UpdateChildParents);
             node2.Value = device;
-            // The device is wrapped in an in-memory node so its items can be handed to the
-            // progress saver as a source.
-            DataNodeMemory dataNodeMemory = new DataNodeMemory(device);
-            LoadSaveUpdateProgress lsup = new LoadSaveUpdateProgress() { Owner = Owner };
-            lsup.LoadSaveUpdate(LoadSaveUpdateProgress.EnumActionProcessed.Add
-                , node2
-                , headerText
-                , node2.Value.Name
-                , dataNodeMemory.Items);
-            return true;
+            return node2;
             }
 
         public bool UpdateWithProgress(string headerText, DataNodeBase dataNode)

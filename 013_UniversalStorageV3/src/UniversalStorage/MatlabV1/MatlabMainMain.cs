@@ -21,8 +21,7 @@ namespace UniversalStorage.MatlabV1
     public partial class MatlabMain
     {
         /// <summary>
-        /// Stays null until Start runs; Configure and SelectDevicesByUser call into it without a
-        /// null check.
+        /// Stays null until Start runs; SelectDevicesByUser calls into it without a null check.
         /// </summary>
         static StorageMain Storage = null;
         static DataNodeBase nodePatient = null;

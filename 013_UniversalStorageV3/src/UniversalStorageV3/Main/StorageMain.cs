@@ -241,9 +241,8 @@ namespace UniversalStorageV3.Main
             {
             get
                 {
-                // The viewer copies DataNodeRoot, levels, device name and selection color only
-                // when it is created. A later profile change does not reach an already created
-                // viewer.
+                // The viewer copies DataNodeRoot, levels, device name and selection color when it
+                // is created; the ProfileName setter passes a new root on.
                 if (viewerDetails == null)
                     {
                     viewerDetails = new UniversalStorageV3.Viewer.ViewerDetails();

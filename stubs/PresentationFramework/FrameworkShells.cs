@@ -1,0 +1,11 @@
+// Stand-in for WPF's PresentationFramework, for tests under Mono only: empty shells of the types that the
+// framework's boot and task discovery (FrameworkWIN: FrameworkCommon and its cached lambdas, TaskClassBase) name
+// in fields (Window and TextBlock: SensorsShells.cs). No behaviour.
+namespace System.Windows.Controls
+{
+    public class Button { }
+    public class ColumnDefinition { }
+    public class Grid { }
+    public class RowDefinition { }
+    public class StackPanel { }
+}

@@ -40,9 +40,7 @@ namespace UniversalStorageV3.Test
 
         public static void StorageSave()
         {
-            DataNodeBase node = new DataNodeXmlRoot(Path.Combine(dir, "Storage")).CreateChild(DataNodeBase.EnumAddChildType.None);
-            node.Value = device;
-            node.Save();
+            new DataNodeXmlRoot(Path.Combine(dir, "Storage")).AddChild(device);
         }
 
         public static void StorageLoad()

@@ -54,16 +54,12 @@ namespace SensorsBaseApp
         {
             // The storage dialogs need Measure mode, so it is set before they open.
             SensorsApp.AppType = SensorsApp.EnumAppType.Measure;
-#if UNISTORE3
             SensorsApp.Storage.Configure();
-#endif
         }
         private void ButtonUSBrowseOnClick(object sender, RoutedEventArgs e)
         {
             SensorsApp.AppType = SensorsApp.EnumAppType.Measure;
-#if UNISTORE3
             SensorsApp.Storage.Browse();
-#endif
         }
         private void ButtonMeasureStartOnClick(object sender, RoutedEventArgs e)
         {

@@ -8,10 +8,8 @@ using System.Windows;
 using UniversalDataV3.Values;
 using UniversalDataV3.ValuesItems;
 
-#if UNISTORE3 // issue 8: UniversalStorageV3
 using UniversalStorageV3.Main;
 using EvtaDorUniStore;
-#endif
 
 using EvtaDor.Graphics;
 using EvtaDor.Setup;
@@ -81,7 +79,6 @@ namespace SensorsBaseApp.Applications
         /// </summary>
         static double[] data = new double[10];
 
-#if UNISTORE3
         static StorageMain storage = null;
 
         /// <summary>
@@ -103,7 +100,6 @@ namespace SensorsBaseApp.Applications
             }
             set { storage = value; }
         }
-#endif
 
 
         static UniversalDataV3.ValuesItems.DataValueItemsNumberPoint3DDouble deviceAccel = new UniversalDataV3.ValuesItems.DataValueItemsNumberPoint3DDouble("Accel");
@@ -226,11 +222,9 @@ namespace SensorsBaseApp.Applications
                 group.Items.Add(new UniversalDataV3.Values.DataValuePrimitiveInt32("Speed", SensorsForApp.Setup.Items.sensorSpeed));
                 group.Items.Add(new UniversalDataV3.ValuesOthers.DataValueTimeSpan("Duration", ts));
 
-#if UNISTORE3
                 EvtaDorUniStore.Dlgs01.CommentToInfoItem(AppMainWindow, EvtaDor.DialogsWPF.Utils01.EnumToWhat.File, measureData.Device, EvtaDorUniStore.Dlgs01.EnumDlgToWhat.CommentMeasure);
                 Storage.MinLevel = UniversalDataV3.Node.DataNodeBase.EnumType.Set;
                 Storage.SaveWithProgressDevice(measureData.Device);
-#endif
             }
             if ((AppType == EnumAppType.Test) || (AppType == EnumAppType.Measure))
             {

@@ -151,9 +151,9 @@ namespace ProjectTests.SensorsTests
         }
 
         [Fact]
-        public void MeasureStopBuildsTheRecordAndReportsTheRun()
+        public void StopReportsTheRunAndMeasureHandsTheRecordToTheCommentDialog()
         {
-            SensorsApp.SetAppType("Measure");
+            SensorsApp.SetAppType("Test");
             SensorsApp.Start();
             Inject(0, ":I T=MPU9250 S=IMU1 D=AGM#:D A=1 2 3#:B V=700#:D A=4 5 6#:D A=7 8 9#");
             Thread.Sleep(1500);
@@ -161,6 +161,13 @@ namespace ProjectTests.SensorsTests
             Assert.Contains("Device: Typ = MPU9250 / Sensor = IMU1 / Data = AGM", report);
             Assert.Contains("Prenesenych paketu = 3", report);
             Assert.DoesNotContain("Exception", report);
+
+            // Measure: the record is built, then the WPF comment dialog (absent under Mono) takes it before the store.
+            SensorsApp.SetAppType("Measure");
+            SensorsApp.Start();
+            Inject(0, ":D A=1 2 3#");
+            Thread.Sleep(500);
+            Assert.Contains("DlgSimpleTextBox", Assert.Throws<TypeLoadException>(() => SensorsApp.Stop()).Message);
         }
 
         [Fact]

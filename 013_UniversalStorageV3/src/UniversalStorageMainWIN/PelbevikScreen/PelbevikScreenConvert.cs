@@ -121,24 +121,32 @@ namespace UniversalStorageMainWIN.PelbevikScreen
                     infoPatientOld.DateTime = devPelbevik.DateTime;
                 }
 
-                foreach (UniversalDataV3.ValuesInfos.DataValueInfoSet iDatSet in devPelbevik.Items.All)
-                {
-                    foreach (UniversalDataV3.ValuesInfos.DataValueInfoList iDatLis in iDatSet.Items.All)
-                    {
-                        foreach (UniversalDataV3.Values.DataValueExtBase iDat in iDatLis.Items.All)
-                        {
-                            // Names missing from the table are left as they are, so labels already
-                            // in the new scheme pass through unchanged.
-                            if (convertPointsNames.ContainsKey(iDat.Name))
-                            {
-                                iDat.Name = convertPointsNames[iDat.Name];
-                            }
-                        }
-                    }
-                }
+                RenamePoints(devPelbevik);
 
                 // Save.
                 SaveWithProgress("Save", ref dataNodePatientNew, devPelbevik);
+            }
+        }
+
+        /// <summary>
+        /// Prejmenuje body zarizeni ze starych nazvu na nove.
+        /// </summary>
+        public static void RenamePoints(UniversalDataV3.ValuesInfos.DataValueInfoDevice devPelbevik)
+        {
+            foreach (UniversalDataV3.ValuesInfos.DataValueInfoSet iDatSet in devPelbevik.Items.All)
+            {
+                foreach (UniversalDataV3.ValuesInfos.DataValueInfoList iDatLis in iDatSet.Items.All)
+                {
+                    foreach (UniversalDataV3.Values.DataValueExtBase iDat in iDatLis.Items.All)
+                    {
+                        // Names missing from the table are left as they are, so labels already
+                        // in the new scheme pass through unchanged.
+                        if (convertPointsNames.ContainsKey(iDat.Name))
+                        {
+                            iDat.Name = convertPointsNames[iDat.Name];
+                        }
+                    }
+                }
             }
         }
 
@@ -259,9 +267,9 @@ namespace UniversalStorageMainWIN.PelbevikScreen
         {
             // Tady najistotu projdeme všechny uzly a najdeme konec measures. "Measure" element je vždy poslední.
             DataNodeBase dataNodeSaveTo = dataNodePatient;
-            // Follows the first child at each level until reaching a VALUE-type node; the loop
+            // Follows the first child at each level until reaching the Measure node; the loop
             // assumes every node on the way has at least one child.
-            while (dataNodeSaveTo.Value.DataType != DataValueBase.EnumType.VALUE)
+            while (dataNodeSaveTo.Type != DataNodeBase.EnumType.Measure)
             {
                 dataNodeSaveTo = dataNodeSaveTo.GetChildren()[0]; 
             }

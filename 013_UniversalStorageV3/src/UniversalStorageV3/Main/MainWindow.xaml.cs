@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using DataUniversalWebOld;
-using DataUniversalWebOld.Devices;
 using Microsoft.Win32;
 using UniversalDataV3.Node;
 using UniversalDataV3.ValuesInfos;
@@ -16,7 +15,6 @@ using UniversalStorageV3.ExportImport;
 using UniversalStorageV3.FilesToStorage;
 using UniversalStorageV3.Test;
 using UniversalStorage.MatlabV1;
-using UniversalStorage.XmlData;
 using UniversalStorageMainWIN.PelbevikScreen;
 using UniversalStorageMainWIN.Histogram;
 using EvtaDor.Collections;
@@ -112,6 +110,15 @@ namespace UniversalStorageV3.Main
             // separate calls.
             cbConverFrom.ItemsSource = storage.GetAllProfiles();
             cbConverTo.ItemsSource = storage.GetAllProfiles();
+
+            // Locked items are disabled; the lock flags without a control here change nothing.
+            tabGlobal.IsEnabled = (lockItems & EnumLockItem.TabGlobal) == 0;
+            tabXml.IsEnabled = (lockItems & EnumLockItem.TabXml) == 0;
+            tabGraphs.IsEnabled = (lockItems & EnumLockItem.TabGraphs) == 0;
+            bXmlSelectPath.IsEnabled = cbXmlChangeEnable.IsEnabled = (lockItems & EnumLockItem.XmlDatabaseDir) == 0;
+            bSaveConfig.IsEnabled = (lockItems & EnumLockItem.ButtonsSave) == 0;
+            bViewerDetails.IsEnabled = bViewerTree.IsEnabled = (lockItems & EnumLockItem.GlobalBrowse) == 0;
+            bExport.IsEnabled = (lockItems & EnumLockItem.GlobalImportExport) == 0;
         }
 
         private void WindowOnLoaded(object sender, RoutedEventArgs e)
@@ -171,7 +178,7 @@ namespace UniversalStorageV3.Main
 
         private void XmlSelectPathOnClick(object sender, RoutedEventArgs e)
         {
-            // Unchecking the box makes the path textbox read-only again through its binding. After
+            // Unchecking the box disables the path textbox again through its binding. After
             // this, the path changes only through the dialog until the box is rechecked.
             cbXmlChangeEnable.IsChecked = false;
 

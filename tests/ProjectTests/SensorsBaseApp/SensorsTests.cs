@@ -35,6 +35,8 @@ namespace ProjectTests.SensorsTests
             it.sensorSpeed = 100;
             it.sensorOrientation = Orientation.XfrontYrightZdown;
             it.queueEnable = false;
+            SensorsForApp.Setup.Save(); // the settings the program loads (it loads them once, also on a first run)
+            SensorsForApp.Setup.Load();
         }
 
         static string Written() => Encoding.ASCII.GetString(TakeWritten(0));

@@ -652,16 +652,20 @@ namespace UniversalStorageV3.Main
         /// </summary>
         public void BackUp(string backupDirectory)
             {
-            CopyTree(DataDirectory, Path.Combine(string.IsNullOrEmpty(backupDirectory) ? SetupGlobal.databaseBackUpDir : backupDirectory, profileName));
+            CopyTree(DataDirectory, BackUpDirectory(backupDirectory));
             }
         /// <summary>
         /// Copies a backup made by BackUp over the profile's data and opens the data again.
         /// </summary>
         public void Restore(string backupDirectory)
             {
-            CopyTree(Path.Combine(string.IsNullOrEmpty(backupDirectory) ? SetupGlobal.databaseBackUpDir : backupDirectory, profileName), DataDirectory);
+            CopyTree(BackUpDirectory(backupDirectory), DataDirectory);
             profileName2dataNodeRoot.Remove(profileName);
             ProfileName = profileName;
+            }
+        string BackUpDirectory(string backupDirectory)
+            {
+            return Path.Combine(string.IsNullOrEmpty(backupDirectory) ? SetupGlobal.databaseBackUpDir : backupDirectory, profileName);
             }
         static void CopyTree(string from, string to)
             {
@@ -677,10 +681,6 @@ namespace UniversalStorageV3.Main
         #region export
         public bool Export(string headerText, string directory)
             {
-            if (string.IsNullOrEmpty(directory))
-                {
-                directory = this.setupExportImport.Items.lastExportDir;
-                }
             if (string.IsNullOrEmpty(directory))
                 {
                 directory = this.setupExportImport.Items.lastExportDir;
@@ -727,10 +727,6 @@ namespace UniversalStorageV3.Main
         #region import
         public bool Import(string headerText, string directory)
             {
-            if (string.IsNullOrEmpty(directory))
-                {
-                directory = this.setupExportImport.Items.lastImportDir;
-                }
             if (string.IsNullOrEmpty(directory))
                 {
                 directory = this.setupExportImport.Items.lastImportDir;

@@ -37,9 +37,8 @@ namespace ProjectTests.UniversalStorageV3Tests
 
         class NoProgress : IUseProgressActivity
         {
-            public int Shown;
             public void Items(uint items) { }
-            public void Start() { Shown++; }
+            public void Start() { }
             public void ItemActual(uint item) { }
             public void ItemActual(uint item, string text) { }
             public bool StopSignal { get { return false; } }
@@ -76,15 +75,16 @@ namespace ProjectTests.UniversalStorageV3Tests
             Save(storage, patient.value.dataNode, Device("Dev", new DataValueMatrix2DByte("M", new byte[,] { { 1, 2 }, { 3, 4 } })));
 
             StorageMain again = Open();
+            string data = ((UniversalXmlV3.Node.DataNodeXmlBase)again.DataNodeRoot).DirName;
             StorageDataValueInfo device = Assert.Single(again.SearchByLINQ(again.DataNodeRoot, T.Device, null, StorageMain.EnumSearchByLINQParams.LoadData));
             Assert.Equal(new[] { T.Measure, T.Visit, T.Patient, T.Root }, device.path.Select(p => p.dataNode.Type).ToArray());
             Assert.Equal("Novak", Opravy.GetNameLast(((DataValueInfoPatient)device.GetPathNodeType(T.Patient).dataValue).InfoGroups.Get("Basic")));
             var matrix = (DataValueMatrix2DByte)((DataValueInfoDevice)device.value.dataValue).Items[0].Items[0].Items[0];
             Assert.Equal(new byte[,] { { 1, 2 }, { 3, 4 } }, matrix.Values);
-            Assert.StartsWith(Path.Combine(again.DataDirectory, ""), ((UniversalXmlV3.Node.DataNodeXmlBase)device.value.dataNode).DirName);
+            Assert.StartsWith(Path.Combine(data, ""), ((UniversalXmlV3.Node.DataNodeXmlBase)device.value.dataNode).DirName);
 
             again.BackUp(Path.Combine(dir, "backup"));
-            Directory.Delete(again.DataDirectory, true);
+            Directory.Delete(data, true);
             again.Restore(Path.Combine(dir, "backup"));
             Assert.Single(again.SearchByLINQ(again.DataNodeRoot, T.Device));
         }
@@ -218,8 +218,7 @@ namespace ProjectTests.UniversalStorageV3Tests
             StorageMain first = Open("Lab");
             string profile = Path.Combine(dir, "Profiles", "Lab");
             Assert.True(File.Exists(Path.Combine(profile, "StorageSetupGlobal.xml")) && File.Exists(Path.Combine(profile, "StorageSetupExport.xml")));
-            Assert.Equal(Path.Combine(dir, "DefaultDB", "UniversalStotage"), first.DataDirectory);
-            Assert.IsType<UniversalXmlV3.Node.DataNodeXmlRoot>(first.DataNodeRoot);
+            Assert.Equal(Path.Combine(dir, "DefaultDB", "UniversalStotage"), Assert.IsType<UniversalXmlV3.Node.DataNodeXmlRoot>(first.DataNodeRoot).DirName);
             first.SetupGlobal.xmlDatabaseDir = Path.Combine(dir, "data");
             first.SetupGlobal.xmlDefaultSubDir = false;
             first.SetupGlobal.version = Constants.EnumStorageVersion.Version2;
@@ -227,8 +226,7 @@ namespace ProjectTests.UniversalStorageV3Tests
             first.SetupSave();
 
             StorageMain second = Open("Lab");
-            Assert.Equal(Path.Combine(dir, "data"), second.DataDirectory);
-            Assert.IsType<UniversalXmlV2.Node.DataNodeXmlRoot>(second.DataNodeRoot);
+            Assert.Equal(Path.Combine(dir, "data"), Assert.IsType<UniversalXmlV2.Node.DataNodeXmlRoot>(second.DataNodeRoot).DirName);
             Assert.Equal("last", second.SetupExportImport.lastExportDir);
             Assert.Equal(new[] { "Default", "Lab" }, second.GetAllProfiles());
 

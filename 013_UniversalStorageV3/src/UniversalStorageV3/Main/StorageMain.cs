@@ -115,7 +115,7 @@ namespace UniversalStorageV3.Main
         /// <summary>
         /// Folder of the profile's data.
         /// </summary>
-        public string DataDirectory
+        string DataDirectory
             {
             get
                 {

@@ -24,9 +24,6 @@ namespace DataUniversalWebOld.Values
         public string Name { get { return name; } set { name = value; change = true; } }
 
         [XmlIgnore]
-        public DataValueType Type { get { return type; } }
-
-        [XmlIgnore]
         public virtual bool ChangeGlobal { get { return change; } set { change = value; } }
     }
 

@@ -18,7 +18,7 @@ namespace UniversalXmlV2.Values
         {
             xtw.WriteElementString("Name", dataValueBase.Name);
             // A DateTime or Valid never set is written as an empty element and left unset on read.
-            xtw.WriteElementString("DateTime", dataValueBase.DateTimeXMLSpecified ? dataValueBase.DateTime.ToString("yyyy'y'MM'm'dd'd' HH'h'mm'm'ss's'fff") : string.Empty);
+            xtw.WriteElementString("DateTime", dataValueBase.DateTimeXMLSpecified ? dataValueBase.DateTime.ToString(Constants.dateTimeFormat) : string.Empty);
             xtw.WriteElementString("DescIdent", dataValueBase.DescIdent.ToString());
             // Valid is written lowercase because XmlConvert.ToBoolean accepts the XML forms
             // "true" and "false".
@@ -31,7 +31,7 @@ namespace UniversalXmlV2.Values
 
             string date = xtr.ReadElementContentAsString("DateTime", "");
             if (date.Length > 0)
-                dataValueBase.DateTime = DateTime.ParseExact(date, "yyyy'y'MM'm'dd'd' HH'h'mm'm'ss's'fff", null);
+                dataValueBase.DateTime = DateTime.ParseExact(date, Constants.dateTimeFormat, null);
             dataValueBase.DescIdent = xtr.ReadElementContentAsString("DescIdent", "");
             string valid = xtr.ReadElementContentAsString("Valid", "");
             if (valid.Length > 0)

@@ -62,7 +62,7 @@ namespace UniversalXmlV3.Values
             xtr.Read();
             if (xtr.Name == Constants.values)
             {
-                // Each node until the stop name adds one value, including nodes without a V
+                // Each node until the closing VS adds one value, including nodes without a V
                 // attribute, for which null is passed on.
                 while (xtr.Read())
                 {

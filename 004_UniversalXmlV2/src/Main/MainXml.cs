@@ -314,6 +314,8 @@ namespace UniversalXmlV2.Main
             // The string overload is used, so fileName becomes the file name directly; an empty or
             // null name falls back to "Value".
             ValueToXml(directory, fileName, dataValueBase, false);
+            // back to whole saves, so that a later AddChild writes unchanged values too
+            storeType = EnumStoreType.Store;
 
             // posledni akce
             if (delegateEventProgress != null)
@@ -335,6 +337,7 @@ namespace UniversalXmlV2.Main
             stopRequest = false;
 
             ValueToXml(directory, (UInt16)UInt16.MaxValue, dataValueBase, false);
+            storeType = EnumStoreType.Store;
 
             // posledni akce
             if (delegateEventProgress != null)
@@ -355,6 +358,7 @@ namespace UniversalXmlV2.Main
 
             // predam do Values - metoda DataStore
             ValuesToXml(directory, string.Empty, dataValueBases);
+            storeType = EnumStoreType.Store;
 
             // posledni akce
             if (delegateEventProgress != null)

@@ -137,6 +137,10 @@ namespace ProjectTests.UniversalXmlV2Tests
             var back = (DataValueInfoPatient)store.Load(dir, 0, true);
             Assert.Equal(7, ((DataValuePrimitiveInt32)List(back).Items.All[0]).Value);
             Assert.Equal(Xml(patient), Xml(back));
+
+            // after an update the store saves whole values again: a loaded (unchanged) patient added as a child is written
+            new DataNodeXmlRoot(dir).AddChild(back);
+            Assert.True(File.Exists(Path.Combine(dir, "V0000001", "Value.xml")));
         }
 
         [Fact]

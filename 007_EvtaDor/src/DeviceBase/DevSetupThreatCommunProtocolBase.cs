@@ -29,7 +29,6 @@ namespace DeviceBase
         /// Latest frame per command name.
         /// </summary>
         public Dictionary<string, DataFromDevice> data = new Dictionary<string, DataFromDevice>();
-        public int framesReceived = 0, framesDropped = 0;
     }
 
     public class StateDevSetupThreatCommunProtocolBase
@@ -260,28 +259,24 @@ namespace DeviceBase
         }
 
         /// <summary>
-        /// One pass of the receive loop (the thread's body, for useThreat = false): reads what the
-        /// channel holds and dispatches each whole frame. False when nothing was read.
+        /// One pass of the receive loop: reads what the channel holds and dispatches each whole
+        /// frame (a frame that fails is dropped). False when nothing was read.
         /// </summary>
-        public bool Poll()
+        bool Poll()
         {
             if (!StateThis.IsOpen) return false;
             try
             {
                 CommunResult result = commun.ReceiveBinary(ref receiveBuffer, 256, false, false);
-                if (result != CommunResult.OK || receiveBuffer.length == 0)
-                {
-                    if (result != CommunResult.OK && result != CommunResult.crResourceNotAvailable) deviceData.framesDropped++;
-                    return false;
-                }
+                if (result != CommunResult.OK || receiveBuffer.length == 0) return false;
                 int pos = 0;
                 while (protocol.Decode(receiveBuffer.values, (int)receiveBuffer.length, ref pos, protocolDataReceived))
                 {
                     try { Dispatch(); }
-                    catch (Exception) { deviceData.framesDropped++; }
+                    catch (Exception) { }
                 }
             }
-            catch (Exception) { deviceData.framesDropped++; return false; }
+            catch (Exception) { return false; }
             return true;
         }
 
@@ -294,21 +289,14 @@ namespace DeviceBase
             CmdDataBase cmd;
             if (!InputActive ||
                 (!cmdsURByCode.TryGetValue(protocolDataReceived.paketInCode, out cmd) && !cmdsByCode.TryGetValue(protocolDataReceived.paketInCode, out cmd)))
-            {
-                deviceData.framesDropped++;
                 return;
-            }
             UInt16 length = protocolDataReceived.paketInLength;
             int pos = 0;
             List<DevDataValueBase> values = new List<DevDataValueBase>();
             foreach (CmdDataInfoItem item in cmd.items)
             {
                 DevDataValueBase value = DevDataValueBase.Create(item.valueType, item.name ?? cmd.name);
-                if (value == null || pos + value.Size > length)
-                {
-                    deviceData.framesDropped++;
-                    return;
-                }
+                if (value == null || pos + value.Size > length) return;
                 if (item.decoder != null) item.decoder(protocolDataReceived.paketInValues, length, ref pos, item, ref value);
                 else
                 {
@@ -317,17 +305,9 @@ namespace DeviceBase
                 }
                 values.Add(value);
             }
-            if (pos != length)
-            {
-                deviceData.framesDropped++;
-                return;
-            }
+            if (pos != length) return;
             DataFromDevice data = new DataFromDevice { cmdStr = cmd.name, code = cmd.code, dataValues = values };
-            lock (deviceData)
-            {
-                deviceData.data[cmd.name] = data;
-                deviceData.framesReceived++;
-            }
+            lock (deviceData) deviceData.data[cmd.name] = data;
             DelegateDataFromDevice handler = DataReceived;
             if (handler != null) handler(data);
             if (IsCfgDlgVisible) dlgConfigure.BeginInvoke(new MethodInvoker(dlgConfigure.ChangeData));

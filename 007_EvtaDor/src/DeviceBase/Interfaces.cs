@@ -92,7 +92,6 @@ namespace DeviceBase
         /// time a whole valid frame was taken into paket (pos then points after it).
         /// </summary>
         bool Decode(byte[] buf, int count, ref int pos, ProtocolData paket);
-        int ErrorCount { get; }
         void Reset();
     }
 

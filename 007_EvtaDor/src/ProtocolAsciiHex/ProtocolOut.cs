@@ -9,8 +9,8 @@
 //
 // Receiver: bytes outside a frame are ignored; ':' starts a frame (inside one it restarts it and
 // drops the partial frame); CR or LF ends it. A non-hex character, an odd number of digits, fewer
-// than 3 bytes, LL not equal to n, a wrong SS or more than 258 bytes drop the frame and add one to
-// ErrorCount. A frame split across reads is joined, since the state is kept between Decode calls.
+// than 3 bytes, LL not equal to n, a wrong SS or more than 258 bytes drop the frame. A frame split
+// across reads is joined, since the state is kept between Decode calls.
 using System;
 using System.Text;
 using DeviceBase;
@@ -32,14 +32,10 @@ namespace ProtocolAsciiHex
         int frameCount = 0;
         int highNibble = -1;
         bool inFrame = false, frameBad = false;
-        int errorCount = 0;
-
-        public int ErrorCount { get { return errorCount; } }
 
         public void Reset()
         {
             inFrame = false;
-            errorCount = 0;
         }
 
         public byte[] Encode(byte code, byte[] data, int length)
@@ -95,11 +91,7 @@ namespace ProtocolAsciiHex
         {
             int sum = 0;
             for (int i = 0; i < frameCount; i++) sum += frame[i];
-            if (frameBad || highNibble >= 0 || frameCount < 3 || frame[1] != frameCount - 3 || (sum & 0xFF) != 0)
-            {
-                errorCount++;
-                return false;
-            }
+            if (frameBad || highNibble >= 0 || frameCount < 3 || frame[1] != frameCount - 3 || (sum & 0xFF) != 0) return false;
             paket.paketInCode = frame[0];
             paket.paketInLength = frame[1];
             Array.Copy(frame, 2, paket.paketInValues, 0, frame[1]);

@@ -4,7 +4,8 @@ using System.Collections.Generic;
 namespace DeviceBase.Data
 {
     /// <summary>
-    /// One value of a packet. Each type reads and writes itself (Size bytes, high byte first).
+    /// One value of a packet. Each type reads itself (Size bytes, high byte first); one that takes a
+    /// number (FromInt) also writes itself.
     /// </summary>
     public class DevDataValueBase
     {
@@ -89,14 +90,6 @@ namespace DeviceBase.Data
             valueX = (Int16)(paket[pos++] << 8 | paket[pos++]);
             valueY = (Int16)(paket[pos++] << 8 | paket[pos++]);
             valueZ = (Int16)(paket[pos++] << 8 | paket[pos++]);
-        }
-        public override void Encode(byte[] paket, ref int pos)
-        {
-            foreach (Int16 v in new[] { valueX, valueY, valueZ })
-            {
-                paket[pos++] = (byte)(v >> 8);
-                paket[pos++] = (byte)v;
-            }
         }
     }
 

@@ -18,7 +18,7 @@ enum { OK = 0, INVALID_HANDLE = 1, NOT_FOUND = 2, NOT_OPENED = 3, INVALID_PARAME
 typedef struct { uint8_t b[QSIZE]; uint32_t n; } queue_t;
 typedef struct {
     char desc[64], serial[16];
-    int open, loopback, comport;
+    int open, loopback;
     uint32_t baud;
     queue_t rx, written;
 } dev_t2;
@@ -57,7 +57,6 @@ static int set_devices(const char *spec)
         strncpy(devs[ndev].desc, item, sizeof devs[ndev].desc - 1);
         strncpy(devs[ndev].serial, bar + 1, sizeof devs[ndev].serial - 1);
         devs[ndev].loopback = 1;
-        devs[ndev].comport = -1;
         ndev++;
     }
     return ndev;
@@ -185,10 +184,12 @@ int FT_SetBaudRate(uint32_t h, uint32_t baud)
     DONE(OK);
 }
 
+/* No pretend device has a virtual COM port. */
 int FT_GetComPortNumber(uint32_t h, int32_t *port)
 {
     LOCKED_DEV(h);
-    *port = d->comport;
+    (void)d;
+    *port = -1;
     DONE(OK);
 }
 
@@ -204,15 +205,6 @@ ACCEPT(FT_SetDtr)
 ACCEPT(FT_ClrDtr)
 
 /* ---- test hooks ---- */
-void FTStub_Reset(void)
-{
-    const char *env;
-    pthread_mutex_lock(&mx);
-    env = getenv("FTSTUB_DEVICES");
-    set_devices(env ? env : "FTSTUB Loopback|FTSTUB01");
-    pthread_mutex_unlock(&mx);
-}
-
 int FTStub_SetDevices(const char *spec)
 {
     int n;
@@ -265,12 +257,4 @@ int FTStub_IsOpen(int dev)
     init();
     o = (dev >= 0 && dev < ndev) ? devs[dev].open : 0;
     DONE(o);
-}
-
-void FTStub_SetComPort(int dev, int port)
-{
-    pthread_mutex_lock(&mx);
-    init();
-    if (dev >= 0 && dev < ndev) devs[dev].comport = port;
-    pthread_mutex_unlock(&mx);
 }

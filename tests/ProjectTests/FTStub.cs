@@ -6,7 +6,6 @@ namespace ProjectTests
     /// <summary>Test hooks of the FTD2XX stand-in (stubs/FTD2XX): plays the USB device.</summary>
     public static class FTStub
     {
-        [DllImport("FTD2XX.dll")] public static extern void FTStub_Reset();
         [DllImport("FTD2XX.dll")] public static extern int FTStub_SetDevices(string spec);
         [DllImport("FTD2XX.dll")] public static extern void FTStub_SetLoopback(int dev, int on);
         [DllImport("FTD2XX.dll")] static extern int FTStub_Inject(int dev, byte[] bytes, int n);

@@ -35,7 +35,14 @@ namespace ProjectTests.CommunUSBTests
             using (var r = File.OpenRead(Path.Combine(dir, "Dev_CommunUSBFTDI_Cfg.xml"))) return (CommUSBSetup)new XmlSerializer(typeof(CommUSBSetup)).Deserialize(r);
         }
 
-        static ICommunBase Channel(string dir) => new CommunOut().GetICommun().With(c => { c.Name = "Dev"; c.ConfigType = ConfigType.File; c.Configuration = dir; });
+        static ICommunBase Channel(string dir)
+        {
+            ICommunBase c = new CommunOut().GetICommun();
+            c.Name = "Dev";
+            c.ConfigType = ConfigType.File;
+            c.Configuration = dir;
+            return c;
+        }
 
         [Fact]
         public void OpensDeviceFromSetupFileSendsReceivesAndStops()
@@ -126,10 +133,5 @@ namespace ProjectTests.CommunUSBTests
             dlg.Dispose();
             Directory.Delete(dir, true);
         }
-    }
-
-    static class Ext
-    {
-        public static T With<T>(this T t, Action<T> a) { a(t); return t; }
     }
 }

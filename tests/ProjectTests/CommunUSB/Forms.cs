@@ -33,7 +33,6 @@ namespace ProjectTests
             return b != null;
         }
 
-        public static T Open<T>() where T : Form => Application.OpenForms.OfType<T>().Single();
         public static Form Open(string typeName) => Application.OpenForms.Cast<Form>().Single(f => f.Visible && f.GetType().FullName == typeName);
 
         public static bool Pump(Func<bool> until, int ms = 3000)

@@ -45,7 +45,6 @@ namespace DeviceBase
         public DeviceResult Stop() { return device.Stop(); }
         public DeviceResult Configure() { return device.Configure(); }
         public DeviceResult SendCmd(string name, params int[] values) { return device.SendCmd(name, values); }
-        public void SetupSave() { device.SetupSave(); }
 
         public Dictionary<string, DataFromDevice> Data { get { return device.Data; } }
         public event DelegateDataFromDevice DataReceived

@@ -59,7 +59,6 @@ namespace DeviceBase
         /// Sends a command registered with AddCmd, one value per item.
         /// </summary>
         DeviceResult SendCmd(string name, params int[] values);
-        void SetupSave();
 
         /// <summary>
         /// A copy of the latest decoded frame per command name.

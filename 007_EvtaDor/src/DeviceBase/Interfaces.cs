@@ -59,7 +59,6 @@ namespace DeviceBase
         /// Sends a command registered with AddCmd, one value per item.
         /// </summary>
         DeviceResult SendCmd(string name, params int[] values);
-        void SetupSave();
 
         /// <summary>
         /// A copy of the latest decoded frame per command name.
@@ -92,7 +91,6 @@ namespace DeviceBase
         /// time a whole valid frame was taken into paket (pos then points after it).
         /// </summary>
         bool Decode(byte[] buf, int count, ref int pos, ProtocolData paket);
-        int ErrorCount { get; }
         void Reset();
     }
 

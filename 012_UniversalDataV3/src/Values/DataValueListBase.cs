@@ -10,11 +10,6 @@ namespace UniversalDataV3.Values
     /// </summary>
     public abstract class DataValueListBase : DataValueExtBase
     {
-        public DataValueListBase()
-            : base(ConstantTypes.EnumDataValueType.List)
-        {
-        }
-
         public DataValueListBase(ConstantTypes.EnumDataValueType valueType, string name)
             : base(ConstantTypes.EnumDataValueType.List | valueType, name)
         {

@@ -14,11 +14,6 @@ namespace UniversalDataV3.Values
         protected ushort sizeX = 0;
         protected ushort sizeY = 0;
 
-        public DataValueMatrix2DBase()
-            : base(ConstantTypes.EnumDataValueType.Matrix2D)
-        {
-        }
-
         public DataValueMatrix2DBase(ConstantTypes.EnumDataValueType valueType, string name)
             : base(ConstantTypes.EnumDataValueType.Matrix2D | valueType, name)
         {

@@ -11,19 +11,10 @@ namespace UniversalDataV3.Values
     {
         protected T valueX = default(T), valueY = default(T);
 
-        public DataValuePoint2DBase()
-        {
-        }
-
         public DataValuePoint2DBase(ConstantTypes.EnumDataValueType valueType, string name, T valueX, T valueY)
             : base(valueType, name)
         {
             this.valueX = valueX; this.valueY = valueY;
-        }
-
-        public DataValuePoint2DBase(DataValuePoint2DBase<T> source)
-            : base(source)
-        {
         }
 
         protected override void InitExt()
@@ -83,7 +74,6 @@ namespace UniversalDataV3.Values
         public DataValuePoint2DBool() : this(string.Empty) { }
         public DataValuePoint2DBool(string name) : base(ConstantTypes.EnumDataValueType.Bool, name, false, false) { }
         public DataValuePoint2DBool(string name, bool valueX, bool valueY) : base(ConstantTypes.EnumDataValueType.Bool, name, valueX, valueY) { }
-        public DataValuePoint2DBool(DataValuePoint2DBool source) : base(source) { }
     }
 
     public class DataValuePoint2DByte : DataValuePoint2DBase<byte>
@@ -91,7 +81,6 @@ namespace UniversalDataV3.Values
         public DataValuePoint2DByte() : this(string.Empty) { }
         public DataValuePoint2DByte(string name) : base(ConstantTypes.EnumDataValueType.Byte, name, 0, 0) { }
         public DataValuePoint2DByte(string name, byte valueX, byte valueY) : base(ConstantTypes.EnumDataValueType.Byte, name, valueX, valueY) { }
-        public DataValuePoint2DByte(DataValuePoint2DByte source) : base(source) { }
     }
 
     public class DataValuePoint2DInt32 : DataValuePoint2DBase<int>
@@ -99,7 +88,6 @@ namespace UniversalDataV3.Values
         public DataValuePoint2DInt32() : this(string.Empty) { }
         public DataValuePoint2DInt32(string name) : base(ConstantTypes.EnumDataValueType.Int32, name, 0, 0) { }
         public DataValuePoint2DInt32(string name, int valueX, int valueY) : base(ConstantTypes.EnumDataValueType.Int32, name, valueX, valueY) { }
-        public DataValuePoint2DInt32(DataValuePoint2DInt32 source) : base(source) { }
     }
 
     public class DataValuePoint2DInt64 : DataValuePoint2DBase<long>
@@ -107,7 +95,6 @@ namespace UniversalDataV3.Values
         public DataValuePoint2DInt64() : this(string.Empty) { }
         public DataValuePoint2DInt64(string name) : base(ConstantTypes.EnumDataValueType.Int64, name, 0, 0) { }
         public DataValuePoint2DInt64(string name, long valueX, long valueY) : base(ConstantTypes.EnumDataValueType.Int64, name, valueX, valueY) { }
-        public DataValuePoint2DInt64(DataValuePoint2DInt64 source) : base(source) { }
     }
 
     public class DataValuePoint2DDouble : DataValuePoint2DBase<double>
@@ -115,7 +102,6 @@ namespace UniversalDataV3.Values
         public DataValuePoint2DDouble() : this(string.Empty) { }
         public DataValuePoint2DDouble(string name) : base(ConstantTypes.EnumDataValueType.Double, name, 0, 0) { }
         public DataValuePoint2DDouble(string name, double valueX, double valueY) : base(ConstantTypes.EnumDataValueType.Double, name, valueX, valueY) { }
-        public DataValuePoint2DDouble(DataValuePoint2DDouble source) : base(source) { }
     }
 
     public class DataValuePoint2DString : DataValuePoint2DBase<string>
@@ -123,6 +109,5 @@ namespace UniversalDataV3.Values
         public DataValuePoint2DString() : this(string.Empty) { }
         public DataValuePoint2DString(string name) : base(ConstantTypes.EnumDataValueType.String, name, string.Empty, string.Empty) { }
         public DataValuePoint2DString(string name, string valueX, string valueY) : base(ConstantTypes.EnumDataValueType.String, name, valueX, valueY) { }
-        public DataValuePoint2DString(DataValuePoint2DString source) : base(source) { }
     }
 }

@@ -11,19 +11,10 @@ namespace UniversalDataV3.Values
     {
         protected T valueX = default(T), valueY = default(T), valueZ = default(T);
 
-        public DataValuePoint3DBase()
-        {
-        }
-
         public DataValuePoint3DBase(ConstantTypes.EnumDataValueType valueType, string name, T valueX, T valueY, T valueZ)
             : base(valueType, name)
         {
             this.valueX = valueX; this.valueY = valueY; this.valueZ = valueZ;
-        }
-
-        public DataValuePoint3DBase(DataValuePoint3DBase<T> source)
-            : base(source)
-        {
         }
 
         protected override void InitExt()
@@ -99,7 +90,6 @@ namespace UniversalDataV3.Values
         public DataValuePoint3DBool() : this(string.Empty) { }
         public DataValuePoint3DBool(string name) : base(ConstantTypes.EnumDataValueType.Bool, name, false, false, false) { }
         public DataValuePoint3DBool(string name, bool valueX, bool valueY, bool valueZ) : base(ConstantTypes.EnumDataValueType.Bool, name, valueX, valueY, valueZ) { }
-        public DataValuePoint3DBool(DataValuePoint3DBool source) : base(source) { }
     }
 
     public class DataValuePoint3DByte : DataValuePoint3DBase<byte>
@@ -107,7 +97,6 @@ namespace UniversalDataV3.Values
         public DataValuePoint3DByte() : this(string.Empty) { }
         public DataValuePoint3DByte(string name) : base(ConstantTypes.EnumDataValueType.Byte, name, 0, 0, 0) { }
         public DataValuePoint3DByte(string name, byte valueX, byte valueY, byte valueZ) : base(ConstantTypes.EnumDataValueType.Byte, name, valueX, valueY, valueZ) { }
-        public DataValuePoint3DByte(DataValuePoint3DByte source) : base(source) { }
     }
 
     public class DataValuePoint3DInt32 : DataValuePoint3DBase<int>
@@ -115,7 +104,6 @@ namespace UniversalDataV3.Values
         public DataValuePoint3DInt32() : this(string.Empty) { }
         public DataValuePoint3DInt32(string name) : base(ConstantTypes.EnumDataValueType.Int32, name, 0, 0, 0) { }
         public DataValuePoint3DInt32(string name, int valueX, int valueY, int valueZ) : base(ConstantTypes.EnumDataValueType.Int32, name, valueX, valueY, valueZ) { }
-        public DataValuePoint3DInt32(DataValuePoint3DInt32 source) : base(source) { }
     }
 
     public class DataValuePoint3DInt64 : DataValuePoint3DBase<long>
@@ -123,7 +111,6 @@ namespace UniversalDataV3.Values
         public DataValuePoint3DInt64() : this(string.Empty) { }
         public DataValuePoint3DInt64(string name) : base(ConstantTypes.EnumDataValueType.Int64, name, 0, 0, 0) { }
         public DataValuePoint3DInt64(string name, long valueX, long valueY, long valueZ) : base(ConstantTypes.EnumDataValueType.Int64, name, valueX, valueY, valueZ) { }
-        public DataValuePoint3DInt64(DataValuePoint3DInt64 source) : base(source) { }
     }
 
     public class DataValuePoint3DDouble : DataValuePoint3DBase<double>
@@ -131,7 +118,6 @@ namespace UniversalDataV3.Values
         public DataValuePoint3DDouble() : this(string.Empty) { }
         public DataValuePoint3DDouble(string name) : base(ConstantTypes.EnumDataValueType.Double, name, 0, 0, 0) { }
         public DataValuePoint3DDouble(string name, double valueX, double valueY, double valueZ) : base(ConstantTypes.EnumDataValueType.Double, name, valueX, valueY, valueZ) { }
-        public DataValuePoint3DDouble(DataValuePoint3DDouble source) : base(source) { }
     }
 
     public class DataValuePoint3DString : DataValuePoint3DBase<string>
@@ -139,6 +125,5 @@ namespace UniversalDataV3.Values
         public DataValuePoint3DString() : this(string.Empty) { }
         public DataValuePoint3DString(string name) : base(ConstantTypes.EnumDataValueType.String, name, string.Empty, string.Empty, string.Empty) { }
         public DataValuePoint3DString(string name, string valueX, string valueY, string valueZ) : base(ConstantTypes.EnumDataValueType.String, name, valueX, valueY, valueZ) { }
-        public DataValuePoint3DString(DataValuePoint3DString source) : base(source) { }
     }
 }

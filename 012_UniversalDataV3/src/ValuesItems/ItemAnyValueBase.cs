@@ -1,7 +1,10 @@
+using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using UniversalDataV3.Compare;
+using UniversalDataV3.Constants;
 using UniversalDataV3.Convert;
+using UniversalDataV3.Exceptions;
 
 namespace UniversalDataV3.ValuesItems
 {
@@ -20,6 +23,21 @@ namespace UniversalDataV3.ValuesItems
 
         protected virtual void InitExt()
         {
+        }
+
+        /// <summary>
+        /// A new item of the class that itemTypes gives for a series type; an unsupported type is
+        /// reported (under the name of the asking class) and gives null.
+        /// </summary>
+        protected static ItemAnyValueBase GetInstance(Dictionary<ConstantTypes.EnumDataValueType, Type> itemTypes, ConstantTypes.EnumDataValueType type, string className)
+        {
+            Type itemType;
+            if (!itemTypes.TryGetValue(type, out itemType))
+            {
+                DataExceptions.MessageDialog("Typ: " + type.ToString() + " neni podporvan\n[" + className + ".GetInstance]", "!!! " + className + " - GetInstance() !!!");
+                return null;
+            }
+            return (ItemAnyValueBase)Activator.CreateInstance(itemType);
         }
 
         [XmlIgnore]

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using UniversalDataV3.Constants;
-using UniversalDataV3.Exceptions;
 
 namespace UniversalDataV3.ValuesItems
 {
@@ -44,19 +43,9 @@ namespace UniversalDataV3.ValuesItems
             { ConstantTypes.EnumDataValueType.ItemsNamePrmString, typeof(ItemNamePrimitiveString) },
         };
 
-        /// <summary>
-        /// A new item of the class that a series of the given type holds; an unsupported type is
-        /// reported and gives null.
-        /// </summary>
         public static ItemNameValueBase GetInstance(ConstantTypes.EnumDataValueType type)
         {
-            Type itemType;
-            if (!itemTypes.TryGetValue(type, out itemType))
-            {
-                DataExceptions.MessageDialog("Typ: " + type.ToString() + " neni podporvan\n[ItemNameValueBase.GetInstance]", "!!! ItemNameValueBase - GetInstance() !!!");
-                return null;
-            }
-            return (ItemNameValueBase)Activator.CreateInstance(itemType);
+            return (ItemNameValueBase)GetInstance(itemTypes, type, "ItemNameValueBase");
         }
     }
 }

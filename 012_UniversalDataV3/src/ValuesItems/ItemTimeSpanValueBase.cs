@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using UniversalDataV3.Constants;
 using UniversalDataV3.Convert;
-using UniversalDataV3.Exceptions;
 
 namespace UniversalDataV3.ValuesItems
 {
@@ -64,19 +63,9 @@ namespace UniversalDataV3.ValuesItems
             { ConstantTypes.EnumDataValueType.ItemsTimeSpanPnt3DString, typeof(ItemTimeSpanPoint3DString) },
         };
 
-        /// <summary>
-        /// A new item of the class that a series of the given type holds; an unsupported type is
-        /// reported and gives null.
-        /// </summary>
         public static ItemTimeSpanValueBase GetInstance(ConstantTypes.EnumDataValueType type)
         {
-            Type itemType;
-            if (!itemTypes.TryGetValue(type, out itemType))
-            {
-                DataExceptions.MessageDialog("Typ: " + type.ToString() + " neni podporvan\n[ItemTimeSpanValueBase.GetInstance]", "!!! ItemTimeSpanValueBase - GetInstance() !!!");
-                return null;
-            }
-            return (ItemTimeSpanValueBase)Activator.CreateInstance(itemType);
+            return (ItemTimeSpanValueBase)GetInstance(itemTypes, type, "ItemTimeSpanValueBase");
         }
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using UniversalDataV3.Constants;
 
 namespace UniversalDataV3.Comments
 {
@@ -12,7 +13,7 @@ namespace UniversalDataV3.Comments
 
         public override string ToString()
         {
-            return DateTime.ToString("yyyy'y'MM'm'dd'd' HH'h'mm'm'ss's'fff") + " [" + Level + "] " + Key + ": " + Value;
+            return DateTime.ToString(ConstantItems.FormatItems.dateTimeFormat) + " [" + Level + "] " + Key + ": " + Value;
         }
     }
 

@@ -144,9 +144,18 @@ namespace FrameworkClasses.Common
         }
 
         /// <summary>
-        /// The framework config dialog (FrameworkCommon.3.cs); its changes are saved after OK.
+        /// The framework config dialog; its changes are saved after OK.
         /// </summary>
-        partial void ConfigDlg(EnumConfigEnable configEnable);
+        void ConfigDlg(EnumConfigEnable configEnable)
+        {
+            var dlg = new DlgFrameworkConfig { Owner = WinMain, Framework = this };
+            dlg.ConfigEnable = configEnable;
+            if (dlg.ShowDialog() != true) return;
+            userSetupCommun.Save();
+            userSetupInfo.Save();
+            setupMonitor.Save();
+            if ((configEnable & EnumConfigEnable.UserCode) != 0) DataToServer(EnumCommunWithServer.SetCodeInfo);
+        }
 
         void FullScreen()
         {

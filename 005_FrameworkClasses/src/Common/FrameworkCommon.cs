@@ -16,6 +16,7 @@ using EvtaDor.Server;
 using EvtaDor.Setup;
 using EvtaDor.Xml;
 using FrameworkClasses.ModuleBase;
+using FrameworkWIN.Common;
 using UniversalDataV3.PersonalInfo;
 using XUtil.FileStorage;
 using static FrameworkClasses.Common.FrameworkConstants;
@@ -145,11 +146,9 @@ namespace FrameworkClasses.Common
                 UserAndPerms.CheckUserPermissionFromServer(server.userIdent, server.userPswd);
             }
             DataToServer(EnumCommunWithServer.StartUpInfo);
-            InitStorage();
+            UniversalStorageLocal.Init(GetDirSpecial(EnumDirSpecial.UniStoreSetup));
             return true;
         }
-
-        partial void InitStorage();
 
         /// <summary>
         /// The task entries of the module config that discovery resolved, in menu order.

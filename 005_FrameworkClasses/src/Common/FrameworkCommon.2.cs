@@ -198,10 +198,10 @@ namespace FrameworkClasses.Common
             foreach (FrmSection section in tasksInModule.sections)
             {
                 var groups = new StackPanel();
-                foreach (FrmGroup group in section.groups ?? new List<FrmGroup>())
+                foreach (FrmGroup group in section.groups)
                 {
                     var blocks = new StackPanel();
-                    foreach (FrmBlock block in group.blocks ?? new List<FrmBlock>())
+                    foreach (FrmBlock block in group.blocks)
                     {
                         var items = new WrapPanel();
                         foreach (FrmItemBase item in block.tasks ?? new List<FrmItemBase>()) MenuItem(item, block, items);

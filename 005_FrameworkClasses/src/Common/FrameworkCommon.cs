@@ -116,9 +116,10 @@ namespace FrameworkClasses.Common
             }
 
             // "@ … [task class] … (prefix)" lines give the text prefixes of tasks, framework tasks in the framework texts.
-            var prefixes = new[] { TextIdentFramework, TextIdentApplication }.SelectMany(ident => manyKeyToText.Add(ident,
-                TextFile(ident == TextIdentFramework ? mainConfig.frameworkTextsFile : mainConfig.moduleTextsFile), AssemblyApplication, typeof(FrameworkCommon).Assembly)
-                ?? new List<KeyAndValue<string, string>>()).ToList();
+            Assembly frameworkAssembly = typeof(FrameworkCommon).Assembly;
+            var none = new List<KeyAndValue<string, string>>();
+            var prefixes = (manyKeyToText.Add(TextIdentFramework, TextFile(mainConfig.frameworkTextsFile), AssemblyApplication, frameworkAssembly) ?? none)
+                .Concat(manyKeyToText.Add(TextIdentApplication, TextFile(mainConfig.moduleTextsFile), AssemblyApplication, frameworkAssembly) ?? none).ToList();
             if (!string.IsNullOrEmpty(mainConfig.graphicsThemeDirAndFile))
             {
                 theme = XmlSerialization.XmlFileToClass<GraphicsTheme>(Path.Combine(DataRoot, Directories.dirMainThemes), mainConfig.graphicsThemeDirAndFile + ".xml");
@@ -151,12 +152,13 @@ namespace FrameworkClasses.Common
         }
 
         /// <summary>
-        /// The task entries of the module config that discovery resolved, in menu order.
+        /// The task entries of the module config that discovery resolved, in menu order (discovery has read the
+        /// groups of every section and the blocks of every group left; a block may lack items).
         /// </summary>
         internal IEnumerable<TaskEntry> TaskEntries()
         {
-            return from section in tasksInModule.sections where section.groups != null
-                   from grp in section.groups where grp.blocks != null
+            return from section in tasksInModule.sections
+                   from grp in section.groups
                    from block in grp.blocks where block.tasks != null
                    from task in block.tasks.OfType<FrmTaskConfig>() where task.moduleItems != null
                    from entry in task.moduleItems select entry;

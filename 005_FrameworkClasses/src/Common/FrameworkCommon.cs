@@ -185,8 +185,8 @@ namespace FrameworkClasses.Common
 
         string SetupDir(SpecialDirs.EnumLocationType locationType, params string[] dirs)
         {
-            string root = SpecialDirs.GetDirectory(locationType);
-            return Path.Combine(new[] { string.IsNullOrEmpty(root) || locationType == SpecialDirs.EnumLocationType.InPath ? dirBase : root, appConfigMain.appFilesSetupPath }.Concat(dirs).ToArray());
+            string root = SpecialDirs.GetDirectory(locationType); // none for InPath: the base folder
+            return Path.Combine(new[] { string.IsNullOrEmpty(root) ? dirBase : root, appConfigMain.appFilesSetupPath }.Concat(dirs).ToArray());
         }
 
         #endregion

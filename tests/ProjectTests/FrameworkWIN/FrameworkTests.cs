@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using EvtaDor.Server;
 using EvtaDor.Xml;
 using FrameworkClasses.Common;
@@ -58,7 +59,7 @@ namespace ProjectTests.FrameworkWINTests
         }
 
         [Fact]
-        public void StartListsValidityTaskWithItsTexts()
+        public async Task StartListsValidityTaskWithItsTexts()
         {
             var framework = Boot();
             var entry = framework.TaskEntries().Single();
@@ -80,8 +81,8 @@ namespace ProjectTests.FrameworkWINTests
             Assert.EndsWith(Path.Combine("Setup", "CommonTestsAndGames", "Tasks"), framework.GetDirSpecial(FrameworkConstants.EnumDirSpecial.AppTasksSetup));
             Assert.Single(Directory.GetFiles(Server("StartUp")));
             // The config dialog's monitor lists.
-            var types = framework.ServerAppDataFiles.LoadFileAsXmlClass<MonitorsTypesAndFiles>("10MonitorConfig", "MonitorsTypes.xml").Result;
-            Assert.Equal(1920, framework.ServerAppDataFiles.LoadFileAsXmlClass<MonitorsParams>("10MonitorConfig", types.monitorsFiles[0].monitorsFile + ".xml").Result.Monitors[0].resWidth);
+            var types = await framework.ServerAppDataFiles.LoadFileAsXmlClass<MonitorsTypesAndFiles>("10MonitorConfig", "MonitorsTypes.xml");
+            Assert.Equal(1920, (await framework.ServerAppDataFiles.LoadFileAsXmlClass<MonitorsParams>("10MonitorConfig", types.monitorsFiles[0].monitorsFile + ".xml")).Monitors[0].resWidth);
         }
 
         [Fact]

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text;
 using EvtaDor.USB.FTDI;
 using SensorsBaseApp.Data;
+using Orientation = SensorsBaseApp.SensorsSetup.EnumOrientation;
 
 namespace SensorsBaseApp.Commun
 {
@@ -184,52 +185,25 @@ namespace SensorsBaseApp.Commun
         /// </summary>
         static void Orient(double axf, double ayf, double azf, ref double x, ref double y, ref double z)
         {
-            #region [accel]
-            if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Xfront))
-            { x = axf; }
-            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Xback))
-            { x = -axf; }
-            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Xright))
-            { y = axf; }
-            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Xleft))
-            { y = -axf; }
-            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Xup))
-            { z = -axf; }
-            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Xdown))
-            { z = axf; }
-            else
-            { x = axf; }
+            Orientation o = SensorsForApp.Setup.Items.sensorOrientation;
+            if (!Place(o, axf, Orientation._Xfront, Orientation._Xback, Orientation._Xright, Orientation._Xleft, Orientation._Xup, Orientation._Xdown, ref x, ref y, ref z)) x = axf;
+            if (!Place(o, ayf, Orientation._Yfront, Orientation._Yback, Orientation._Yright, Orientation._Yleft, Orientation._Yup, Orientation._Ydown, ref x, ref y, ref z)) y = ayf;
+            if (!Place(o, azf, Orientation._Zfront, Orientation._Zback, Orientation._Zright, Orientation._Zleft, Orientation._Zup, Orientation._Zdown, ref x, ref y, ref z)) z = azf;
+        }
 
-            if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Yfront))
-            { x = ayf; }
-            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Yback))
-            { x = -ayf; }
-            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Yright))
-            { y = ayf; }
-            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Yleft))
-            { y = -ayf; }
-            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Yup))
-            { z = -ayf; }
-            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Ydown))
-            { z = ayf; }
-            else
-            { y = ayf; }
-
-            if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Zfront))
-            { x = azf; }
-            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Zback))
-            { x = -azf; }
-            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Zright))
-            { y = azf; }
-            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Zleft))
-            { y = -azf; }
-            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Zup))
-            { z = -azf; }
-            else if ((SensorsForApp.Setup.Items.sensorOrientation).HasFlag(SensorsSetup.EnumOrientation._Zdown))
-            { z = azf; }
-            else
-            { z = azf; }
-            #endregion
+        /// <summary>
+        /// One raw axis: false when none of its flags is set.
+        /// </summary>
+        static bool Place(Orientation o, double v, Orientation front, Orientation back, Orientation right, Orientation left, Orientation up, Orientation down, ref double x, ref double y, ref double z)
+        {
+            if (o.HasFlag(front)) x = v;
+            else if (o.HasFlag(back)) x = -v;
+            else if (o.HasFlag(right)) y = v;
+            else if (o.HasFlag(left)) y = -v;
+            else if (o.HasFlag(up)) z = -v;
+            else if (o.HasFlag(down)) z = v;
+            else return false;
+            return true;
         }
 
         public static bool ZpracujPaketButtons(DataButtons dataButtons, ref byte[] paket, int count)

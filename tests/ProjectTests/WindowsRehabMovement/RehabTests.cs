@@ -39,7 +39,6 @@ namespace ProjectTests.WindowsRehabMovementTests
         {
             FTStub_SetDevices("Sensor IMU|SNS001");
             FTStub_SetLoopback(0, 0);
-            if (!SensorsForApp.Setup.IsLoaded) SensorsForApp.Setup.LoadOrCreate();
             var it = SensorsForApp.Items;
             it.connectType = SensorsSetup.EnumConnectType.USBFTDI;
             it.sensorUSBFTDIIdent = "SNS001";
@@ -49,6 +48,8 @@ namespace ProjectTests.WindowsRehabMovementTests
             it.everageCount = 2;
             it.rangeMin = -40; it.rangeCenter = 0; it.rangeMax = 20;
             it.CalibRange01Yes = false;
+            SensorsForApp.Setup.Save(); // the settings the program loads (it loads them once, also on a first run)
+            SensorsForApp.Setup.Load();
         }
 
         public void Dispose()

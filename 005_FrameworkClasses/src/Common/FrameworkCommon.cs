@@ -139,7 +139,7 @@ namespace FrameworkClasses.Common
             }
 
             serverAppDataFiles = new FileStorageLocal(DataRoot);
-            serverUserDataFiles = new FileStorageLocal(Path.Combine(ServerRoot(), ServerAcces.srvDirUserData));
+            serverUserDataFiles = new FileStorageLocal(Path.Combine(HttpServeDirAndFileUtils.ServerRoot, ServerAcces.srvDirUserData));
             UserAndPswd.UserCheck(AppNameCode, DateTimeActual, ServerSetup);
             if (ServerCommunEnabled && mainConfig.settingsServer.HasFlag(EnumCommunWithServer.Permission))
             {
@@ -175,12 +175,6 @@ namespace FrameworkClasses.Common
         {
             string file = string.IsNullOrEmpty(name) ? null : Path.Combine(DataRoot, Directories.dirMainConfigs, GetFileNameWithLanguageAndExtension(name, EnumExtensionType.TXT));
             return file != null && File.Exists(file) ? File.ReadAllText(file) : null;
-        }
-
-        static string ServerRoot()
-        {
-            string root = Environment.GetEnvironmentVariable(HttpServeDirAndFileUtils.ServerDirSetting);
-            return string.IsNullOrEmpty(root) ? Path.Combine(SpecialDirs.GetDirectory(SpecialDirs.EnumLocationType.LocalApplicationData), "EvtaDorServer") : root;
         }
 
         string SetupDir(SpecialDirs.EnumLocationType locationType, params string[] dirs)

@@ -25,11 +25,21 @@ namespace EvtaDor.Server
         public const string ServerDirSetting = "EVTADOR_SERVER_DIR";
         readonly string baseDir;
 
+        /// <summary>
+        /// The local folder that stands in for the server.
+        /// </summary>
+        public static string ServerRoot
+        {
+            get
+            {
+                string root = Environment.GetEnvironmentVariable(ServerDirSetting);
+                return string.IsNullOrEmpty(root) ? Path.Combine(SpecialDirs.GetDirectory(SpecialDirs.EnumLocationType.LocalApplicationData), "EvtaDorServer") : root;
+            }
+        }
+
         public HttpServeDirAndFileUtils(EnumStorageLocation storageLocation, string url)
         {
-            string root = Environment.GetEnvironmentVariable(ServerDirSetting);
-            if (string.IsNullOrEmpty(root)) root = Path.Combine(SpecialDirs.GetDirectory(SpecialDirs.EnumLocationType.LocalApplicationData), "EvtaDorServer");
-            baseDir = Path.Combine(root, (Path.GetDirectoryName(new Uri(url).AbsolutePath) ?? string.Empty).TrimStart('/', '\\'));
+            baseDir = Path.Combine(ServerRoot, (Path.GetDirectoryName(new Uri(url).AbsolutePath) ?? string.Empty).TrimStart('/', '\\'));
         }
 
         /// <summary>

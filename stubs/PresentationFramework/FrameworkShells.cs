@@ -5,6 +5,7 @@ namespace System.Windows.Controls
 {
     public class Button { }
     public class ColumnDefinition { }
+    public class DataGrid { } // the Validity task creates its grid on Created
     public class Grid { }
     public class RowDefinition { }
     public class StackPanel { }

@@ -141,7 +141,9 @@ namespace FrameworkClasses.Common
             serverAppDataFiles = new FileStorageLocal(DataRoot);
             serverUserDataFiles = new FileStorageLocal(Path.Combine(HttpServeDirAndFileUtils.ServerRoot, ServerAcces.srvDirUserData));
             UserAndPswd.UserCheck(AppNameCode, DateTimeActual, ServerSetup);
-            if (ServerCommunEnabled && mainConfig.settingsServer.HasFlag(EnumCommunWithServer.Permission))
+            // The server's permission record applies only to a user that the code check has logged.
+            if (ServerCommunEnabled && mainConfig.settingsServer.HasFlag(EnumCommunWithServer.Permission)
+                && UserAndPswd.actualUserState >= FrameworkConstsBase.EnumUserState.LoggedTimeOut)
             {
                 UserAndPerms.userPermission = serverUserDataFiles.LoadFileAsXmlClass<UserPermission>(Directories.dirPermission, UserIdentUniform + ".xml").Result;
                 UserAndPerms.CheckUserPermissionFromServer(server.userIdent, server.userPswd);

@@ -1019,6 +1019,7 @@ namespace FrameworkClasses.TaskBase
 
             // The supervisor group is written only when asked for and when supervision data
             // exists.
+            measureData.supVision = iFramework.SupVisionInfo;
             if (supVisor && measureData.supVision != null) {
                 InfoGroup infoGroupSupVisor = measureData.Device.InfoGroups.GetOrCreate(
                     ConstantItems.Device.InfoGroups.Names.SupVisor);

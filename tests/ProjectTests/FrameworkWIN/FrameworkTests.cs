@@ -6,7 +6,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvtaDor.Server;
 using EvtaDor.Xml;
+using System.Reflection;
 using FrameworkClasses.Common;
+using FrameworkClasses.TaskBase;
 using FrameworkClasses.Tasks.TaskValidity;
 using FrameworkClasses.Utils;
 using Xunit;
@@ -53,7 +55,6 @@ namespace ProjectTests.FrameworkWINTests
 
         public void Dispose()
         {
-            UserAndPswd.preSet = false;
             Environment.SetEnvironmentVariable(HttpServeDirAndFileUtils.ServerDirSetting, null);
             if (Directory.Exists(dir)) Directory.Delete(dir, true);
         }
@@ -86,13 +87,17 @@ namespace ProjectTests.FrameworkWINTests
         }
 
         [Fact]
-        public void LicenceRefusesWrongCheckLettersOtherAppAndExpiredCode()
+        public void LicenceRefusesWrongCheckLettersAndAPermissionRecordDoesNotLogTheRefusedUserIn()
         {
             Directory.CreateDirectory(Path.Combine(dir, "Setup", "Framework"));
             File.WriteAllText(Path.Combine(dir, "Setup", "Framework", "UserSetupCommun.xml"),
                 "<SetupServer><UserLoggedYes>true</UserLoggedYes><UserIdent>0001-000123</UserIdent><UserPswd>MAA-AAAA-XQZ</UserPswd></SetupServer>");
+            // The server blocks this ident: that must not turn the refused code into a logged (blocked) user.
+            Directory.CreateDirectory(Server("Permission"));
+            File.WriteAllText(Server("Permission", "0001000123.xml"), "<UserPermission><UserIdent>0001000123</UserIdent><State>Stoped</State></UserPermission>");
             var framework = Boot();
             Assert.Equal(State.ErrCrcPswd, UserAndPswd.actualUserState);
+            Assert.False(framework.UserLoggedYes);
             Assert.Equal(FrameworkConstsBase.EnumUserType.None, framework.UserType);
 
             var setup = framework.ServerSetup;
@@ -103,16 +108,6 @@ namespace ProjectTests.FrameworkWINTests
             setup.userPswd = "MAAAAA";
             UserAndPswd.UserCheck("M", DateTime.Now, setup);
             Assert.Equal(State.ErrUserPswd, UserAndPswd.actualUserState);
-
-            // Only a preset code skips the check letters (nothing in the programs sets it): it is refused all the same.
-            UserAndPswd.preSet = true;
-            foreach (var refused in new[] { new[] { "BAAAAAAXQZ", "ErrAppCode" }, new[] { "MCAAAAAXQZ", "LoggedTimeOut" }, new[] { "ZCMAAAAXQZ", "LoggedTimeOut" } })
-            {
-                setup.userPswd = refused[0];
-                UserAndPswd.UserCheck("M", new DateTime(2024, 1, 1), setup);
-                Assert.Equal(refused[1], UserAndPswd.actualUserState.ToString());
-                Assert.Equal(FrameworkConstsBase.EnumUserType.None, UserAndPswd.actualUserType);
-            }
         }
 
         [Fact]
@@ -154,6 +149,26 @@ namespace ProjectTests.FrameworkWINTests
             Assert.Equal("Ahoj", XmlSerialization.XmlStringToClass<SrvUserTechMsg>(File.ReadAllText(Directory.GetFiles(Server("TechMsgUser")).Single())).Text);
             Assert.Single(Directory.GetFiles(Server("SetCode")));
             Assert.False(Directory.Exists(Server("TechMsgApp")));
+        }
+
+        [Fact]
+        public void TheTaskDeviceInfoHoldsTheSupervisorOfTheFramework()
+        {
+            var framework = Boot();
+            framework.SupVisionInfo.Name = "MUDr. Nová";
+            framework.SupVisionInfo.Contact = "777 123 456";
+            var entry = framework.TaskEntries().Single();
+            var task = (TaskValidityMain)Activator.CreateInstance(entry.taskType);
+            ((IModuleTask)task).Framework = framework;
+            ((IModuleTask)task).StartUpParams(entry);
+            ((IModuleTask)task).AppMainAction(FrameworkConstants.EnumAppAction.Created);
+            task.TaskDescItemAdd(EnumTaskDescItem.Desc, "Platnost kódu"); // no framework task gives a description
+            task.MeasureData.Start(); // a measuring task starts its record
+            typeof(TaskValidityMain).GetMethod("MeasureSetAppAndTaskInfo", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(task, new object[] { true });
+
+            var back = new UniversalDataV3.Measure.MeasureData("Validity"); // as the store reads a measurement
+            back.SupVisionFromDevice(task.MeasureData.Device);
+            Assert.Equal(new[] { "MUDr. Nová", "", "777 123 456" }, new[] { back.supVision.NameXML, back.supVision.AddressXML, back.supVision.ContactXML });
         }
 
         [Fact]

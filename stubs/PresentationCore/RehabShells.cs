@@ -1,6 +1,11 @@
 // Stand-in for WPF's PresentationCore, for tests under Mono only: empty shells of the types that the
 // rehabilitation program's task classes (WindowsRehabMovement, loaded by the framework's discovery) name in
-// fields. No behaviour.
+// fields, and the argument of its window's Loaded handler. No behaviour.
+namespace System.Windows
+{
+    public class RoutedEventArgs { }
+}
+
 namespace System.Windows.Media
 {
     public class Brush { }

@@ -9,4 +9,5 @@ namespace System.Windows.Controls
     public class Grid { }
     public class RowDefinition { }
     public class StackPanel { }
+    public class UserControl { } // the framework's panels, which a program's window start names before they exist
 }

@@ -8,5 +8,5 @@ namespace System.Windows
 namespace System.Windows.Controls
 {
     public class Border { }
-    public class TextBlock { }
+    public class TextBlock { public string Text { get; set; } } // named by the framework's header line (no window here)
 }

@@ -40,6 +40,9 @@ namespace WindowsRehabMovement
         {
             // Sensor settings must be loaded before the config tabs that edit them are added.
             SensorsBaseApp.SensorsForApp.Setup.LoadOrCreate(); 
+            // A first run's new file counts as loaded too, so a task's sensor doesn't load the
+            // settings again into an object that the tabs don't edit.
+            SensorsBaseApp.SensorsForApp.Setup.IsLoaded = true;
 
             framework.AppModuleVersionStr = "Verze: 2.00.001 (05.09.2014)" ;
              

@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Threading;
 using System.Windows.Threading;
+using EvtaDor.DialogsWPF;
 using EvtaDor.Math;
 using EvtaDor.Server;
 using EvtaDor.Xml;
@@ -19,6 +22,7 @@ using UniversalDataV3.Values;
 using UniversalDataV3.ValuesInfos;
 using UniversalDataV3.ValuesItems;
 using Utils;
+using MainWindow = WindowsRehabMovement.MainWindow;
 using WindowsRehabMovement.Data;
 using Xunit;
 using static ProjectTests.FTStub;
@@ -35,21 +39,32 @@ namespace ProjectTests.WindowsRehabMovementTests
     {
         readonly string dir = Path.Combine(Path.GetTempPath(), "rehab" + Guid.NewGuid().ToString("N"));
 
+        readonly FrameworkCommon framework;
+        readonly SensorsSetup pages;
+
+        /// <summary>
+        /// Starts as the program does (its window's Loaded handler on the booted framework), then sets the sensor
+        /// through the settings object that the framework's config pages hold, as a user does.
+        /// </summary>
         public RehabTests()
         {
             FTStub_SetDevices("Sensor IMU|SNS001");
             FTStub_SetLoopback(0, 0);
-            var it = SensorsForApp.Items;
+            var setup = SensorsForApp.Setup; // a first run: no settings file, nothing loaded yet
+            File.Delete(Path.Combine(setup.FilePath, setup.FileName + "." + setup.FileExtension));
+            setup.IsLoaded = false;
+            framework = Boot();
+            var window = FormatterServices.GetUninitializedObject(typeof(MainWindow));
+            typeof(MainWindow).GetField("framework", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(window, framework);
+            Call(window, "WindowOnLoaded", null, null);
+            var it = pages = (SensorsSetup)Field<List<TabControlItemgInfo>>(framework, "tabConfigApp")[0].dataToFromPage;
             it.connectType = SensorsSetup.EnumConnectType.USBFTDI;
             it.sensorUSBFTDIIdent = "SNS001";
             it.sensorOrientation = SensorsSetup.EnumOrientation.XfrontYrightZdown;
             it.queueEnable = false;
             it.everageType = EnumEverageType.Simple;
             it.everageCount = 2;
-            it.rangeMin = -40; it.rangeCenter = 0; it.rangeMax = 20;
             it.CalibRange01Yes = false;
-            SensorsForApp.Setup.Save(); // the settings the program loads (it loads them once, also on a first run)
-            SensorsForApp.Setup.Load();
         }
 
         public void Dispose()
@@ -111,7 +126,6 @@ namespace ProjectTests.WindowsRehabMovementTests
         [Fact]
         public void ModuleConfigListsTheTasksWithTheirTextsAndSubTasks()
         {
-            var framework = Boot();
             var entries = framework.TaskEntries().ToList();
             Assert.Equal(15, entries.Count);
             Assert.Equal(14, entries.Select(e => e.taskType).Distinct().Count());
@@ -131,6 +145,7 @@ namespace ProjectTests.WindowsRehabMovementTests
             var task = new TaskMoveEmptyMain();
             var data = Field<DataMovement>(task, "moveData");
             Call(task, "TaskOnInit");
+            pages.rangeMin = -40; pages.rangeCenter = 0; pages.rangeMax = 20; // on the config page while the task runs
             try
             {
                 // the average of the last 2 samples, its tilt angles and roll mapped on -40..0..20 to -1..1 (computed last)
@@ -207,6 +222,7 @@ namespace ProjectTests.WindowsRehabMovementTests
         [Fact]
         public void PictureSetsAreDrawnWithoutRepeatsWithTheFileOfEachIdent()
         {
+            string dir = Path.Combine(this.dir, "Sets");
             foreach (string set in new[] { "S1", "S2" })
             {
                 Directory.CreateDirectory(Path.Combine(dir, set));

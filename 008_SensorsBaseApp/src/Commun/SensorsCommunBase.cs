@@ -94,6 +94,8 @@ namespace SensorsBaseApp.Commun
 
         public void DeviceStart()
         {
+            // What a previous start left running and open is ended first, as Stop does.
+            DeviceStop();
             dataFromDevice.Reset();
             // The transport follows the connect type set now, so a change in Config applies on the
             // next start. Without a transport (an unknown connect type) the start does nothing and

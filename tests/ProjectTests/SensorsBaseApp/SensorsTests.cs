@@ -80,6 +80,23 @@ namespace ProjectTests.SensorsTests
         }
 
         [Fact]
+        public void StartAgainWithoutStopRestartsTheDeviceAfterAFailedOrRunningStart()
+        {
+            var commun = new SensorsCommunBase<DataAccelGyroMag> { ReceiveOnly = true };
+            var ax = new ConcurrentQueue<double>();
+            commun.OnDataFromDevice += d => ax.Enqueue(d.GetData(0).Ax);
+            SensorsForApp.Items.sensorUSBFTDISpeed = SerialPortV01.EnumBaudRate.None;
+            commun.DeviceStart();
+            SensorsForApp.Items.sensorUSBFTDISpeed = SerialPortV01.EnumBaudRate.R115200Baud;
+            commun.DeviceStart();
+            commun.DeviceStart();
+            Inject(0, ":D A=5 0 0#");
+            WaitFor(() => ax.Contains(5));
+            commun.DeviceStop();
+            Assert.Equal(0, FTStub_IsOpen(0));
+        }
+
+        [Fact]
         public void FramesAreParsedRemappedJoinedAndRaised()
         {
             var commun = new SensorsCommunBase<DataAccelGyroMag> { ReceiveOnly = true };

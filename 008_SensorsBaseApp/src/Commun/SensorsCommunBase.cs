@@ -313,7 +313,8 @@ namespace SensorsBaseApp.Commun
                 receiveBufferCount = iTestCommun.ReadBuffer(ref receiveBuffer, 100);
                 if (receiveBufferCount < 0)                         //      některá chyba načítání 
                 {
-                    receiveBufferCount = receivedBufferPos = 0;
+                    // A lost link is shown once and ends the receive loop, as Stop does.
+                    receiveBufferCount = receivedBufferPos = 0; receiveStop = true;
                     MessageBox.Show("Komunikace ztracena !", "!!! Chyba !!!");
                     return SensorsCommunConsts.EnumPaketCheck.CommonError;
                 }

@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -94,6 +95,28 @@ namespace ProjectTests.SensorsTests
             WaitFor(() => ax.Contains(5));
             commun.DeviceStop();
             Assert.Equal(0, FTStub_IsOpen(0));
+        }
+
+        [Fact]
+        public void ALostLinkShowsOneBoxAndEndsTheReceiveLoop()
+        {
+            // A Bluetooth transport that is not connected reads -1, as after a lost link (here it
+            // cannot connect: Mono has no Windows socket library, so its start throws).
+            var commun = new SensorsCommunBase<DataAccelGyroMag> { ReceiveOnly = true };
+            SensorsForApp.Items.connectType = SensorsSetup.EnumConnectType.BlueTooth;
+            try { commun.DeviceStart(); } catch (DllNotFoundException) { }
+            var output = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                commun.ThreadStart();
+                var receive = typeof(SensorsCommunBase<DataAccelGyroMag>).GetField("receiveThread", BindingFlags.NonPublic | BindingFlags.Instance);
+                Assert.True(((Thread)receive.GetValue(commun)).Join(1000));
+            }
+            finally { Console.SetOut(console); }
+            Assert.Single(Regex.Matches(output.ToString(), "Komunikace ztracena"));
+            commun.DeviceStop();
         }
 
         [Fact]

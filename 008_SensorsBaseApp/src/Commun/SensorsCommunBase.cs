@@ -94,6 +94,8 @@ namespace SensorsBaseApp.Commun
 
         public void DeviceStart()
         {
+            // What a previous start left running and open is ended first, as Stop does.
+            DeviceStop();
             dataFromDevice.Reset();
             // The transport follows the connect type set now, so a change in Config applies on the
             // next start. Without a transport (an unknown connect type) the start does nothing and
@@ -311,7 +313,8 @@ namespace SensorsBaseApp.Commun
                 receiveBufferCount = iTestCommun.ReadBuffer(ref receiveBuffer, 100);
                 if (receiveBufferCount < 0)                         //      některá chyba načítání 
                 {
-                    receiveBufferCount = receivedBufferPos = 0;
+                    // A lost link is shown once and ends the receive loop, as Stop does.
+                    receiveBufferCount = receivedBufferPos = 0; receiveStop = true;
                     MessageBox.Show("Komunikace ztracena !", "!!! Chyba !!!");
                     return SensorsCommunConsts.EnumPaketCheck.CommonError;
                 }

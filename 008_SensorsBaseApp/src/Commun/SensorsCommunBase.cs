@@ -314,7 +314,8 @@ namespace SensorsBaseApp.Commun
                 if (receiveBufferCount < 0)                         //      některá chyba načítání 
                 {
                     // A lost link is shown once and ends the receive loop, as Stop does.
-                    receiveBufferCount = receivedBufferPos = 0; receiveStop = true;
+                    receiveBufferCount = receivedBufferPos = 0;
+                    receiveStop = true;
                     MessageBox.Show("Komunikace ztracena !", "!!! Chyba !!!");
                     return SensorsCommunConsts.EnumPaketCheck.CommonError;
                 }

@@ -31,7 +31,8 @@ namespace UniversalXmlV3.Values
 
                 // The DataType checks are separate ifs, not else-ifs; each DataType matches only
                 // one branch, so an item is written once.
-                if (dataValueItemsAnyValueBase.DataType == ConstantTypes.EnumDataValueType.DVTTimeValues)
+                if (dataValueItemsAnyValueBase.DataType == ConstantTypes.EnumDataValueType.DVTTimeValues ||
+                    dataValueItemsAnyValueBase.DataType == ConstantTypes.EnumDataValueType.ListTimeFloat)
                 {
                     ItemTimeSpanValueBase itemTimeSpanValueBase = (ItemTimeSpanValueBase)itemAnyValueBase;
                     string value = null;
@@ -157,7 +158,8 @@ namespace UniversalXmlV3.Values
                     // Items are empty elements, so the loop ends at the closing VS.
                     if (xtr.NodeType == XmlNodeType.EndElement) break;
 
-                    if (dataValueItemsAnyValueBase.DataType == ConstantTypes.EnumDataValueType.DVTTimeValues)
+                    if (dataValueItemsAnyValueBase.DataType == ConstantTypes.EnumDataValueType.DVTTimeValues ||
+                        dataValueItemsAnyValueBase.DataType == ConstantTypes.EnumDataValueType.ListTimeFloat)
                     {
 
                         // A fresh instance is made per node, so any name without an attribute

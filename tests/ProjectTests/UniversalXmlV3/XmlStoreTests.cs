@@ -55,6 +55,7 @@ namespace ProjectTests.UniversalXmlV3Tests
             lines.Add(new DataValueGraphicsHelpPoint { x = 1.5f, y = 2f });
             lines.Add(new DataValueGraphicsHelpPoint { x = 3f, y = 4.25f });
             list.Items.Add(lines);
+            list.Items.Add(new DataValueItemsTimeSpanPoint2DDouble("P2", new[] { new ItemTimeSpanPoint2DDouble(1.5, -2, TimeSpan.FromSeconds(1)) }));
             return patient;
         }
 
@@ -91,7 +92,7 @@ namespace ProjectTests.UniversalXmlV3Tests
             store.OnEventProgress -= progress;
             Assert.Equal(int.MaxValue, last);
             Assert.True(File.Exists(Path.Combine(dir, "V0000000", "Relations", "V0000000.xml")));
-            Assert.Equal(19, store.Items(dir));
+            Assert.Equal(20, store.Items(dir));
 
             var loaded = (DataValueInfoPatient)store.Load(dir, (ushort)0, true);
             AssertEqualTrees(patient, loaded);
@@ -168,7 +169,7 @@ namespace ProjectTests.UniversalXmlV3Tests
             // edit: Update rewrites only changed values; an AddChild after it writes its value again
             var loaded = root.GetChild(0);
             loaded.Load();
-            Assert.Equal(10, Values(loaded.Value).Length);
+            Assert.Equal(11, Values(loaded.Value).Length);
             string listDir = Path.Combine(dir, "V0000000", "Items", "V0000000", "Items", "V0000000", "Items", "V0000000", "Items", "V0000000", "Items", "V0000000", "Items");
             File.AppendAllText(Path.Combine(listDir, "V0000001.xml"), "<!-- untouched -->");
             ((DataValuePrimitiveString)Values(loaded.Value)[0]).Value = "edited";
@@ -183,7 +184,7 @@ namespace ProjectTests.UniversalXmlV3Tests
             var values = listNode.GetChildren();
             listNode.RemoveChild(values[0]);
             values[6].Delete();
-            Assert.Equal(new[] { "A", "B", "TS", "P3", "N", "F", "I", "G" }, listNode.GetChildren().Select(n => n.Value.Name));
+            Assert.Equal(new[] { "A", "B", "TS", "P3", "N", "F", "I", "G", "P2" }, listNode.GetChildren().Select(n => n.Value.Name));
             Assert.False(File.Exists(Path.Combine(listDir, "V0000000.cmt")) || File.Exists(Path.Combine(listDir, "V0000006.dat")));
             // a folder child goes with its subtree
             root.RemoveChild(root.GetChild(0));

@@ -93,7 +93,7 @@ namespace ProjectTests.UniversalStorageV3Tests
         public void MatlabReadsThePatientsDevicesBySetListAndDataIndexOrName()
         {
             var storage = Open("M");
-            Save(storage, storage.CreatePatient("Jan", "Novak"), Device("Dev", new DataValuePrimitiveDouble("A", 2.5), new DataValueListDouble("B", new[] { 1.5, -2 }),
+            Save(storage, storage.CreatePatient("Jan", "Novak"), Device("Dev", new DataValuePrimitiveDouble("A", 2.5), new DataValueListDouble("B", new[] { 1.5, -2 }) { DateTime = new DateTime(2015, 3, 2) },
                 new DataValueMatrix2DByte("M", new byte[,] { { 1, 2 } }), new DataValueItemsTimeSpanPrimitiveDouble("Ser", new[] { new ItemTimeSpanPrimitiveDouble(0.5, TimeSpan.FromSeconds(2)) })));
             string setupDirBase = Constants.SetupDirBase;
             Constants.SetupDirBase = dir;
@@ -106,6 +106,9 @@ namespace ProjectTests.UniversalStorageV3Tests
                 Assert.Equal(new[] { 1.5, -2 }, UniversalStorage.MatlabV1.MatlabMain.GetDataValue(0.0, 0.0, 1.0));
                 Assert.Equal(new double[,] { { 1, 2 } }, UniversalStorage.MatlabV1.MatlabMain.GetDataValue("S", "L", "M"));
                 Assert.Equal(new double[,] { { 2, 0.5 } }, UniversalStorage.MatlabV1.MatlabMain.GetDataValue("S", "L", "Ser"));
+                // a data item without a time is valid too
+                var info = UniversalStorage.MatlabV1.MatlabMain.GetDataInfo("S", "L", "A");
+                Assert.Equal(new object[] { "A", true, new DateTime(2015, 3, 2) }, new object[] { info.name, info.valid, UniversalStorage.MatlabV1.MatlabMain.GetDataInfo(0.0, 0.0, 1.0).time });
                 UniversalStorage.MatlabV1.MatlabMain.SetIndexFrom(1);
                 Assert.Equal("B", UniversalStorage.MatlabV1.MatlabMain.GetDataName("S", "L", 2));
             }

@@ -794,7 +794,10 @@ namespace UniversalStorage.MatlabV1
 
                 DataInfo data = new DataInfo();
                 data.name = item.Name;
-                data.time = item.DateTime;
+                if (item.DateTimeXMLSpecified)
+                {
+                    data.time = item.DateTime;
+                }
                 data.valid = true;
 
                 return data;

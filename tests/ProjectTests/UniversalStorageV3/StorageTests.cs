@@ -216,6 +216,29 @@ namespace ProjectTests.UniversalStorageV3Tests
         }
 
         [Fact]
+        public void PelbevikScreenConversionGivesANewPatientTheDateOfItsDevice()
+        {
+            var storage = Open();
+            Save(storage, PelbevikScreenConvert.CreatePatient(new UniversalXmlV2.Node.DataNodeXmlRoot(Path.Combine(dir, "old", "UniversalStotage")), "Jan", "Novak", "Dr"), Device("PelbevikScreen"));
+            // the two folder dialogs: source, then target
+            var folders = new Queue<string>(new[] { Path.Combine(dir, "old"), Path.Combine(dir, "new") });
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "DialogForm");
+                if (dlg == null) return;
+                ((FolderBrowserDialog)dlg.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg)).SelectedPath = folders.Dequeue();
+                ((Button)dlg.AcceptButton).PerformClick();
+                if (folders.Count == 0) timer.Stop();
+            };
+            timer.Start();
+            // the device is saved behind a WPF progress window, which Mono lacks; the patient is written before it
+            Assert.Throws<TypeLoadException>(() => PelbevikScreenConvert.ConverV2ToV3(storage));
+            StorageDataValueInfo patient = Assert.Single(storage.SearchByLINQ(new UniversalXmlV3.Node.DataNodeXmlRoot(Path.Combine(dir, "new", "UniversalStotage")), T.Patient));
+            Assert.Equal(new DateTime(2015, 3, 2, 10, 20, 30), patient.value.dataValue.DateTime);
+        }
+
+        [Fact]
         public void ProfileSettingsAndLastUsedProfileAreWrittenAndRead()
         {
             StorageMain first = Open("Lab");

@@ -97,6 +97,14 @@ namespace UniversalStorageMainWIN.PelbevikScreen
                 string nameFirst = UniversalDataV3.Opravy.GetNameFirst(infoGroup);
                 string nameLast = UniversalDataV3.Opravy.GetNameLast(infoGroup);
 
+                UniversalDataV3.ValuesInfos.DataValueInfoDevice devPelbevik = (UniversalDataV3.ValuesInfos.DataValueInfoDevice)hes.value.dataValue;
+
+                // A patient without a stored date takes the date of the device record.
+                if (!infoPatientOld.DateTimeXMLSpecified)
+                {
+                    infoPatientOld.DateTime = devPelbevik.DateTime;
+                }
+
                 DataNodeBase dataNodePatientNew = null;
                 // Matching is by exact first and last name, taking the first match, so two people
                 // with the same name are merged into one patient.
@@ -111,14 +119,6 @@ namespace UniversalStorageMainWIN.PelbevikScreen
                 {
                     // The old patient info object itself is attached to the new tree, not a copy.
                     dataNodePatientNew = CreatePatient(dataNodeRootNew, infoPatientOld);
-                }
-                
-                UniversalDataV3.ValuesInfos.DataValueInfoDevice devPelbevik = (UniversalDataV3.ValuesInfos.DataValueInfoDevice)hes.value.dataValue;
-                
-                // A patient without a stored date takes the date of the device record.
-                if (!infoPatientOld.DateTimeXMLSpecified)
-                {
-                    infoPatientOld.DateTime = devPelbevik.DateTime;
                 }
 
                 RenamePoints(devPelbevik);

@@ -90,16 +90,17 @@ namespace ProjectTests.UniversalStorageV3Tests
         }
 
         [Fact]
-        public void MatlabReadsThePatientsDevicesBySetListAndDataIndexOrName()
+        public void MatlabStartedOnTheGraphsTabReadsTheLastProfilesDevicesBySetListAndDataIndexOrName()
         {
             var storage = Open("M");
+            XmlSerialization.ClassToXmlFile(Path.Combine(dir, "Profiles"), "LastUsedProfile.xml", new SetupLastUsedProfile { lastUsedNameOfProfile = "M", askForNameOfProfile = false });
             Save(storage, storage.CreatePatient("Jan", "Novak"), Device("Dev", new DataValuePrimitiveDouble("A", 2.5), new DataValueListDouble("B", new[] { 1.5, -2 }) { DateTime = new DateTime(2015, 3, 2) },
                 new DataValueMatrix2DByte("M", new byte[,] { { 1, 2 } }), new DataValueItemsTimeSpanPrimitiveDouble("Ser", new[] { new ItemTimeSpanPrimitiveDouble(0.5, TimeSpan.FromSeconds(2)) })));
             string setupDirBase = Constants.SetupDirBase;
             Constants.SetupDirBase = dir;
             try
             {
-                UniversalStorage.MatlabV1.MatlabMain.Start("M");
+                UniversalStorageMainWIN.Histogram.Histogram01.Test01();
                 Assert.True(UniversalStorage.MatlabV1.MatlabMain.SetPatientActive("Jan", "Novak"));
                 Assert.Equal(1, UniversalStorage.MatlabV1.MatlabMain.SelectDevicesByName("Dev"));
                 Assert.Equal(2.5, UniversalStorage.MatlabV1.MatlabMain.GetDataValue("S", "L", "A"));

@@ -90,22 +90,26 @@ namespace ProjectTests.UniversalStorageV3Tests
         }
 
         [Fact]
-        public void MatlabReadsThePatientsDevicesBySetListAndDataIndexOrName()
+        public void MatlabStartedOnTheGraphsTabReadsTheLastProfilesDevicesBySetListAndDataIndexOrName()
         {
             var storage = Open("M");
-            Save(storage, storage.CreatePatient("Jan", "Novak"), Device("Dev", new DataValuePrimitiveDouble("A", 2.5), new DataValueListDouble("B", new[] { 1.5, -2 }),
+            XmlSerialization.ClassToXmlFile(Path.Combine(dir, "Profiles"), "LastUsedProfile.xml", new SetupLastUsedProfile { lastUsedNameOfProfile = "M", askForNameOfProfile = false });
+            Save(storage, storage.CreatePatient("Jan", "Novak"), Device("Dev", new DataValuePrimitiveDouble("A", 2.5), new DataValueListDouble("B", new[] { 1.5, -2 }) { DateTime = new DateTime(2015, 3, 2) },
                 new DataValueMatrix2DByte("M", new byte[,] { { 1, 2 } }), new DataValueItemsTimeSpanPrimitiveDouble("Ser", new[] { new ItemTimeSpanPrimitiveDouble(0.5, TimeSpan.FromSeconds(2)) })));
             string setupDirBase = Constants.SetupDirBase;
             Constants.SetupDirBase = dir;
             try
             {
-                UniversalStorage.MatlabV1.MatlabMain.Start("M");
+                UniversalStorageMainWIN.Histogram.Histogram01.Test01();
                 Assert.True(UniversalStorage.MatlabV1.MatlabMain.SetPatientActive("Jan", "Novak"));
                 Assert.Equal(1, UniversalStorage.MatlabV1.MatlabMain.SelectDevicesByName("Dev"));
                 Assert.Equal(2.5, UniversalStorage.MatlabV1.MatlabMain.GetDataValue("S", "L", "A"));
                 Assert.Equal(new[] { 1.5, -2 }, UniversalStorage.MatlabV1.MatlabMain.GetDataValue(0.0, 0.0, 1.0));
                 Assert.Equal(new double[,] { { 1, 2 } }, UniversalStorage.MatlabV1.MatlabMain.GetDataValue("S", "L", "M"));
                 Assert.Equal(new double[,] { { 2, 0.5 } }, UniversalStorage.MatlabV1.MatlabMain.GetDataValue("S", "L", "Ser"));
+                // a data item without a time is valid too
+                var info = UniversalStorage.MatlabV1.MatlabMain.GetDataInfo("S", "L", "A");
+                Assert.Equal(new object[] { "A", true, new DateTime(2015, 3, 2) }, new object[] { info.name, info.valid, UniversalStorage.MatlabV1.MatlabMain.GetDataInfo(0.0, 0.0, 1.0).time });
                 UniversalStorage.MatlabV1.MatlabMain.SetIndexFrom(1);
                 Assert.Equal("B", UniversalStorage.MatlabV1.MatlabMain.GetDataName("S", "L", 2));
             }
@@ -210,6 +214,29 @@ namespace ProjectTests.UniversalStorageV3Tests
             Assert.Single(PelbevikScreenConvert.GetPetients(rootNew, "Jan", "Novak", true));
             StorageDataValueInfo written = Assert.Single(storage.SearchByLINQ(new UniversalXmlV3.Node.DataNodeXmlRoot(Path.Combine(dir, "new")), T.Device, null, StorageMain.EnumSearchByLINQParams.LoadData));
             Assert.Equal(new[] { "R1C0", "X" }, ((DataValueInfoDevice)written.value.dataValue).Items[0].Items[0].ItemsAllBase.Select(v => v.Name));
+        }
+
+        [Fact]
+        public void PelbevikScreenConversionGivesANewPatientTheDateOfItsDevice()
+        {
+            var storage = Open();
+            Save(storage, PelbevikScreenConvert.CreatePatient(new UniversalXmlV2.Node.DataNodeXmlRoot(Path.Combine(dir, "old", "UniversalStotage")), "Jan", "Novak", "Dr"), Device("PelbevikScreen"));
+            // the two folder dialogs: source, then target
+            var folders = new Queue<string>(new[] { Path.Combine(dir, "old"), Path.Combine(dir, "new") });
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "DialogForm");
+                if (dlg == null) return;
+                ((FolderBrowserDialog)dlg.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg)).SelectedPath = folders.Dequeue();
+                ((Button)dlg.AcceptButton).PerformClick();
+                if (folders.Count == 0) timer.Stop();
+            };
+            timer.Start();
+            // the device is saved behind a WPF progress window, which Mono lacks; the patient is written before it
+            Assert.Throws<TypeLoadException>(() => PelbevikScreenConvert.ConverV2ToV3(storage));
+            StorageDataValueInfo patient = Assert.Single(storage.SearchByLINQ(new UniversalXmlV3.Node.DataNodeXmlRoot(Path.Combine(dir, "new", "UniversalStotage")), T.Patient));
+            Assert.Equal(new DateTime(2015, 3, 2, 10, 20, 30), patient.value.dataValue.DateTime);
         }
 
         [Fact]

@@ -191,8 +191,8 @@ namespace CommunBase.CommunBaseClasses
         protected bool running = false;
         /// <summary>
         /// For File, the name is built from the user name and channel name. For example, "Dev1" and
-        /// "Serial" give "Dev1_Serial_Cfg.xml" under setup.FilePath. If the file is missing or
-        /// unreadable, it is written with default settings.
+        /// "Serial" give "Dev1_Serial_Cfg.xml" under setup.FilePath. If the file is missing, it is
+        /// written with default settings; an unreadable file is kept and the defaults are used.
         /// </summary>
         protected virtual CommunResult IntOpen()
         {

@@ -195,8 +195,8 @@ namespace CommunBase.CommunBaseClasses
         public partial class SetupWrapper<T> where T : new()
         {
             /// <summary>
-            /// Returns true when an existing file was read. Otherwise it writes the current
-            /// defaults to disk and returns false.
+            /// Returns true when an existing file was read. Otherwise it returns false and, only
+            /// when no file exists yet, writes the current defaults to disk.
             /// </summary>
             public bool LoadOrCreate()
             {
@@ -205,7 +205,8 @@ namespace CommunBase.CommunBaseClasses
                     return true;
                 else
                 {
-                    Save();
+                    if (!File.Exists(Path.Combine(filePath, fileName)))
+                        Save();
                     return false;
                 }
             }

@@ -40,6 +40,10 @@ namespace ProjectTests.CommunBaseTests
             var again = new CommBase<CommBaseSetup, RecordingDlg> { Name = "Dev1", ConfigType = ConfigType.File | ConfigType.NoCfgDld, Configuration = dir };
             again.Open();
             Assert.Equal(DataType.Text, again.DataType);
+
+            File.WriteAllText(Path.Combine(dir, "Dev1__Cfg.xml"), "<broken");
+            new CommBase<CommBaseSetup, RecordingDlg> { Name = "Dev1", ConfigType = ConfigType.File | ConfigType.NoCfgDld, Configuration = dir }.Open();
+            Assert.Equal("<broken", File.ReadAllText(Path.Combine(dir, "Dev1__Cfg.xml")));
             Directory.Delete(dir, true);
         }
 

@@ -12,8 +12,8 @@ namespace DataUniversalWebOld.Values
     {
         protected WriteableBitmap value = null;
         /// <summary>
-        /// Encoded image bytes, set only by the byte[] constructor and the ValueXml setter. The
-        /// Value setter resets them to null.
+        /// Encoded image bytes, set only by the byte[] and copying constructors and the ValueXml
+        /// setter. The Value setter resets them to null.
         /// </summary>
         byte[] data = null;
 
@@ -65,6 +65,23 @@ namespace DataUniversalWebOld.Values
         public DataValueBitmap(DataValueBitmap source)
             : base(source.name)
         {
+            type.dataType = DataValueType.EnumDataType.Data;
+            type.valueType = DataValueType.EnumValueType.Bitmap;
+            this.value = source.value != null ? source.value.Clone() : null;
+            this.data = source.data;
+        }
+
+        // Encoded bytes of the bitmap: data if present, otherwise value encoded as PNG
+        private byte[] GetData()
+        {
+            if (data != null || value == null) return data;
+            PngBitmapEncoder encoder = new PngBitmapEncoder();
+            encoder.Frames.Add(BitmapFrame.Create(value));
+            using (MemoryStream stream = new MemoryStream())
+            {
+                encoder.Save(stream);
+                return stream.ToArray();
+            }
         }
 
 
@@ -101,7 +118,7 @@ namespace DataUniversalWebOld.Values
                 BitmapImage bitmapImage = new BitmapImage();
 
                 bitmapImage.BeginInit();             
-                bitmapImage.StreamSource = new MemoryStream(data);
+                bitmapImage.StreamSource = new MemoryStream(GetData());
                 bitmapImage.EndInit();
                 return bitmapImage;
             }
@@ -147,7 +164,7 @@ namespace DataUniversalWebOld.Values
             {
                 // An empty string when no bitmap is set.
                 if (value == null) return string.Empty; 
-                else return Convert.ToBase64String(data);
+                else return Convert.ToBase64String(GetData());
             }
             set
             {

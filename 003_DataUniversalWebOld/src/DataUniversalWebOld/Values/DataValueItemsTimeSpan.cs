@@ -156,16 +156,16 @@ namespace DataUniversalWebOld.Values
             : base(formatType, valueType, name) { }
 
         /// <summary>
-        /// The values argument is not stored, so this overload and the array overload below always
-        /// start empty.
+        /// The values argument is copied into storage by the base constructor, in this overload and
+        /// the array overload below.
         /// </summary>
         public DataValueItemsTimeSpan(DataValueType.EnumFormatType formatType, DataValueType.EnumValueType valueType, string name, List<ItemTimeSpanBase> values)
-            : base(formatType, valueType, name)
+            : base(formatType, valueType, name, values)
         {
         }
 
         public DataValueItemsTimeSpan(DataValueType.EnumFormatType formatType, DataValueType.EnumValueType valueType, string name, ItemTimeSpanBase[] values)
-            : base(formatType, valueType, name)
+            : base(formatType, valueType, name, values)
         {
         }
     }

@@ -146,9 +146,9 @@ namespace DataUniversalWebOld.Values
         {
             get
             {
-                // A null string value throws NullReferenceException here and in ToString; the
+                // A null string value is rendered as string.Empty here and in ToString; the
                 // string subclass starts with string.Empty.
-                return value.ToString();
+                return value != null ? value.ToString() : string.Empty;
             }
         }
 
@@ -158,7 +158,7 @@ namespace DataUniversalWebOld.Values
         public override string ToString()
         {
             ToStringStart(EnumToStringFormat.OneLine);
-            sb.Append("Value = ").Append(this.value.ToString()).Append(", ");
+            sb.Append("Value = ").Append(this.value != null ? this.value.ToString() : string.Empty).Append(", ");
             ToStringEnd(EnumToStringFormat.OneLine);
 
             return sb.ToString();

@@ -55,7 +55,7 @@ namespace UniversalXmlV2
         /// <summary>
         /// dd counts whole days, so spans of 100 days or more need more than two digits.
         /// </summary>
-        public const string timeSpanFormatWithMillis = "dd'd'HH'h'mm'm'ss's'fff"; 
+        public const string timeSpanFormatWithMillis = "dd'd'hh'h'mm'm'ss's'fff"; 
 
         public const string items = "Items";
 

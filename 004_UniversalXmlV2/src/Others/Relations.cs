@@ -37,6 +37,11 @@ namespace UniversalXmlV2.Others
 				Directory.CreateDirectory(directoryPack);
 			}
 
+			foreach (string iFileName in Directory.GetFiles(directoryPack))
+			{
+				File.Delete(iFileName);
+			}
+
 			// The inner loop already writes every relation, so each file is rewritten once per
 			// relation; the result is the same files, index-named from V0000000.
 			foreach (Relation iRelation in relations.All)

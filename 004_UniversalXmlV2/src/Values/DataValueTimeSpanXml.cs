@@ -1,6 +1,7 @@
 #undef TraceWriteLineAll // A symbol for WriteLine on/off of all sequences
 
 using System;
+using System.Globalization;
 using System.Xml;
 
 using UniversalDataV3.Constants;
@@ -17,9 +18,8 @@ namespace UniversalXmlV2.Values
 	{
 		public static void ToXml(XmlTextWriter xtw, DataValueTimeSpan dataValueTimeSpan)
 		{
-			// ToString and Double.Parse both use the current culture, so files are read back
-			// correctly only under a compatible decimal separator.
-			xtw.WriteElementString("Value", dataValueTimeSpan.Value.TotalMilliseconds.ToString());
+			// Written with the invariant culture; reading also accepts older values with a decimal comma.
+			xtw.WriteElementString("Value", dataValueTimeSpan.Value.TotalMilliseconds.ToString("R", CultureInfo.InvariantCulture));
 		}
 
 		public static void FromXml(XmlTextReader xtr, DataValueTimeSpan dataValueTimeSpan)
@@ -27,7 +27,10 @@ namespace UniversalXmlV2.Values
 			string stringValue = xtr.ReadElementContentAsString("Value", String.Empty);
 			try
 			{
-				dataValueTimeSpan.Value = TimeSpan.FromMilliseconds(Double.Parse(stringValue));
+				double milliseconds;
+				if (!Double.TryParse(stringValue.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out milliseconds))
+					milliseconds = Double.Parse(stringValue);
+				dataValueTimeSpan.Value = TimeSpan.FromMilliseconds(milliseconds);
 			}
 			catch (Exception)
 			{

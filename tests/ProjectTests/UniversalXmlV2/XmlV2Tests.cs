@@ -114,6 +114,10 @@ namespace ProjectTests.UniversalXmlV2Tests
             var many = DataStoreXml.GetInstance().LoadMany(dir, true);
             Assert.Equal(2, many.Count);
             Assert.Equal(Xml(back), Xml((DataValueInfoPatient)many[0]));
+
+            root.AddChild(new DataValueTimeSpan("F", TimeSpan.FromTicks(625005000)));
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            Assert.InRange(((DataValueTimeSpan)new DataNodeXmlRoot(dir).GetChildren()[2].Value).Value.TotalMilliseconds, 62500, 62501);
         }
 
         [Fact]

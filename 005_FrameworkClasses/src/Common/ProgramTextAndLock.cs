@@ -99,7 +99,7 @@ namespace FrameworkClasses.Common
             }
             catch
             {
-                if (first)
+                if (first && targetAreasAndLocations.ContainsKey(area))
                 {
                     return targetAreasAndLocations[area].locations.Values.First();
                 }

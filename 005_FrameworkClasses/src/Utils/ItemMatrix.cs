@@ -569,7 +569,9 @@ namespace FrameworkClasses.Utils {
         public override void ShowOrUpdateAll(EnumToChange toChange) {
             for (int i = 0; i < items.GetLength(0); i++) {
                 for (int j = 0; j < items.GetLength(1); j++) {
-                    ShowOrUpdate(items[i, j].Data, EnumToChange.Background);
+                    if (items[i, j] != null) {
+                        ShowOrUpdate(items[i, j].Data, EnumToChange.Background);
+                    }
                 }
             }
         }
@@ -836,6 +838,9 @@ namespace FrameworkClasses.Utils {
             int y = itemsY == 0 ? items.GetLength(1) : itemsY;
             for (int j = 0; j < y; j++) {
                 for (int i = 0; i < x; i++) {
+                    if (items[i, j] == null) {
+                        continue;
+                    }
                     if (items[i, j] == t) {
                         items[i, j].Data.SetStatePart(EnuItemStateActual.Activated);
                     }
@@ -850,6 +855,9 @@ namespace FrameworkClasses.Utils {
             int y = itemsY == 0 ? items.GetLength(1) : itemsY;
             for (int j = 0; j < y; j++) {
                 for (int i = 0; i < x; i++) {
+                    if (items[i, j] == null) {
+                        continue;
+                    }
                     items[i, j].Data.ResetStatePart(EnuItemStateActual.Activated);
                 }
             }
@@ -880,7 +888,11 @@ namespace FrameworkClasses.Utils {
             Point fromPoint = transformToVisual.Transform(new Point(0, 0));
             // The offset is measured between the two elements' top-left corners in grid
             // coordinates, so separators and borders are included in the distance.
-            Point toPoint = items[toX, toY].Data.element.TransformToVisual(grid).Transform(new Point(0, 0));
+            Point toPoint = items[toX, toY] != null
+                ? items[toX, toY].Data.element.TransformToVisual(grid).Transform(new Point(0, 0))
+                : new Point(
+                    fromPoint.X + grid.ColumnDefinitions[GridIndex(toX, separColumns)].Offset - grid.ColumnDefinitions[GridIndex(fromX, separColumns)].Offset,
+                    fromPoint.Y + grid.RowDefinitions[GridIndex(toY, separRows)].Offset - grid.RowDefinitions[GridIndex(fromY, separRows)].Offset);
 
             DoubleAnimation dax = new DoubleAnimation() {
                 To = toPoint.X - fromPoint.X,
@@ -1040,10 +1052,6 @@ namespace FrameworkClasses.Utils {
         /// becomes null. ToFrom swaps the two, and re-adds the former target at the source cell.
         /// </summary>
         public void Move(EnumMoveType moveType, int fromX, int fromY, int toX, int toY) {
-            int border = 0;
-            if ((gridVzhled & EnumGridVzhled.Border) != (EnumGridVzhled)0) {
-                border++;
-            }
             #region Jeste neni odebran, musi se odebrat
             T other = items[toX, toY];
             // A null target is allowed. With ToFrom, the source cell simply becomes null.
@@ -1055,18 +1063,29 @@ namespace FrameworkClasses.Utils {
             items[toX, toY] = items[fromX, fromY];
             items[fromX, fromY] = null;
 
-            // The grid position adds only the outer border offset, and takes no account of
-            // separator definitions.
-            Grid.SetColumn(items[toX, toY].Data.element, toX + border);
-            Grid.SetRow(items[toX, toY].Data.element, toY + border);
+            // The grid position follows the same border and separator walk as ToGrig.
+            Grid.SetColumn(items[toX, toY].Data.element, GridIndex(toX, separColumns));
+            Grid.SetRow(items[toX, toY].Data.element, GridIndex(toY, separRows));
             if (moveType == EnumMoveType.ToFrom) {
                 items[fromX, fromY] = other;
                 if (other != null) {
                     grid.Children.Add(other.Data.element);
-                    Grid.SetColumn(items[fromX, fromY].Data.element, fromX + border);
-                    Grid.SetRow(items[fromX, fromY].Data.element, fromY + border);
+                    Grid.SetColumn(items[fromX, fromY].Data.element, GridIndex(fromX, separColumns));
+                    Grid.SetRow(items[fromX, fromY].Data.element, GridIndex(fromY, separRows));
                 }
             }
+        }
+        private int GridIndex(int index, int[] separ) {
+            int g = (gridVzhled & EnumGridVzhled.Border) != (EnumGridVzhled)0 ? 1 : 0;
+            for (int k = 0; k <= index; k++) {
+                if (separ != null && separ.Contains(g)) {
+                    g++;
+                }
+                if (k < index) {
+                    g++;
+                }
+            }
+            return g;
         }
         #endregion
         #region Translate

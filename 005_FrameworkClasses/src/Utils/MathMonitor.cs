@@ -130,9 +130,11 @@ namespace FrameworkClasses.Utils
 
       // Spočítám vzdálenost promítnutého bodu od středu projekce
       double crossDist = Math.Sqrt(cmX * cmX + cmY * cmY);
-      // When cmX is 0 and cmY is not, this gives ±90 degrees. When both are 0 it gives NaN, which
-      // carries through into both output angles.
+      // When cmX is 0 and cmY is not, this gives ±90 degrees. When both are 0 it gives NaN, so the
+      // direction is set to 0, which keeps the result at (0, 0).
       double crossAngle = RadToDeg(Math.Atan(cmY / cmX));
+      if (Double.IsNaN(crossAngle))
+        crossAngle = 0;
       // Same half-plane handling as ToScreen. A negative distance mirrors the point through the
       // origin when combined with the Atan direction.
       if (cmX < 0)

@@ -71,7 +71,7 @@ namespace Utils
       }
 
       // Náš hledající krok z tlačítka
-      if (iKeyFromButton.Equals(default(T)))
+      if (EqualityComparer<T>.Default.Equals(iKeyFromButton, default(T)))
       {
         // Tlačítko na žádný krok nemapuje - bere se další krok
         if (stepActual < (steps.Count - 1))
@@ -110,7 +110,11 @@ namespace Utils
 
       // Resetuji krok sledující info texty
       if (steps[stepActual].infoText != null)
+      {
         stepWithInfoText = stepActual;
+        if (hasInfoText != null)
+          hasInfoText.Invoke(tag, steps[stepActual]);
+      }
 
       // Resetuji krok sledující tlačítka
       if (steps[stepActual].buttons != null && hasButtons != null)

@@ -193,7 +193,14 @@ namespace FrameworkClasses.Utils
 
             // Vrátím signál
             if (taskToWait != null)
-              taskToWait.SetResult(1);
+              taskToWait.TrySetResult(1);
+
+            // Jen jednou zavolá onTimeOut
+            if (delegateTimeOut != null)
+            {
+              del = delegateTimeOut; delegateTimeOut = null;
+              del(delegateTimeOutTag);
+            }
           }
           else
           {
@@ -229,12 +236,13 @@ namespace FrameworkClasses.Utils
     /// </summary>
     public Task Wait(TimeSpan timeToWait)
     {
-      // This replaces all flags, including Measure, and is done without the lock, unlike Time.
-      timeState = EnumTimeState.Wait;
+      // Measure keeps running; this is done without the lock, unlike Time.
+      timeState = (timeState & EnumTimeState.Measure) | EnumTimeState.Wait;
 
       this.timeToWait = timeToWait;
       dateTimeStartWait = DateTime.Now;
 
+      delegateTimeOut = null;
       taskToWait = new TaskCompletionSource<int>();
       // The task completes only through TimeTick, so nothing happens unless ticks keep arriving.
       return taskToWait.Task;
@@ -248,7 +256,7 @@ namespace FrameworkClasses.Utils
       lock (this)
       {
         // Pokud nebśl default máření času - tak TimeToZero / TimeToWait udělá akutální!
-        timeState = timeStateIn;
+        timeState = (timeState & EnumTimeState.Measure) | timeStateIn;
 
         timeToWait = timeToAction;
         delegateTimeOut = timeOut;

@@ -201,6 +201,13 @@ namespace ProjectTests.FrameworkWINTests
             Thread.Sleep(50);
             time.TimeTick();
             Assert.True(wait.IsCompleted);
+
+            time.TimeStart();
+            time.TimeToWait(TimeSpan.FromMilliseconds(1), null, tag => timeOuts += (int)tag, 1);
+            Assert.True(time.IsMeasureRun);
+            Thread.Sleep(20);
+            time.TimeTick();
+            Assert.Equal(2, timeOuts);
         }
 
         [Fact]

@@ -87,7 +87,8 @@ namespace InDeviceMovement
             // A second open returns early so the averaging filters are not reconfigured while
             // running.
             if (StateThis.IsOpen) return DeviceResult.EResSetted;
-            base.IntOpen();
+            DeviceResult resBase = base.IntOpen();
+            if (resBase != DeviceResult.EResSetted) return resBase;
 
             // Filters are sized from the setup after the base open, so a changed setup takes
             // effect on the next open.

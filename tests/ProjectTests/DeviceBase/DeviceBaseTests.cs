@@ -45,7 +45,7 @@ namespace ProjectTests.DeviceBaseTests
             InOutDevice device = Create(new SetupDevMovement());
             device.Commun.Configuration = new CommUSBSetup { deviceDescription = "Gone", deviceSerialNumber = "GONE01" };
             using (Forms.Answer(f => Forms.Click(f, "No")))
-                Assert.Equal(DeviceResult.EResNotOpen, device.Open());
+                Assert.Equal(DeviceResult.EResCommunError, device.Open());
             Assert.False(device.IsOpen);
             Assert.Equal(DeviceResult.EResNotOpen, device.Start());
             Assert.Equal(DeviceResult.EResNotOpen, device.SendCmd(InOutDevice.DevInCmdNames.Speed, 1));

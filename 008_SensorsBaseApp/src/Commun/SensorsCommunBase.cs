@@ -261,8 +261,8 @@ namespace SensorsBaseApp.Commun
                 }
                 else
                 {
-                    // Without an enabled channel there is nothing to poll.
-                    if ((channels == null) || !channels.Contains(true)) { Thread.Sleep(10); continue; }
+                    // Without an enabled channel, or with channel 0 alone, there is nothing to poll.
+                    if ((channels == null) || (channels.Length < 2) || !channels.Contains(true)) { Thread.Sleep(10); continue; }
                     if ((channels != null) && (channels.Length > 0))
                     {
                         // Polling cycles through channels 1..Length-1. Each wrap publishes the

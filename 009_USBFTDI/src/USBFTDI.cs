@@ -55,11 +55,13 @@ namespace USBFTDI
                     return USBFTDIConstants.Result.Fail;
 
                 int number = 0;
-                // Failing here returns without closing the handle, so the device stays open until
-                // the process ends.
+                // Failing here closes the handle before returning.
                 ftStatus = USBFTDIImports.FTGetComPortNumber(ftHandle, out number);
                 if (!(ftStatus == USBFTDIConstants.FTStatus.OK))
+                {
+                    USBFTDIImports.FTClose(ftHandle);
                     return USBFTDIConstants.Result.Fail;
+                }
 
                 // The port number is taken before closing, since it is read through the open
                 // handle.

@@ -554,8 +554,11 @@ namespace Module.Tasks.TaskCviceni
                     {
                         #region Prepocet dat senzoru
 
-                        moveDataMy[i].Everage();
-                        moveDataMy[i].Angles();
+                        lock (moveDataMy)
+                        {
+                            moveDataMy[i].Everage();
+                            moveDataMy[i].Angles();
+                        }
                         #endregion
 
                         #region Zobrazeni dat v informacni casti GUI tasku
@@ -787,6 +790,7 @@ namespace Module.Tasks.TaskCviceni
             // The packet is copied into this task's own buffers under a lock, so drawing on the UI
             // thread works on the copy while new packets arrive.
             lock (dataDevice.data)
+            lock (moveDataMy)
             {
                 // Only channels marked during detection are copied; the other buffers keep their
                 // old data.
@@ -1071,8 +1075,8 @@ namespace Module.Tasks.TaskCviceni
             // name.
             TaskCviceniMain.cviceniProvedeno = 0;
             
-            // The name list is requested without waiting, so the dialog may show the list as it
-            // was before this read completes.
+            // The name list is requested without waiting; the grid is refreshed when this read
+            // completes.
             GetCvicNames();
             vzorPohybList = null;
             vzorPohybList = new DataValueInfoList("Cviceni");
@@ -1088,19 +1092,21 @@ namespace Module.Tasks.TaskCviceni
             dlgSimpleDataGrid.DG.Columns.Add(new DataGridTextColumn() { Header = "Název cvičení", Binding = new Binding("Text"), Width = new DataGridLength(10, DataGridLengthUnitType.Star) });
             dlgSimpleDataGrid.DG.IsReadOnly = true;
             dlgSimpleDataGrid.DG.FontSize = 50;
+            string vybranyNazev = null;
             dlgSimpleDataGrid.DG.ItemsSource = cvicNames;
             dlgSimpleDataGrid.DG.MouseDoubleClick += (sender, e) =>
             {
                 // A double click on an empty area of the grid selects nothing and leaves the
                 // dialog open.
                 if (dlgSimpleDataGrid.DG.SelectedItem == null) return;
-                nazevCviku = ((ClassCvickName)dlgSimpleDataGrid.DG.SelectedItem).Text;
+                vybranyNazev = ((ClassCvickName)dlgSimpleDataGrid.DG.SelectedItem).Text;
                 dlgSimpleDataGrid.Close();
             };
             dlgSimpleDataGrid.ShowDialog();
 
-            // If the dialog is closed without a double click, nazevCviku keeps the previous name,
-            // or the empty string, and that file is loaded.
+            // If the dialog is closed without a double click, nothing is loaded.
+            if (vybranyNazev == null) return;
+            nazevCviku = vybranyNazev;
             string fileName = "Cviceni" + nazevCviku + ".xml";
 
 
@@ -1124,6 +1130,7 @@ namespace Module.Tasks.TaskCviceni
                 // "CviceniSkok.xml" lists as "Skok".
                 cvicNames.Add(new ClassCvickName() { Text = Path.GetFileNameWithoutExtension(file).Substring(7) });
             }
+            CollectionViewSource.GetDefaultView(cvicNames).Refresh();
         }
 
         async void CviceniSave()

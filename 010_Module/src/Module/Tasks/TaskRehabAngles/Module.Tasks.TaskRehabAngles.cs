@@ -394,8 +394,8 @@ namespace Module.Tasks.TaskRehabAngles
 			// pitch and roll are shown.
 			if (SensorsForApp.Setup.Items.CalibRange01Yes)
 			{
-				hodnotaX.Value -= this.calibZeroPitch;
-				hodnotaY.Value -= this.calibZeroRoll;
+				if (!Double.IsNaN(this.moveData.AngleX)) hodnotaX.Value -= this.calibZeroPitch;
+				if (!Double.IsNaN(this.moveData.AngleY)) hodnotaY.Value -= this.calibZeroRoll;
 			}
 			ArrowSet();
 		}

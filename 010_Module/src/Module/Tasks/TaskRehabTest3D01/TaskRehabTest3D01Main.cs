@@ -241,6 +241,7 @@ namespace Module.Tasks.TaskRehabTest3D01
 
       if (!double.IsNaN(moveData.AngleX)) valuePitch.Value = moveData.Pitch;
       if (!double.IsNaN(moveData.AngleY)) valueRoll.Value = moveData.Roll;
+      if (!double.IsNaN(moveData.AngleZ)) valueHeading.Value = moveData.Heading;
 
       SetTransform();
     }

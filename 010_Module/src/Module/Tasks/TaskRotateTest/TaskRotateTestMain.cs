@@ -192,9 +192,10 @@ namespace Module.Tasks.TaskRotateTest
 
 		protected override TaskConstants.EnumTaskOnReturn TaskOnNew(TaskConstants.EnumTaskAction action)
 		{
-			// This clears the drawn path and the marker ellipse together, since the marker is a
-			// canvas child too.
+			// This clears the drawn path. The marker ellipse is a canvas child too, so it is
+			// added back afterwards.
 			canvas.Children.Clear();
+			canvas.Children.Add(elActual);
 
 			testRunning = true;
 
@@ -419,11 +420,12 @@ namespace Module.Tasks.TaskRotateTest
 
 			TimeSpan timeDiff = DateTime.Now - timeLast;
 
-			// angleLast is never updated here, so the 5-degree test always compares against its
-			// initial 0.
+			// angleLast is updated after each new segment, so the 5-degree test compares against
+			// the angle of the last drawn segment.
 			if ((Math.Abs(angleLast - otoceni.Value) > 5) || (timeDiff.TotalMilliseconds > 2000))
 			{
 				NewSegment();
+				angleLast = (int)otoceni.Value;
 
 				if (timeDiff.TotalMilliseconds > 2000)
 				{

@@ -102,8 +102,7 @@ namespace PohybTest
 		/// <summary>
 		/// Shifts the window left by one slot and puts the new sample last, so the ten slots always
 		/// hold the latest ten readings, oldest first. The shift copies angles into the existing
-		/// objects instead of moving references, because sameValues can leave one instance in every
-		/// slot.
+		/// objects instead of moving references.
 		/// </summary>
 		public void Add(Values val)
 		{
@@ -136,15 +135,14 @@ namespace PohybTest
 			return new Values() {  AngleX = valuesX / values.Length, AngleY = valuesY / values.Length ,AngleZ=valuesZ/values.Length  };
 		}
 		/// <summary>
-		/// Every slot gets the same reference, so the average equals val straight away. The
-		/// shifting in Add copies values through this shared object, which then leaves all slots
-		/// except the last holding the newer angle.
+		/// Every slot gets its own copy of val, so the average equals val straight away. Later
+		/// readings from Add then replace these copies one by one.
 		/// </summary>
 		public void sameValues(Values val)
 		{
 			for (int i = 0; i < values.Length; i++)
 			{
-				values[i] = val;
+				values[i] = new Values() { AngleX = val.AngleX, AngleY = val.AngleY, AngleZ = val.AngleZ };
 			}
 		}
 	}

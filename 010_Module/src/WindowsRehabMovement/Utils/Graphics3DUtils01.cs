@@ -75,16 +75,16 @@ namespace WindowsRehabMovement.Utils
             mesh.TriangleIndices.Add(1);
             mesh.TriangleIndices.Add(2);
 
-            // The reversed winding 0,2,1 makes the back face visible too; the three extra
-            // positions are never indexed, since indices still point at 0 to 2.
+            // The reversed winding 3,5,4 makes the back face visible too; it uses the three extra
+            // positions so its normals stay separate from the front face.
             if (bothSides)
             {
                 mesh.Positions.Add(p0);
                 mesh.Positions.Add(p1);
                 mesh.Positions.Add(p2);
-                mesh.TriangleIndices.Add(0);
-                mesh.TriangleIndices.Add(2);
-                mesh.TriangleIndices.Add(1);
+                mesh.TriangleIndices.Add(3);
+                mesh.TriangleIndices.Add(5);
+                mesh.TriangleIndices.Add(4);
             }
 
             var material = new DiffuseMaterial(new SolidColorBrush { Color = color });

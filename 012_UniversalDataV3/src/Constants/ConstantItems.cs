@@ -227,7 +227,7 @@ namespace UniversalDataV3.Constants
                 public static string ValueInfo = "ValueInfo"; // data info group
                 public static string ValueInfoX = "ValueInfoX";
                 public static string ValueInfoY = "ValueInfoY";
-                public static string ValueInfoZ = "ValueInfoY";
+                public static string ValueInfoZ = "ValueInfoZ";
 
                 // data params group
                 public static string ValueParams = "ValueParams"; // data params group

@@ -214,10 +214,17 @@ namespace UniversalDataV3.Measure
         {
           UniversalDataV3.ValuesInfos.DataValueInfoSet set = device.Items[device.Items.Count- 1];
           device.Items.Remove(set);
+          if (measureActual > 0)
+            measureActual--;
           // When the last set is removed, setActual keeps pointing at the removed set.
           if(device.Items.Count > 0)
           {
             setActual = device.Items[device.Items.Count - 1];
+            listNamesToLists.Keys.ToList().ForEach(key => listNamesToLists[key] = setActual.Items[key]);
+          }
+          else
+          {
+            listNamesToLists.Keys.ToList().ForEach(key => listNamesToLists[key] = null);
           }
         }
       }

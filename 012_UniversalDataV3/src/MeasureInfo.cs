@@ -100,10 +100,9 @@ namespace UniversalDataV3
 
       // Built from the names set just above, so it must follow them.
       patientStr = "Pacient: " + ToStringFileName();
-      // Ident and Note are read without null checks; a missing item throws out of Set after the
-      // names and patientStr are already assigned.
-      identStr = "Ident: " + infoGroup.Items.Get<UniversalDataV3.Values.DataValuePrimitiveString>(UniversalDataV3.Constants.ConstantItems.Patient.InfoGroups.BasicItems.Ident).Value;
-      commentStr = "Poznamka: " + infoGroup.Items.Get<UniversalDataV3.Values.DataValuePrimitiveString>(UniversalDataV3.Constants.ConstantItems.Patient.InfoGroups.BasicItems.Note).Value;
+      // Ident and Note may be missing; a missing item leaves only the label in the string.
+      identStr = "Ident: " + infoGroup.Items.Get<UniversalDataV3.Values.DataValuePrimitiveString>(UniversalDataV3.Constants.ConstantItems.Patient.InfoGroups.BasicItems.Ident)?.Value;
+      commentStr = "Poznamka: " + infoGroup.Items.Get<UniversalDataV3.Values.DataValuePrimitiveString>(UniversalDataV3.Constants.ConstantItems.Patient.InfoGroups.BasicItems.Note)?.Value;
     }
     public void Set(UniversalDataV3.ValuesInfos.DataValueInfoPatient dataValueInfoPatient, DateTime dateTime)
     {

@@ -159,6 +159,7 @@ namespace UniversalDataV3.Values
             target.dateTime = dateTime;
             target.valid = valid;
             target.descIdent = descIdent;
+            target.userIdent = userIdent;
 
             // The target gets comments only when the source has real comment content. Reading
             // target.Comments creates the target's CommentsMain on demand.
@@ -371,8 +372,8 @@ namespace UniversalDataV3.Values
                     {
                         object val1 = converInfos[i].delegateGetValue();
                         object val2 = dataValueTarget.converInfos[i].delegateGetValue();
-                        // A null val1 would throw here.
-                        if (!val1.Equals(val2))
+                        // A null value matches only another null value.
+                        if (!object.Equals(val1, val2))
                         {
                             throw (new ExceptionCompare() { Desc = converInfos[i].nameValue });
                         }

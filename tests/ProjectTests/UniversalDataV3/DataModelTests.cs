@@ -198,6 +198,11 @@ namespace ProjectTests.UniversalDataV3Tests
             var lc = (DataValueListString)l.Clone();
             l.Values.Add("b");
             Assert.Equal(new[] { "a" }, lc.Values);
+
+            results.Clear();
+            new DataValuePrimitiveString("S", null).Compare(new DataValuePrimitiveString("S", null), ref results);
+            Assert.Empty(results);
+            Assert.Equal("u1", new DataValuePrimitiveInt32("U", 1) { UserIdent = "u1" }.Clone().UserIdent);
         }
 
         [Fact]

@@ -108,7 +108,7 @@ namespace UniversalDataV3.Values
 			// skipped, since positions would no longer line up.
 			if (!(ValueCount == dataValuesTarget.ValueCount)) 
 			{
-				compareResult.Add(new CompareResult() { NameClass = GetType().Name, NameValue = "ItemsCount" });				
+				if (compareResult != null) compareResult.Add(new CompareResult() { NameClass = GetType().Name, NameValue = "ItemsCount" });				
 				return;
 			}
 			

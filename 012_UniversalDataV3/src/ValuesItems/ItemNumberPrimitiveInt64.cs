@@ -18,7 +18,7 @@ namespace UniversalDataV3.ValuesItems
     /// </summary>
     /// <param name="value">identifier Int64!</param>
     public ItemNumberPrimitiveInt64(Int64 value)
-      : base(value)
+      : base(value: value)
     { }
 
     /// <summary>

@@ -181,7 +181,7 @@ namespace UniversalDataV3.Viewers
     private static void OnDoubleClick(object sender, System.EventArgs e) 
     {
       TreeView tree = (TreeView)sender;
-      TreeViewItem treeViewItem = (TreeViewItem)tree.SelectedItem;
+      TreeViewItem treeViewItem = tree.SelectedItem as TreeViewItem;
       // Ignores nodes that have no Tag, such as the InfoGroups, Comments and Values headers.
       if(treeViewItem == null || treeViewItem.Tag == null)
       { return; }

@@ -512,7 +512,9 @@ namespace UniversalStorageV3.Viewer
                         // when levels are hidden.
                         while (dataNodeNew.Value.DataType != DataConstantValueType.Mereni)
                         {
-                            dataNodeNew = dataNodeNew.GetChildren()[0];
+                            DataNodeBase[] children = dataNodeNew.GetChildren();
+                            if (children.Length == 0) { return; }
+                            dataNodeNew = children[0];
                         }
                     }
 
@@ -745,7 +747,7 @@ namespace UniversalStorageV3.Viewer
                 return;
             }
 
-            itemToShowSelected = (ItemToShow)dgViewDetails.SelectedItem;
+            itemToShowSelected = dgViewDetails.SelectedItem as ItemToShow;
             if (itemToShowSelected == null)
             {
                 return;
@@ -819,7 +821,8 @@ namespace UniversalStorageV3.Viewer
 
             if (MessageBox.Show("Opravdu chcete vymazat oznacene zaznamy", "Vymazani zaznamu", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
             {
-                ItemToShow selectedItem = (ItemToShow)dgViewDetails.SelectedItem;
+                ItemToShow selectedItem = dgViewDetails.SelectedItem as ItemToShow;
+                if (selectedItem == null) { return; }
                 // The row is removed from the list first, then the node is removed from the tree
                 // through the Tag set in ShowNode.
                 dataToShow.Remove(selectedItem);
@@ -834,13 +837,13 @@ namespace UniversalStorageV3.Viewer
         #region Select
         private void bSelectClick(object sender, RoutedEventArgs e)
         {
-            if (dgViewDetails.SelectedItems.Count == 0)
+            if (!dgViewDetails.SelectedItems.OfType<ItemToShow>().Any())
             {
                 MessageBox.Show("Pred stiskem OK musi byt vybrana nejaka polozka!", "Chyba vyberu");
                 return;
             }
             List<StorageDataValueInfo> selectedDataValueList = new List<StorageDataValueInfo>();
-            foreach (ItemToShow item in dgViewDetails.SelectedItems)
+            foreach (ItemToShow item in dgViewDetails.SelectedItems.OfType<ItemToShow>())
             {
                 DataValueExtBase dataExt = item.data;
                 DataNodeBase dataNode = ((DataNodeBase)(dataExt.Tag));

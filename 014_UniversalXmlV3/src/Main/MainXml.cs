@@ -660,7 +660,7 @@ namespace UniversalXmlV3.Main
             string[] dirsInfoGroups = Directory.GetDirectories(Path.Combine(directory, "InfoGroups"));
             foreach (string dirInf in dirsInfoGroups)
             {
-                InfoGroup infoGroup = new InfoGroup (Path.GetFileNameWithoutExtension(dirInf));
+                InfoGroup infoGroup = new InfoGroup (Path.GetFileName(dirInf));
                 (infoGroup).Items.AddRange(ValuesFromXml(dirInf, all).ToArray());
                 list.Add (infoGroup);
             }

@@ -149,8 +149,12 @@ namespace UniversalXmlV3.Node
             get
             {
                 // Lazy load: a node built with loadNow false reads its value on first access,
-                // always from the directory alone and never by fileName.
-                if (dataValue == null) dataValue = iDataStore.Load(dirName, false);
+                // by fileName when one is set, otherwise from the directory alone.
+                if (dataValue == null)
+                {
+                    if (string.IsNullOrEmpty(fileName)) dataValue = iDataStore.Load(dirName, false);
+                    else dataValue = iDataStore.Load(dirName, fileName, false);
+                }
                 return dataValue;
             }
 

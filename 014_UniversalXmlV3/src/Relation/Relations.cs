@@ -57,6 +57,7 @@ namespace UniversalXmlV3.Relation
             string fullDirName = Path.Combine(directory, @"Relations");
 
             if (!Directory.Exists(fullDirName)) Directory.CreateDirectory(fullDirName);
+            foreach (string oldFile in Directory.GetFiles(fullDirName, "V*.xml")) File.Delete(oldFile);
 
             // The inner loop already writes every relation, so with n relations each file is
             // written n times; the end result is the same files.
@@ -78,7 +79,7 @@ namespace UniversalXmlV3.Relation
         private static void ToXmlRelation(string directory, int item, Relation relation)
         {
             // Files are named by position, for example item 3 gives V0000003.xml. Files from an
-            // earlier, longer list are not removed, and FromXml reads them too.
+            // earlier save are removed by ToXml before the relations are written.
             string name = Path.Combine(directory, string.Format("V{0:D7}", item) + ".xml");
 
             using (XmlTextWriter xtw = new XmlTextWriter(File.Create(name), null)) // null is Encoding
@@ -172,11 +173,12 @@ namespace UniversalXmlV3.Relation
                 xtr.ReadStartElement(); // <From>
                 relation.DateTimeFrom = DateTime.ParseExact(xtr.ReadElementContentAsString(), @"yyyy'y'MM'm'dd'd' HH'h'mm'm'ss's'fff", null);
 
+                bool pathItemsFromEmpty = xtr.IsEmptyElement;
                 xtr.ReadStartElement(); // <PathItems>
                 PathItem pathItem;
-                // The do-while assumes at least one PathItem; ToXml writes an empty PathItems when
-                // the list is empty, and Enum.Parse then throws on the missing Type.
-                do
+                // ToXml writes an empty PathItems when the list is empty; the loop and the end
+                // element read are then skipped.
+                if (!pathItemsFromEmpty) do
                 {
                     pathItem = new PathItem();
                     // Type is stored as the enum name by ToString, so renaming an enum member
@@ -186,15 +188,16 @@ namespace UniversalXmlV3.Relation
                     relation.AddPathItemsFrom(pathItem, false);
                 }
                 while (xtr.ReadToNextSibling(pathItemTag));
-                xtr.ReadEndElement(); // <PathItems>
+                if (!pathItemsFromEmpty) xtr.ReadEndElement(); // <PathItems>
 
                 xtr.ReadEndElement(); // <From>
 
                 xtr.ReadStartElement(); // <To
                 relation.DateTimeTo = DateTime.ParseExact(xtr.ReadElementContentAsString(), @"yyyy'y'MM'm'dd'd' HH'h'mm'm'ss's'fff", null);
 
+                bool pathItemsToEmpty = xtr.IsEmptyElement;
                 xtr.ReadStartElement(); // <PathItems>
-                do
+                if (!pathItemsToEmpty) do
                 {
                     pathItem = new PathItem();
                     pathItem.type = (EnumDataValueType)Enum.Parse(typeof(EnumDataValueType), xtr.GetAttribute(typeTag));
@@ -202,7 +205,7 @@ namespace UniversalXmlV3.Relation
                     relation.AddPathItemsTo(pathItem, false);
                 }
                 while (xtr.ReadToNextSibling(pathItemTag));
-                xtr.ReadEndElement(); // <PathItems>
+                if (!pathItemsToEmpty) xtr.ReadEndElement(); // <PathItems>
 
                 xtr.ReadEndElement(); // <To
 

@@ -110,6 +110,14 @@ namespace ProjectTests.UniversalXmlV3Tests
             var shallow = (DataValueInfoPatient)store.Load(dir, (ushort)0, false);
             Assert.Empty(shallow.ItemsAllBase);
             Assert.Equal(2, shallow.InfoGroups.GetAll().Length);
+
+            // a relation with empty path lists loads; a shorter list leaves no old relation file
+            patient.Relations.Add(new Relation { Name = "e" });
+            store.Save(dir, patient, 0);
+            Assert.Equal(2, ((DataValueInfoPatient)store.Load(dir, (ushort)0, true)).Relations.All.Length);
+            patient.Relations.All = new[] { patient.Relations.All[1] };
+            store.Save(dir, patient, 0);
+            Assert.Equal("e", ((DataValueInfoPatient)store.Load(dir, (ushort)0, true)).Relations.All.Single().Name);
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Windows;
 using System.Xml;
 
@@ -29,10 +30,9 @@ namespace UniversalXmlV3.Values
             foreach (DataValueGraphicsHelpPoint pnt in dataValueGraphicsLines.All)
             {
                 xtw.WriteStartElement("Point");
-                // Uses the current culture, so a comma decimal separator can be written;
-                // float.Parse in FromXml must run under the same culture.
-                xtw.WriteAttributeString("X", pnt.x.ToString());
-                xtw.WriteAttributeString("Y", pnt.y.ToString());
+                // Uses the invariant culture, so the values read back under any culture.
+                xtw.WriteAttributeString("X", pnt.x.ToString(CultureInfo.InvariantCulture));
+                xtw.WriteAttributeString("Y", pnt.y.ToString(CultureInfo.InvariantCulture));
                 xtw.WriteEndElement();
             }
             xtw.WriteEndElement();
@@ -64,10 +64,10 @@ namespace UniversalXmlV3.Values
                         switch (xtr.Name)
                         {
                             case "X":
-                                pnt.x = float.Parse(xtr.Value);
+                                pnt.x = ParseFloat(xtr.Value);
                                 break;
                             case "Y":
-                                pnt.y = float.Parse(xtr.Value);
+                                pnt.y = ParseFloat(xtr.Value);
                                 break;
                         }
                     }
@@ -75,6 +75,13 @@ namespace UniversalXmlV3.Values
                     dataValueGraphicsLines.Add(pnt);
                 }
             }
+        }
+
+        private static float ParseFloat(string s)
+        {
+            float v;
+            if (float.TryParse(s.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out v)) return v;
+            return float.Parse(s);
         }
     }
 }

@@ -265,7 +265,13 @@ while (serialPort.BytesToRead > 0)
     {
       if (paketStoragePos < 0)
          continue;
-      // The payload must fit in paketStorage; a longer packet writes past its end.
+      // The payload must fit in paketStorage; a longer packet is discarded.
+      if (paketStoragePos >= paketStorage.Length)
+      {
+         Array.Clear(paketStorage, 0, paketStorage.Length);
+         paketStoragePos = -1;
+         continue;
+      }
       paketStorage[paketStoragePos++] = (byte)ch;
     }
   }

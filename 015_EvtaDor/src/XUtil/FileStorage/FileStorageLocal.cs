@@ -157,9 +157,8 @@ namespace XUtil.FileStorage
                 T t;
                 try
                 {
-                    // All backslashes are removed before deserializing, including any inside
-                    // values.
-                    var a = new StringBuilder(xmlString).Replace("\\", "").ToString();
+                    // The text is deserialized exactly as read.
+                    var a = xmlString;
                     t = XmlSerialization.XmlStringToClass<T>(a);
                 }
                 catch
@@ -200,8 +199,10 @@ namespace XUtil.FileStorage
             {
                 File.WriteAllText(Path.Combine(baseAddress, path, name), data);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ts.SetException(ex);
+                return ts.Task;
             }
             ts.SetResult(null);
             return ts.Task;
@@ -216,8 +217,10 @@ namespace XUtil.FileStorage
             {
                 File.WriteAllText(Path.Combine(baseAddress, path, name), xmlString);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ts.SetException(ex);
+                return ts.Task;
             }
             ts.SetResult(null);
             return ts.Task;

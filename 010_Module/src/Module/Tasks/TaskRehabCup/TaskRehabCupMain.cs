@@ -245,8 +245,8 @@ namespace Module.Tasks.TaskRehabCup
       // sensor setup.
       if (SensorsBaseApp.SensorsForApp.Setup.Items.CalibRange01Yes)
       {
-        hodnotaPitch.Value -= calibZeroPitch;
-        hodnotaRoll.Value -= calibZeroRoll;
+        if (!double.IsNaN(moveData.Pitch)) hodnotaPitch.Value -= calibZeroPitch;
+        if (!double.IsNaN(moveData.Roll)) hodnotaRoll.Value -= calibZeroRoll;
       }
 
       // The transform is updated on every sample, so the view and the beep follow the sensor.

@@ -837,13 +837,13 @@ namespace Module.Tasks.TaskRehabDesk
             {
                 // The calibrated zero is subtracted before swapping, so the swap mirrors around
                 // the calibrated position.
-                pitch -= calibZeroPitch;
-                roll -= calibZeroRoll;
+                if (!double.IsNaN(moveData.Pitch)) pitch -= calibZeroPitch;
+                if (!double.IsNaN(moveData.Roll)) roll -= calibZeroRoll;
             }
 
             // SwapX negates pitch and SwapY negates roll, as the code stands.
-            if (mode.HasFlag(EnumMode.SwapX)) pitch = -pitch;
-            if (mode.HasFlag(EnumMode.SwapY)) roll = -roll;
+            if (mode.HasFlag(EnumMode.SwapX) && !double.IsNaN(moveData.Pitch)) pitch = -pitch;
+            if (mode.HasFlag(EnumMode.SwapY) && !double.IsNaN(moveData.Roll)) roll = -roll;
 
             SetTransform();
         }

@@ -110,13 +110,15 @@ namespace EvtaDor.Setup
 
         /// <summary>
         /// Returns false whenever loading fails, even after the defaults have been written; callers
-        /// can tell a fresh file from a loaded one this way.
+        /// can tell a fresh file from a loaded one this way. The defaults are written only when no
+        /// file exists yet, so a file that does not load is kept.
         /// </summary>
         public override bool LoadOrCreate()
         {
             if (Load()) return true;
 
-            Save();
+            if (!File.Exists(Path.Combine(SpecialDirs.GetDirectory(locationType), filePath, fileName + "." + fileExternision)))
+                Save();
 
             return false;
         }

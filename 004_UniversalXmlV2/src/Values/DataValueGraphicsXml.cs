@@ -1,6 +1,7 @@
 #undef  TraceWriteLogAll // A symbol for logging in a file on/off of all sequences
 
 using System;
+using System.Globalization;
 using System.Xml;
 
 using UniversalDataV3.Constants;
@@ -42,8 +43,8 @@ namespace UniversalXmlV2.Values
                     foreach (DataValueGraphicsHelpPoint iPoint in dataValueGraphicsLines.All)
                     {
                         xtw.WriteStartElement("Point");
-                        xtw.WriteAttributeString("X", iPoint.x.ToString());
-                        xtw.WriteAttributeString("Y", iPoint.y.ToString());
+                        xtw.WriteAttributeString("X", iPoint.x.ToString(CultureInfo.InvariantCulture));
+                        xtw.WriteAttributeString("Y", iPoint.y.ToString(CultureInfo.InvariantCulture));
                         xtw.WriteEndElement();
                     }
                     xtw.WriteEndElement();
@@ -94,13 +95,13 @@ namespace UniversalXmlV2.Values
                                 switch (xtr.Name)
                                 {
                                     case "X":
-                                        // Coordinates use the current culture for float text,
-                                        // matching ToString in ToXml.
-                                        iPoint.x = float.Parse(xtr.Value);
+                                        // Coordinates are written with the invariant culture;
+                                        // older current-culture text is still read.
+                                        iPoint.x = ParseFloat(xtr.Value);
                                         break;
 
                                     case "Y":
-                                        iPoint.y = float.Parse(xtr.Value);
+                                        iPoint.y = ParseFloat(xtr.Value);
                                         break;
                                 }
                             }
@@ -109,6 +110,13 @@ namespace UniversalXmlV2.Values
                     }
                     break;
 			}
+		}
+
+		static float ParseFloat(string s)
+		{
+			float v;
+			if (float.TryParse(s.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out v)) return v;
+			return float.Parse(s);
 		}
 	}
 }

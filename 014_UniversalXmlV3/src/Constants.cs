@@ -42,7 +42,7 @@ namespace UniversalXmlV3
         /// </summary>
         public const string dateTimeFormat = "yyyy'y'MM'm'dd'd' HH'h'mm'm'ss's'fff";
         public const string dateTimeFormatWithMillis = "yyyy'y'MM'm'dd'd' HH'h'mm'm'ss's'fff";
-        public const string timeSpanFormatWithMillis = "dd'd'HH'h'mm'm'ss's'fff";
+        public const string timeSpanFormatWithMillis = "dd'd'hh'h'mm'm'ss's'fff";
 
         public const string items = "Items";
 

@@ -16,7 +16,7 @@ namespace UniversalDataV3.ValuesItems
     /// </summary>
     /// <param name="value">a string extension field identifier (aka value)</param>
     public ItemNamePrimitiveString(string value)
-      : base(value)
+      : base(value: value)
     { }
 
     /// <summary>

@@ -745,9 +745,8 @@ namespace UniversalXmlV2.Main
 
             foreach (string fileName in fileNames)
             {
-                // The folder name becomes the group name. GetFileNameWithoutExtension would cut a
-                // name containing a dot.
-                infoGroup = new InfoGroup(Path.GetFileNameWithoutExtension(fileName));
+                // The folder name, dots included, becomes the group name.
+                infoGroup = new InfoGroup(Path.GetFileName(fileName));
 
                 infoGroup.Items.AddRange(ValuesFromXml(fileName, all).ToArray());
 

@@ -150,10 +150,10 @@ namespace UniversalXmlV2.Others
 
 				relation.DateTimeFrom = DateTime.ParseExact(xmlReader.ReadElementContentAsString(), "yyyy'y'MM'm'dd'd' HH'h'mm'm'ss's'fff", null);
 
+				// An empty PathItems (empty list) has no items and no end element.
+				bool empty = xmlReader.IsEmptyElement;
 				xmlReader.ReadStartElement();
-				// The loop reads at least one PathItem, so each From and To list must hold one or
-				// more items or reading fails.
-				do
+				if (!empty) do
 				{
 					PathItem item = new PathItem();
 
@@ -163,7 +163,7 @@ namespace UniversalXmlV2.Others
 
 					relation.AddPathItemsFrom(item, false);
 				} while (xmlReader.ReadToNextSibling(pathItemTag));
-				xmlReader.ReadEndElement();
+				if (!empty) xmlReader.ReadEndElement();
 				xmlReader.ReadEndElement();
 
 				// To
@@ -171,8 +171,9 @@ namespace UniversalXmlV2.Others
 
 				relation.DateTimeTo = DateTime.ParseExact(xmlReader.ReadElementContentAsString(), "yyyy'y'MM'm'dd'd' HH'h'mm'm'ss's'fff", null);
 
+				bool emptyTo = xmlReader.IsEmptyElement;
 				xmlReader.ReadStartElement();
-				do
+				if (!emptyTo) do
 				{
 					PathItem item = new PathItem();
 				
@@ -181,7 +182,7 @@ namespace UniversalXmlV2.Others
 
 					relation.AddPathItemsTo(item, false);
 				} while (xmlReader.ReadToNextSibling(pathItemTag));
-				xmlReader.ReadEndElement();
+				if (!emptyTo) xmlReader.ReadEndElement();
 				xmlReader.ReadEndElement();
 
 				xmlReader.ReadEndElement();

@@ -142,9 +142,9 @@ namespace ProjectTests.UniversalXmlV2Tests
             Assert.Equal(7, ((DataValuePrimitiveInt32)List(back).Items.All[0]).Value);
             Assert.Equal(Xml(patient), Xml(back));
 
-            patient.Relations.All = new[] { patient.Relations.All[0] };
+            patient.Relations.All = new[] { new Relation { Name = "e" } };
             node.Update();
-            Assert.Single(((DataValueInfoPatient)store.Load(dir, 0, true)).Relations.All);
+            Assert.Equal("e", ((DataValueInfoPatient)store.Load(dir, 0, true)).Relations.All.Single().Name);
 
             // after an update the store saves whole values again: a loaded (unchanged) patient added as a child is written
             new DataNodeXmlRoot(dir).AddChild(back);

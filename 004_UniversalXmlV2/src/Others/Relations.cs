@@ -37,6 +37,11 @@ namespace UniversalXmlV2.Others
 				Directory.CreateDirectory(directoryPack);
 			}
 
+			foreach (string iFileName in Directory.GetFiles(directoryPack))
+			{
+				File.Delete(iFileName);
+			}
+
 			// The inner loop already writes every relation, so each file is rewritten once per
 			// relation; the result is the same files, index-named from V0000000.
 			foreach (Relation iRelation in relations.All)
@@ -145,10 +150,10 @@ namespace UniversalXmlV2.Others
 
 				relation.DateTimeFrom = DateTime.ParseExact(xmlReader.ReadElementContentAsString(), "yyyy'y'MM'm'dd'd' HH'h'mm'm'ss's'fff", null);
 
+				// An empty PathItems (empty list) has no items and no end element.
+				bool empty = xmlReader.IsEmptyElement;
 				xmlReader.ReadStartElement();
-				// The loop reads at least one PathItem, so each From and To list must hold one or
-				// more items or reading fails.
-				do
+				if (!empty) do
 				{
 					PathItem item = new PathItem();
 
@@ -158,7 +163,7 @@ namespace UniversalXmlV2.Others
 
 					relation.AddPathItemsFrom(item, false);
 				} while (xmlReader.ReadToNextSibling(pathItemTag));
-				xmlReader.ReadEndElement();
+				if (!empty) xmlReader.ReadEndElement();
 				xmlReader.ReadEndElement();
 
 				// To
@@ -166,8 +171,9 @@ namespace UniversalXmlV2.Others
 
 				relation.DateTimeTo = DateTime.ParseExact(xmlReader.ReadElementContentAsString(), "yyyy'y'MM'm'dd'd' HH'h'mm'm'ss's'fff", null);
 
+				bool emptyTo = xmlReader.IsEmptyElement;
 				xmlReader.ReadStartElement();
-				do
+				if (!emptyTo) do
 				{
 					PathItem item = new PathItem();
 				
@@ -176,7 +182,7 @@ namespace UniversalXmlV2.Others
 
 					relation.AddPathItemsTo(item, false);
 				} while (xmlReader.ReadToNextSibling(pathItemTag));
-				xmlReader.ReadEndElement();
+				if (!emptyTo) xmlReader.ReadEndElement();
 				xmlReader.ReadEndElement();
 
 				xmlReader.ReadEndElement();

@@ -114,6 +114,10 @@ namespace ProjectTests.UniversalXmlV2Tests
             var many = DataStoreXml.GetInstance().LoadMany(dir, true);
             Assert.Equal(2, many.Count);
             Assert.Equal(Xml(back), Xml((DataValueInfoPatient)many[0]));
+
+            root.AddChild(new DataValueTimeSpan("F", TimeSpan.FromTicks(625005000)));
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            Assert.InRange(((DataValueTimeSpan)new DataNodeXmlRoot(dir).GetChildren()[2].Value).Value.TotalMilliseconds, 62500, 62501);
         }
 
         [Fact]
@@ -137,6 +141,10 @@ namespace ProjectTests.UniversalXmlV2Tests
             var back = (DataValueInfoPatient)store.Load(dir, 0, true);
             Assert.Equal(7, ((DataValuePrimitiveInt32)List(back).Items.All[0]).Value);
             Assert.Equal(Xml(patient), Xml(back));
+
+            patient.Relations.All = new[] { new Relation { Name = "e" } };
+            node.Update();
+            Assert.Equal("e", ((DataValueInfoPatient)store.Load(dir, 0, true)).Relations.All.Single().Name);
 
             // after an update the store saves whole values again: a loaded (unchanged) patient added as a child is written
             new DataNodeXmlRoot(dir).AddChild(back);

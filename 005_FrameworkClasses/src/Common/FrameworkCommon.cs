@@ -27,7 +27,7 @@ namespace FrameworkClasses.Common
 {
     /// <summary>
     /// The framework a program creates and starts with Init(LayoutRoot): configs, texts, setups, the user licence
-    /// check, task discovery, the main frame with the task menu and the running task (FrameworkCommon.2.cs).
+    /// check, task discovery, the main frame with the task menu and the running task (FrameworkCommon.GUI.cs).
     /// Paths: the bootstrap config lies beside the exe, the data root is AppFilesDataPath under it, the setups
     /// AppFilesSetupPath under the folder of their location type; the server is the local folder of the setting
     /// EVTADOR_SERVER_DIR (HttpServeDirAndFileUtils.ServerDirSetting).

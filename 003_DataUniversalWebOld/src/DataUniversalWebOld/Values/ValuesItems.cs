@@ -218,11 +218,10 @@ namespace DataUniversalWebOld.Values
 		/// </summary>
 		public DataValueExtBase Get (String name)
 		{
-			var gears = items.AllBase;
-			foreach (var gear in gears)
+			foreach (var item in items.AllBase)
 			{
-				if (gear.Name == name)
-					return gear;
+				if (item.Name == name)
+					return item;
 			}
 
 			throw new DataValueException (DataValueException.EnumType.NoRequestedItem);

@@ -304,7 +304,7 @@ namespace DataUniversalWebOld.Values
                 }
 
                 char[] delimiter = { ';' };
-                string[] splitedY = ((string)value).Split(delimiter);
+                string[] splitedY = value.Split(delimiter);
               
 
                 for (int y = 0; y < splitedY.Length; y++)

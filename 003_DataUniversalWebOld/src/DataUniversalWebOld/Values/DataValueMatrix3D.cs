@@ -314,7 +314,7 @@ namespace DataUniversalWebOld.Values
                 }
 
                 char[] delimiter = { ';' };
-                string[] splitedY = ((string)value).Split(delimiter);
+                string[] splitedY = value.Split(delimiter);
 
 
                 for (int z = 0; z < splitedY.Length; z++)

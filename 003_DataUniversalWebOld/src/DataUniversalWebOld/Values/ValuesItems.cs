@@ -186,7 +186,7 @@ namespace DataUniversalWebOld.Values
 		{
 			// Throws DataValueException when the name is absent. If the item found is of another
 			// type, the cast throws InvalidCastException.
-			return (T) (Object) Get (name);
+			return (T) Get (name);
 		}
 
 		public T GetOrCreate<T> (String name) where T : DataValueExtBase, new ()

@@ -244,7 +244,7 @@ namespace UniversalXmlV2.Main
 
             // UInt16.MaxValue means no item number, so the value goes to "Value.xml" in the given
             // directory with no "V0000000" folder or name.
-            ValueToXml(directory, (UInt16)UInt16.MaxValue, dataValueBase, false);
+            ValueToXml(directory, UInt16.MaxValue, dataValueBase, false);
 
             // posledni akce
             if (delegateEventProgress != null)
@@ -336,7 +336,7 @@ namespace UniversalXmlV2.Main
             itemProcessed = 0;
             stopRequest = false;
 
-            ValueToXml(directory, (UInt16)UInt16.MaxValue, dataValueBase, false);
+            ValueToXml(directory, UInt16.MaxValue, dataValueBase, false);
             storeType = EnumStoreType.Store;
 
             // posledni akce

@@ -220,7 +220,7 @@ namespace UniversalXmlV2.Node
 			if (String.IsNullOrEmpty(dataNodeChild.FileName) || dataNodeChild.FileName == "Value")
 			{
 				// Directory
-				Directory.Delete(((DataNodeXmlBase)dataValueChild).DirName, true);
+				Directory.Delete(dataNodeChild.DirName, true);
 			}
 			else
 			{

@@ -115,13 +115,13 @@ namespace InDeviceMovement
             // Bytes 0x01 and 0x2C give 0x100 * 1 + 0x2C = 300 before the 10-bit two's complement
             // conversion.
             valueTemp = (UInt16)(cRozsCislo * protocolDataReceived.paketInValues[pos++] + protocolDataReceived.paketInValues[pos++]);
-            devDataValuePoint3DInt16.valueX = (Int16)(EvtaDor.Binary.Binary01.TwosComplement10bits(valueTemp));
+            devDataValuePoint3DInt16.valueX = EvtaDor.Binary.Binary01.TwosComplement10bits(valueTemp);
 
             valueTemp = (UInt16)(cRozsCislo * protocolDataReceived.paketInValues[pos++] + protocolDataReceived.paketInValues[pos++]);
-            devDataValuePoint3DInt16.valueY = (Int16)(EvtaDor.Binary.Binary01.TwosComplement10bits(valueTemp));
+            devDataValuePoint3DInt16.valueY = EvtaDor.Binary.Binary01.TwosComplement10bits(valueTemp);
 
             valueTemp = (UInt16)(cRozsCislo * protocolDataReceived.paketInValues[pos++] + protocolDataReceived.paketInValues[pos++]);
-            devDataValuePoint3DInt16.valueZ = (Int16)(EvtaDor.Binary.Binary01.TwosComplement10bits(valueTemp));
+            devDataValuePoint3DInt16.valueZ = EvtaDor.Binary.Binary01.TwosComplement10bits(valueTemp);
 
             // Raw values are kept only while the setup dialog is open, before averaging changes
             // them.

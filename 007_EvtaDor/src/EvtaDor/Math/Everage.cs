@@ -84,7 +84,7 @@ namespace EvtaDor.Math
                         }
                         // The float cast truncates toward zero, for example 1, 2 and 2 give 1. The
                         // int sum can overflow with large readings or a long unbounded window.
-                        return (int)((float)sum / (float)values.Count);
+                        return (int)((float)sum / values.Count);
                 }
             }
 

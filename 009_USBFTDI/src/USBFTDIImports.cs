@@ -94,11 +94,11 @@ namespace USBFTDI
         public static extern USBFTDIConstants.FTStatus FTClrDtr(UInt32 ftHandle);
 
         /// <summary>
-        /// The out parameter is the COM port number, despite its name. D2XX gives -1 when no
-        /// virtual port is assigned.
+        /// The out parameter is the COM port number. D2XX gives -1 when no virtual port is
+        /// assigned.
         /// </summary>
         [DllImport("FTD2XX.dll", EntryPoint = "FT_GetComPortNumber")]
-        public static extern USBFTDIConstants.FTStatus FTGetComPortNumber(UInt32 ftHandle, out int lpdwAmountInRxQueue);
+        public static extern USBFTDIConstants.FTStatus FTGetComPortNumber(UInt32 ftHandle, out int lplComPortNumber);
 
         /// <summary>
         /// This call and the two after it work with the EEPROM user area; nothing shown calls them.

@@ -154,10 +154,10 @@ namespace EvtaDor.USB.FTDI
 
 
         /// <summary>
-        /// The out value receives the virtual COM port number despite the parameter name.
+        /// The out value receives the virtual COM port number.
         /// </summary>
         [DllImport("FTD2XX.dll", EntryPoint = "FT_GetComPortNumber")]
-        public static extern FTStatus FTGetComPortNumber(UInt32 ftHandle, out Int32 lpdwAmountInRxQueue);
+        public static extern FTStatus FTGetComPortNumber(UInt32 ftHandle, out Int32 lplComPortNumber);
 
         #endregion
 

@@ -38,7 +38,7 @@ namespace CommunBase.CommunBaseClasses
                 //Load an object from an XML file
                 try
                 {
-                    T tie = default(T);
+                    T result = default(T);
 
                     using (FileStream fileStream = new FileStream(filePathName, FileMode.Open))
                     {
@@ -53,10 +53,10 @@ namespace CommunBase.CommunBaseClasses
                             xs.UnknownAttribute += new XmlAttributeEventHandler(XmlSerializerUnknownAttribute);
                         }
 
-                        tie = (T)(xs.Deserialize(fileStream));
+                        result = (T)(xs.Deserialize(fileStream));
                     }
 
-                    return tie;
+                    return result;
                 }
                 catch
                 {

@@ -186,7 +186,7 @@ namespace DataUniversalWebOld.Values
 		{
 			// Throws DataValueException when the name is absent. If the item found is of another
 			// type, the cast throws InvalidCastException.
-			return (T) (Object) Get (name);
+			return (T) Get (name);
 		}
 
 		public T GetOrCreate<T> (String name) where T : DataValueExtBase, new ()
@@ -218,11 +218,10 @@ namespace DataUniversalWebOld.Values
 		/// </summary>
 		public DataValueExtBase Get (String name)
 		{
-			var gears = items.AllBase;
-			foreach (var gear in gears)
+			foreach (var item in items.AllBase)
 			{
-				if (gear.Name == name)
-					return gear;
+				if (item.Name == name)
+					return item;
 			}
 
 			throw new DataValueException (DataValueException.EnumType.NoRequestedItem);

@@ -21,11 +21,11 @@ namespace CommonTestsAndGamesWIN03
             // InitializeComponent must run before LayoutRoot is passed to the framework, since the
             // named grid is only created by it.
             InitializeComponent();
-            framework.AppModuleVersionStr = "Verze: 1.00.002 (05.09.2014)";
+            framework.AppModuleVersionStr = ConstantsLocal.Version;
  
             // The framework needs the window before Init builds the interface inside the layout
             // grid.
-            framework.WinMain = (Window)this;
+            framework.WinMain = this;
             framework.Init(LayoutRoot);
         }
 

@@ -56,7 +56,7 @@ namespace SensorsBaseApp.Commun
         /// The read block and the assembly buffer are both 100 bytes. A packet longer than
         /// paketComplete is discarded.
         /// </summary>
-        private byte[] receiveBuffer = new byte[100];          //      pokud je číslo velké, může jeden paket načítat více rámů
+        private byte[] receiveBuffer = new byte[SensorsCommunConsts.BufferReceivedSize];          //      pokud je číslo velké, může jeden paket načítat více rámů
         private int receiveBufferCount = 0;
 
         private int receivedBufferPos = 0;
@@ -64,7 +64,7 @@ namespace SensorsBaseApp.Commun
         private int paketBufferEndPos = 0;
 
         bool paketRunningtYes = false;
-        private byte[] paketComplete = new byte[100];
+        private byte[] paketComplete = new byte[SensorsCommunConsts.BufferPaketSize];
         private int paketCompleteChars = 0;
 
         int channelActual = 0;
@@ -185,7 +185,7 @@ namespace SensorsBaseApp.Commun
         public void SendCmd(SensorsCommunConsts.EnumPaketCmds cmd, int param = 0)
         {
             StringBuilder paketOutStrb = new StringBuilder();
-            paketOutStrb.Append(":");
+            paketOutStrb.Append(SensorsCommunConsts.PaketStart);
             // In addressed mode, param is the sensor address and is written right after ':'.
             if (CommunType == SensorsCommunConsts.EnumCommunType.ManySensorsWithAdresses)
                 paketOutStrb.Append(param.ToString());          // Adresa sensoru
@@ -199,7 +199,7 @@ namespace SensorsBaseApp.Commun
                     break;
                 case SensorsCommunConsts.EnumPaketCmds.Speed: paketOutStrb.Append(" D="); paketOutStrb.Append(param.ToString()); break;
             }
-            paketOutStrb.Append("#");
+            paketOutStrb.Append(SensorsCommunConsts.PaketEnd);
             // The frame always has at least ":C V=n#", so this check always passes.
             if (paketOutStrb.Length > 2)
                 iTestCommun.Send(paketOutStrb.ToString());
@@ -310,7 +310,7 @@ namespace SensorsBaseApp.Commun
             // New data is read only once the previous block is fully scanned.
             if (receivedBufferPos == receiveBufferCount)        //      pokud není co zpracovávat, nový blok zpracování
             {
-                receiveBufferCount = iTestCommun.ReadBuffer(ref receiveBuffer, 100);
+                receiveBufferCount = iTestCommun.ReadBuffer(ref receiveBuffer, SensorsCommunConsts.BufferReceivedSize);
                 if (receiveBufferCount < 0)                         //      některá chyba načítání 
                 {
                     // A lost link is shown once and ends the receive loop, as Stop does.

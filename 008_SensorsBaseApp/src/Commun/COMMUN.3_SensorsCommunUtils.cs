@@ -137,7 +137,7 @@ namespace SensorsBaseApp.Commun
 
             // Returns false when the device has no data slot for this address, and the packet is
             // dropped.
-            DataAccelGyroMag data = (DataAccelGyroMag)dataDevice.GetData(paketAdr);
+            DataAccelGyroMag data = dataDevice.GetData(paketAdr);
             if (data == null) return false;
 
             // The record is cleared first, so axes absent from this packet stay at their reset

@@ -381,12 +381,11 @@ namespace SensorsBaseApp.Commun
         private SensorsCommunConsts.EnumPaketType ZpracujPaket()
         {
             if (paketCompleteChars == 0) return SensorsCommunConsts.EnumPaketType.None;
-            string paketS = Encoding.ASCII.GetString(paketComplete, 0, paketCompleteChars);
 
             if ((paketComplete[1] == 'R'))
             {
                 SensorsCommunConsts.EnumPaketErrorCodes error;
-                error = (SensorsCommunConsts.EnumPaketErrorCodes)(byte)((byte)paketComplete[5] - (byte)'0');
+                error = (SensorsCommunConsts.EnumPaketErrorCodes)(byte)(paketComplete[5] - '0');
                 if (OnErrorFromDevice != null) OnErrorFromDevice((byte)error, "ErrorCode = " + error.ToString());
                 return SensorsCommunConsts.EnumPaketType.Error;
             }
@@ -399,7 +398,7 @@ namespace SensorsBaseApp.Commun
                     if (dataFromDevice.updated != SensorsBaseApp.Data.DataDevice<T>.EnumItem.None)
                     {
                         if (HWDevices.SimpleGraphAccelGyro.Run)
-                            HWDevices.SimpleGraphAccelGyro.Process((SensorsBaseApp.Data.DataAccelGyroMag)dataFromDevice.GetData(0));
+                            HWDevices.SimpleGraphAccelGyro.Process(dataFromDevice.GetData(0));
                     }
                 }
                 return paketType2;

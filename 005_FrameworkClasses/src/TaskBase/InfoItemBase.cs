@@ -9,18 +9,18 @@ namespace FrameworkClasses.TaskBase
 
         public bool Enable = true;
 
-        string dn;
+        string name;
         public virtual string Name
         {
 
             get
             {
-                return dn;
+                return name;
             }
 
             set
             {
-                dn = value;
+                name = value;
             }
         }
 

@@ -27,8 +27,8 @@ namespace FrameworkClasses.Utils {
         #region Imternal date - Privat
         private EnumPieceType type = EnumPieceType.None;
         private EnuItemStatePossible actionType = EnuItemStatePossible.ALL;
-        private bool dx = false;
-        private bool dy = false;
+        private bool blocked = false;
+        private bool blockedAction = false;
 
         private Random random = new Random();
         private Dictionary<EnumColors, System.Windows.Media.Brush> brushes = new Dictionary<EnumColors, System.Windows.Media.Brush>();
@@ -65,8 +65,8 @@ namespace FrameworkClasses.Utils {
         #endregion
 
         #region Properties
-        public bool Blocked { get { return dx; } set { dx = value; } }
-        public bool BlockedAction { get { return dy; } set { dy = value; } }
+        public bool Blocked { get { return blocked; } set { blocked = value; } }
+        public bool BlockedAction { get { return blockedAction; } set { blockedAction = value; } }
         public EnuItemStatePossible ActionType { get { return actionType; } set { actionType = value; } }
 
         public EnumPieceType TypeItem { get { return type; } }

@@ -13,7 +13,7 @@ namespace FrameworkClasses.Utils
     {
         EnuItemStateActual stateActual = EnuItemStateActual.Normal;
 
-        EnumPieceType _arrayType;
+        EnumPieceType _pieceType;
         GraphicsData _graphicsData;
         string _tooltipText;
         int _identification;
@@ -60,7 +60,7 @@ namespace FrameworkClasses.Utils
 
 
 
-        public EnumPieceType PieceType { get { return this._arrayType; } set { this._arrayType = value; } }
+        public EnumPieceType PieceType { get { return this._pieceType; } set { this._pieceType = value; } }
         public GraphicsData GraphicsLocal { get { return this._graphicsData; } set { this._graphicsData = value; } }
 
 

@@ -150,8 +150,7 @@ namespace FrameworkClasses.ModuleBase
                                                             taskEntry.taskType = System.Type.GetType(sType + "," + (taskConfig.Class.StartsWith("FrameworkClasses") ? Assembly.GetExecutingAssembly().FullName : this.iFrameworkTask.AssemblyApplication.FullName));
                                                             // The resolved type has to expose a public static
                                                             // TaskInternalName field holding a string.
-                                                            object name = taskEntry.taskType.InvokeMember("TaskInternalName", BindingFlags.Static | BindingFlags.Public | BindingFlags.GetField, null, null, null);
-                                                            taskEntry.taskName = (string)name;
+                                                            taskEntry.taskName = (string)taskEntry.taskType.InvokeMember("TaskInternalName", BindingFlags.Static | BindingFlags.Public | BindingFlags.GetField, null, null, null);
                                                         }
                                                     }
 

@@ -580,8 +580,7 @@ namespace FrameworkClasses.Utils {
             // The rotation centre uses 0.9 of the tile size. For a 93 pixel tile this is about
             // 41.85 on each axis.
             if ((toChange & EnumToChange.Rotation) != (EnumToChange)0) {
-                var foo = (Border)oneItemData.element;
-                foo.RenderTransform = new RotateTransform() {
+                ((Border)oneItemData.element).RenderTransform = new RotateTransform() {
                     Angle = oneItemData.rotation,
                     CenterX = kostickaSize * 0.9 / 2,
                     CenterY = kostickaSize * 0.9 / 2
@@ -713,7 +712,7 @@ namespace FrameworkClasses.Utils {
                             // Face-down image tiles show no picture.
                             if (oneItemData.orientation == EnumOrientation.Front) {
                                 ((System.Windows.Controls.Image)((Border)oneItemData.element).Child).Source =
-                                    (System.Windows.Media.ImageSource)oneItemData.Bitmap;
+                                    oneItemData.Bitmap;
                             }
                             else {
                                 ((System.Windows.Controls.Image)((Border)oneItemData.element).Child).Source =

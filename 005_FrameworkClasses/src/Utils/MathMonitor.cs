@@ -221,8 +221,8 @@ namespace FrameworkClasses.Utils
     /// <param name="posOut">Pozice v pixels</param>
     public static void PointCmToPointPixel(SetupMonitor setupMonitor, double posXIn, double posYIn, ref Point posOut)
     {
-      posOut.X = (double)(setupMonitor.monitorParams.resWidth / setupMonitor.monitorParams.sizeWidth * posXIn);
-      posOut.Y = (double)(setupMonitor.monitorParams.resHeight / setupMonitor.monitorParams.sizeHeight * posYIn);
+      posOut.X = setupMonitor.monitorParams.resWidth / setupMonitor.monitorParams.sizeWidth * posXIn;
+      posOut.Y = setupMonitor.monitorParams.resHeight / setupMonitor.monitorParams.sizeHeight * posYIn;
     }
 
 
@@ -236,7 +236,7 @@ namespace FrameworkClasses.Utils
     private static double GetUhelTotal(double uhelHor, double uhelVer, double pacDist)
     {
       double uhel = 0;
-      double dist = (double)Math.Sin(uhelHor) * pacDist;
+      double dist = Math.Sin(uhelHor) * pacDist;
       return uhel;
     }
 
@@ -249,7 +249,7 @@ namespace FrameworkClasses.Utils
     private static double RRTAngleTo3Strana(double angle, double odvesna)
     {
       // The angle is halved in radians. The result is the chord of a circle with radius odvesna.
-      return 2f * odvesna * (double)Math.Sin(MathMonitor.DegToRad(angle) / 2f);
+      return 2f * odvesna * Math.Sin(MathMonitor.DegToRad(angle) / 2f);
     }
 
 
@@ -262,7 +262,7 @@ namespace FrameworkClasses.Utils
     {
       // The float cast shortens precision to about 7 digits. A chord longer than 2*odvesna makes
       // Asin return NaN.
-      return RadToDeg((float)(2f * Math.Asin((double)((strana / 2f) / odvesna))));
+      return RadToDeg((float)(2f * Math.Asin((strana / 2f) / odvesna)));
     }
 
 

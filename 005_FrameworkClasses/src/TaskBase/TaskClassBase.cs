@@ -122,7 +122,7 @@ namespace FrameworkClasses.TaskBase
 
         public TaskClassBase()
         {
-            timer.Interval    = TimeSpan.FromMilliseconds(300);
+            timer.Interval    = TimeSpan.FromMilliseconds(TaskConstants.TimerDefautSpeed);
             timer.Tick       += TimerOnTick;
 
             // Every task gets one Canvas GUI item under EnumNumber.First by default. Subclasses
@@ -291,7 +291,7 @@ namespace FrameworkClasses.TaskBase
             }
             // Časovač předem připravím na rychlou obnovu /asi bude muset na
             // pomalejší.
-            TimerSpeed(300);
+            TimerSpeed(TaskConstants.TimerDefautSpeed);
 
             // The state becomes Init before TaskOnInit, so buttons set in TaskOnInit trigger a
             // refresh. The hooks then run in this order: init, size, settings, level. A subclass
@@ -758,7 +758,7 @@ namespace FrameworkClasses.TaskBase
                 // V DotNet je to 15ms + je to nepraktické protože se pak nestíhá aktualizovat GUI.
                 milis = 20;
             }
-            timer.Interval = TimeSpan.FromMilliseconds(milis != int.MaxValue ? milis : 300);
+            timer.Interval = TimeSpan.FromMilliseconds(milis != int.MaxValue ? milis : TaskConstants.TimerDefautSpeed);
             if (!timer.IsEnabled) {
                 timer.Start();
             }

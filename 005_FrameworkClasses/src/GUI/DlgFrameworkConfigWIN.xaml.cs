@@ -55,7 +55,7 @@ namespace FrameworkClasses.GUI
                 if((configEnable & FrameworkConstants.EnumConfigEnable.UserCode) != 0) {
                     // Each enabled section sets the title in turn, so the last one that applies,
                     // in the order below, decides it.
-                    this.Title = FrameworkCommon.GetText("FWCfgBscTit", null, null, null, FrameworkCommon.EnumGetText.NNN);
+                    this.Title = FrameworkCommon.GetText(FrameworkConstants.TextConstsFramework.CfgBasicTitle, null, null, null, FrameworkCommon.EnumGetText.NNN);
 
                     this.cbTargetArea.ItemsSource        = new string[] { this.framework.mainConfig.targetArea};
                     this.cbTargetLocation.ItemsSource    = new string[] { this.framework.mainConfig.targetLocation};
@@ -74,7 +74,7 @@ namespace FrameworkClasses.GUI
                 }
 
                 if((configEnable & FrameworkConstants.EnumConfigEnable.Monitor) != 0) {
-                    this.Title = FrameworkCommon.GetText("FWCfgAppTit", null, null, null, FrameworkCommon.EnumGetText.NNN);
+                    this.Title = FrameworkCommon.GetText(FrameworkConstants.TextConstsFramework.CfgApplicationTitle, null, null, null, FrameworkCommon.EnumGetText.NNN);
                     cbMonitorTypes.ItemsSource = new List<MonitorsType>() {new MonitorsType() { monitorsType = this.framework.SetupMonitor.monitorType} };
                     cbMonitorTypes.SelectedIndex = 0;
                     cbMonitorNames.ItemsSource = new List<MonitorParams>() { new MonitorParams(this.framework.SetupMonitor.monitorParams) { stored = true} };
@@ -87,7 +87,7 @@ namespace FrameworkClasses.GUI
                     nudPacDist.ValueInt = this.framework.SetupMonitor.patientDistance;
                 }
                 if((configEnable & FrameworkConstants.EnumConfigEnable.Message) != 0) {
-                    this.Title = FrameworkCommon.GetText("FWCfgMsgTit", null, null, null, FrameworkCommon.EnumGetText.NNN);
+                    this.Title = FrameworkCommon.GetText(FrameworkConstants.TextConstsFramework.CfgMessageTitle, null, null, null, FrameworkCommon.EnumGetText.NNN);
                 }
                 if((configEnable & FrameworkConstants.EnumConfigEnable.UserInfo) != 0) {
                     tbUserInfoName.Text     = this.framework.userSetupInfo.Items.Name;

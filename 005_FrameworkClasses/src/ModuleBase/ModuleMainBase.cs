@@ -200,7 +200,7 @@ namespace FrameworkClasses.ModuleBase
         {
             get
             {
-                return FrameworkCommon.GetText("FWAppHdrTxt");
+                return FrameworkCommon.GetText(FrameworkConstants.TextConstsFramework.AppHeaderText);
             }
         }
 
@@ -208,12 +208,12 @@ namespace FrameworkClasses.ModuleBase
         {
             get
             {
-                string info = FrameworkCommon.GetText("Desc");
+                string info = FrameworkCommon.GetText(FrameworkConstants.TextConstsApplication.Desc);
                 // The "NoDesc" text is used only when "Desc" returns null, not when it returns an
                 // empty string.
                 if (info == null)
                 {
-                    info = FrameworkCommon.GetText("NoDesc");
+                    info = FrameworkCommon.GetText(FrameworkConstants.TextConstsFramework.NoDesc);
                 }
 
                 return info;

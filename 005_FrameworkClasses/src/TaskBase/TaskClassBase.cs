@@ -247,13 +247,13 @@ namespace FrameworkClasses.TaskBase
                     TaskDescItemGet(EnumTaskDescItem.Name).ToString(), taskEntry.textPrefix,
                     null, FrameworkCommon.EnumGetText.KeyInBrackes);
             }
-            infoItemLevel.Name =  FrameworkCommon.GetText("X1Level",
+            infoItemLevel.Name =  FrameworkCommon.GetText(FrameworkConstants.TextConstsApplication.InfoTextLevel,
                 TaskDescItemGet(EnumTaskDescItem.Name).ToString(), taskEntry.textPrefix,
                 null, FrameworkCommon.EnumGetText.KeyInBrackes);
-            infoItemScore.Name = FrameworkCommon.GetText("X1Score",
+            infoItemScore.Name = FrameworkCommon.GetText(FrameworkConstants.TextConstsApplication.InfoTextScore,
                 TaskDescItemGet(EnumTaskDescItem.Name).ToString(), taskEntry.textPrefix,
                 null, FrameworkCommon.EnumGetText.KeyInBrackes);
-            infoItemTime.Name = FrameworkCommon.GetText("X1Time",
+            infoItemTime.Name = FrameworkCommon.GetText(FrameworkConstants.TextConstsApplication.InfoTextTime,
                 TaskDescItemGet(EnumTaskDescItem.Name).ToString(), taskEntry.textPrefix,
                 null, FrameworkCommon.EnumGetText.KeyInBrackes);
 
@@ -787,7 +787,7 @@ namespace FrameworkClasses.TaskBase
         protected void UserConfiguration()            
         {
             if (tabConfigInfos == null || tabConfigInfos.Count == 0) {
-                MessageBox.Show(FrameworkCommon.GetText("FWNoConfig"), GetTextLanguage("Title"), 
+                MessageBox.Show(FrameworkCommon.GetText(FrameworkConstants.TextConstsFramework.NoConfig), GetTextLanguage("Title"), 
                                              MessageBoxButton.OK);
             } else {
                 foreach (TabControlItemgInfo itemInfo in tabConfigInfos) {
@@ -796,7 +796,7 @@ namespace FrameworkClasses.TaskBase
                     itemInfo.dataToFromPage = TaskSetup;
                 }
                 dlgTaskConfig = new DlgSimpleTabsUtils();
-                dlgTaskConfig.Header = FrameworkCommon.GetText("APDlgCfgTit") + 
+                dlgTaskConfig.Header = FrameworkCommon.GetText(FrameworkConstants.TextConstsApplication.DlgCfgTitle) + 
                                                    " - " + GetTextLanguage("Title");
                 dlgTaskConfig.OnConfigChanged += () => {
                 try {
@@ -841,25 +841,25 @@ namespace FrameworkClasses.TaskBase
         {
             int ilevel = infoItemLevel.Value;
             StringBuilder sb = new StringBuilder();
-            sb.Append(FrameworkCommon.GetText("APLevel")).Append(" = ").Append(infoItemLevel.Value).Append(", ");
-            sb.Append(FrameworkCommon.GetText("APScore")).Append(" = ").Append(infoItemScore.Value).Append(" [%]\n");
+            sb.Append(FrameworkCommon.GetText(FrameworkConstants.TextConstsApplication.Level)).Append(" = ").Append(infoItemLevel.Value).Append(", ");
+            sb.Append(FrameworkCommon.GetText(FrameworkConstants.TextConstsApplication.Score)).Append(" = ").Append(infoItemScore.Value).Append(" [%]\n");
 
             EnumUrovenChange ret = EnumUrovenChange.None;
 
             if (infoItemScore.Value < urovenDownMez) {
                 if (LevelSetUpDown(false)) {
                     ret = EnumUrovenChange.Down;
-                    sb.Append(FrameworkCommon.GetText("APLevelToEasy"));
+                    sb.Append(FrameworkCommon.GetText(FrameworkConstants.TextConstsApplication.LevelToEasy));
                 }
             } else if (infoItemScore.Value > urovenUpMez) {
                 if (LevelSetUpDown(true)) {
                    
                     ret = EnumUrovenChange.Up;    
-                    sb.Append(FrameworkCommon.GetText("APLevelToHard"));
+                    sb.Append(FrameworkCommon.GetText(FrameworkConstants.TextConstsApplication.LevelToHard));
                 }
             }
             if (ret == EnumUrovenChange.None) {
-                sb.Append(FrameworkCommon.GetText("APLevelToThis"));
+                sb.Append(FrameworkCommon.GetText(FrameworkConstants.TextConstsApplication.LevelToThis));
             }
             sb.Append(" = ").Append(infoItemLevel.Value);
 

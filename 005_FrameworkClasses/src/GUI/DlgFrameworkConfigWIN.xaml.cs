@@ -231,7 +231,7 @@ namespace FrameworkClasses.GUI
             MonitorParams monitorParams = (MonitorParams)cbMonitorNames.SelectedItem;
             // For a "Vlastni nastaveni" entry picked by the user, the fields keep what was typed
             // instead of being overwritten by that entry's values.
-            if(!monitorParams.firm.StartsWith("Vlastni nastaveni") || sender == null) {
+            if(!monitorParams.firm.StartsWith(MonitorParams.vlastni) || sender == null) {
                 nudResX.ValueInt = monitorParams.resWidth;
                 nudResY.ValueInt = monitorParams.resHeight;
                 nudSizeX.ValueDouble = monitorParams.sizeWidth;
@@ -243,7 +243,7 @@ namespace FrameworkClasses.GUI
         private void EnableDisableParams(MonitorParams monitorParams) {
             // Resolution and size can be edited only for a "Vlastni nastaveni" entry; catalogue
             // models keep their fixed values.
-            nudResX.IsEnabled = nudResY.IsEnabled = nudSizeX.IsEnabled = nudSizeY.IsEnabled = monitorParams.firm.StartsWith("Vlastni nastaveni");
+            nudResX.IsEnabled = nudResY.IsEnabled = nudSizeX.IsEnabled = nudSizeY.IsEnabled = monitorParams.firm.StartsWith(MonitorParams.vlastni);
         }
 
         private void btSendMessageClick(object sender, RoutedEventArgs e) {
@@ -270,7 +270,7 @@ namespace FrameworkClasses.GUI
                 framework.SetupMonitor.monitorParams = (MonitorParams)cbMonitorNames.SelectedItem;
                 // Only a custom entry takes values from the fields; for a catalogue model the
                 // fields are ignored. The casts narrow to UInt16 and float.
-                if(framework.SetupMonitor.monitorParams.ToString().StartsWith("Vlastni nastaveni")) {
+                if(framework.SetupMonitor.monitorParams.ToString().StartsWith(MonitorParams.vlastni)) {
                     framework.SetupMonitor.monitorParams.resWidth   = (UInt16)nudResX.ValueInt;
                     framework.SetupMonitor.monitorParams.resHeight  = (UInt16)nudResY.ValueInt;
                     framework.SetupMonitor.monitorParams.sizeWidth  = (float)nudSizeX.ValueDouble;

@@ -55,7 +55,7 @@ namespace FrameworkClasses.GUI
                 if((configEnable & FrameworkConstants.EnumConfigEnable.UserCode) != 0) {
                     // Each enabled section sets the title in turn, so the last one that applies,
                     // in the order below, decides it.
-                    this.Title = FrameworkCommon.GetText("FWCfgBscTit", null, null, null, FrameworkCommon.EnumGetText.NNN);
+                    this.Title = FrameworkCommon.GetText(FrameworkConstants.TextConstsFramework.CfgBasicTitle, null, null, null, FrameworkCommon.EnumGetText.NNN);
 
                     this.cbTargetArea.ItemsSource        = new string[] { this.framework.mainConfig.targetArea};
                     this.cbTargetLocation.ItemsSource    = new string[] { this.framework.mainConfig.targetLocation};
@@ -74,7 +74,7 @@ namespace FrameworkClasses.GUI
                 }
 
                 if((configEnable & FrameworkConstants.EnumConfigEnable.Monitor) != 0) {
-                    this.Title = FrameworkCommon.GetText("FWCfgAppTit", null, null, null, FrameworkCommon.EnumGetText.NNN);
+                    this.Title = FrameworkCommon.GetText(FrameworkConstants.TextConstsFramework.CfgApplicationTitle, null, null, null, FrameworkCommon.EnumGetText.NNN);
                     cbMonitorTypes.ItemsSource = new List<MonitorsType>() {new MonitorsType() { monitorsType = this.framework.SetupMonitor.monitorType} };
                     cbMonitorTypes.SelectedIndex = 0;
                     cbMonitorNames.ItemsSource = new List<MonitorParams>() { new MonitorParams(this.framework.SetupMonitor.monitorParams) { stored = true} };
@@ -87,7 +87,7 @@ namespace FrameworkClasses.GUI
                     nudPacDist.ValueInt = this.framework.SetupMonitor.patientDistance;
                 }
                 if((configEnable & FrameworkConstants.EnumConfigEnable.Message) != 0) {
-                    this.Title = FrameworkCommon.GetText("FWCfgMsgTit", null, null, null, FrameworkCommon.EnumGetText.NNN);
+                    this.Title = FrameworkCommon.GetText(FrameworkConstants.TextConstsFramework.CfgMessageTitle, null, null, null, FrameworkCommon.EnumGetText.NNN);
                 }
                 if((configEnable & FrameworkConstants.EnumConfigEnable.UserInfo) != 0) {
                     tbUserInfoName.Text     = this.framework.userSetupInfo.Items.Name;
@@ -231,7 +231,7 @@ namespace FrameworkClasses.GUI
             MonitorParams monitorParams = (MonitorParams)cbMonitorNames.SelectedItem;
             // For a "Vlastni nastaveni" entry picked by the user, the fields keep what was typed
             // instead of being overwritten by that entry's values.
-            if(!monitorParams.firm.StartsWith("Vlastni nastaveni") || sender == null) {
+            if(!monitorParams.firm.StartsWith(MonitorParams.vlastni) || sender == null) {
                 nudResX.ValueInt = monitorParams.resWidth;
                 nudResY.ValueInt = monitorParams.resHeight;
                 nudSizeX.ValueDouble = monitorParams.sizeWidth;
@@ -243,7 +243,7 @@ namespace FrameworkClasses.GUI
         private void EnableDisableParams(MonitorParams monitorParams) {
             // Resolution and size can be edited only for a "Vlastni nastaveni" entry; catalogue
             // models keep their fixed values.
-            nudResX.IsEnabled = nudResY.IsEnabled = nudSizeX.IsEnabled = nudSizeY.IsEnabled = monitorParams.firm.StartsWith("Vlastni nastaveni");
+            nudResX.IsEnabled = nudResY.IsEnabled = nudSizeX.IsEnabled = nudSizeY.IsEnabled = monitorParams.firm.StartsWith(MonitorParams.vlastni);
         }
 
         private void btSendMessageClick(object sender, RoutedEventArgs e) {
@@ -270,7 +270,7 @@ namespace FrameworkClasses.GUI
                 framework.SetupMonitor.monitorParams = (MonitorParams)cbMonitorNames.SelectedItem;
                 // Only a custom entry takes values from the fields; for a catalogue model the
                 // fields are ignored. The casts narrow to UInt16 and float.
-                if(framework.SetupMonitor.monitorParams.ToString().StartsWith("Vlastni nastaveni")) {
+                if(framework.SetupMonitor.monitorParams.ToString().StartsWith(MonitorParams.vlastni)) {
                     framework.SetupMonitor.monitorParams.resWidth   = (UInt16)nudResX.ValueInt;
                     framework.SetupMonitor.monitorParams.resHeight  = (UInt16)nudResY.ValueInt;
                     framework.SetupMonitor.monitorParams.sizeWidth  = (float)nudSizeX.ValueDouble;

@@ -150,8 +150,7 @@ namespace FrameworkClasses.ModuleBase
                                                             taskEntry.taskType = System.Type.GetType(sType + "," + (taskConfig.Class.StartsWith("FrameworkClasses") ? Assembly.GetExecutingAssembly().FullName : this.iFrameworkTask.AssemblyApplication.FullName));
                                                             // The resolved type has to expose a public static
                                                             // TaskInternalName field holding a string.
-                                                            object name = taskEntry.taskType.InvokeMember("TaskInternalName", BindingFlags.Static | BindingFlags.Public | BindingFlags.GetField, null, null, null);
-                                                            taskEntry.taskName = (string)name;
+                                                            taskEntry.taskName = (string)taskEntry.taskType.InvokeMember("TaskInternalName", BindingFlags.Static | BindingFlags.Public | BindingFlags.GetField, null, null, null);
                                                         }
                                                     }
 
@@ -201,7 +200,7 @@ namespace FrameworkClasses.ModuleBase
         {
             get
             {
-                return FrameworkCommon.GetText("FWAppHdrTxt");
+                return FrameworkCommon.GetText(FrameworkConstants.TextConstsFramework.AppHeaderText);
             }
         }
 
@@ -209,12 +208,12 @@ namespace FrameworkClasses.ModuleBase
         {
             get
             {
-                string info = FrameworkCommon.GetText("Desc");
+                string info = FrameworkCommon.GetText(FrameworkConstants.TextConstsApplication.Desc);
                 // The "NoDesc" text is used only when "Desc" returns null, not when it returns an
                 // empty string.
                 if (info == null)
                 {
-                    info = FrameworkCommon.GetText("NoDesc");
+                    info = FrameworkCommon.GetText(FrameworkConstants.TextConstsFramework.NoDesc);
                 }
 
                 return info;

@@ -27,8 +27,8 @@ namespace FrameworkClasses.Utils {
         #region Imternal date - Privat
         private EnumPieceType type = EnumPieceType.None;
         private EnuItemStatePossible actionType = EnuItemStatePossible.ALL;
-        private bool dx = false;
-        private bool dy = false;
+        private bool blocked = false;
+        private bool blockedAction = false;
 
         private Random random = new Random();
         private Dictionary<EnumColors, System.Windows.Media.Brush> brushes = new Dictionary<EnumColors, System.Windows.Media.Brush>();
@@ -65,8 +65,8 @@ namespace FrameworkClasses.Utils {
         #endregion
 
         #region Properties
-        public bool Blocked { get { return dx; } set { dx = value; } }
-        public bool BlockedAction { get { return dy; } set { dy = value; } }
+        public bool Blocked { get { return blocked; } set { blocked = value; } }
+        public bool BlockedAction { get { return blockedAction; } set { blockedAction = value; } }
         public EnuItemStatePossible ActionType { get { return actionType; } set { actionType = value; } }
 
         public EnumPieceType TypeItem { get { return type; } }
@@ -580,8 +580,7 @@ namespace FrameworkClasses.Utils {
             // The rotation centre uses 0.9 of the tile size. For a 93 pixel tile this is about
             // 41.85 on each axis.
             if ((toChange & EnumToChange.Rotation) != (EnumToChange)0) {
-                var foo = (Border)oneItemData.element;
-                foo.RenderTransform = new RotateTransform() {
+                ((Border)oneItemData.element).RenderTransform = new RotateTransform() {
                     Angle = oneItemData.rotation,
                     CenterX = kostickaSize * 0.9 / 2,
                     CenterY = kostickaSize * 0.9 / 2
@@ -713,7 +712,7 @@ namespace FrameworkClasses.Utils {
                             // Face-down image tiles show no picture.
                             if (oneItemData.orientation == EnumOrientation.Front) {
                                 ((System.Windows.Controls.Image)((Border)oneItemData.element).Child).Source =
-                                    (System.Windows.Media.ImageSource)oneItemData.Bitmap;
+                                    oneItemData.Bitmap;
                             }
                             else {
                                 ((System.Windows.Controls.Image)((Border)oneItemData.element).Child).Source =

@@ -132,7 +132,7 @@ namespace UniversalXmlV3.Main
                         }
                         // Only the low byte selects the kind of data, so higher flag bits do not
                         // change which reader runs.
-                        switch (dataValue.DataValueType & (ConstantTypes.EnumDataValueType)255)
+                        switch (dataValue.DataValueType & ConstantTypes.EnumDataValueType.PrimitiveMask)
                         {
                             case ConstantTypes.EnumDataValueType.Image:
                                 DataValueFieldBase dataValueField = (DataValueFieldBase)dataValue;
@@ -541,7 +541,7 @@ namespace UniversalXmlV3.Main
                     {
                         Values.DataValueDefaultXml.ToXml(xmlTextWriter, dataValueBase);
                     }
-                    switch (dataValueBase.DataValueType & (ConstantTypes.EnumDataValueType)255)
+                    switch (dataValueBase.DataValueType & ConstantTypes.EnumDataValueType.PrimitiveMask)
                     {
                         case ConstantTypes.EnumDataValueType.Image:
                             Values.DataValueFieldXml.ToXml(xmlTextWriter, (DataValueFieldBase)dataValueBase);

@@ -113,7 +113,7 @@ namespace UniversalXmlV3.Main
                         if (all)
                         {
                             List<DataValueExtBase> list = ValuesFromXml(Path.Combine(directory, "Items"), all);
-                            (dataValueHigh).ItemsAllBase = list.ToArray();
+                            dataValueHigh.ItemsAllBase = list.ToArray();
                         }
                         if (all)
                         {
@@ -531,7 +531,7 @@ namespace UniversalXmlV3.Main
                 }
                 // Children are written even when this value's own file is skipped, so changed
                 // descendants still reach disk.
-                ValuesToXml(directory, "Items", ((DataValueHighBase)dataValueHigh).ItemsAllBase.ToArray());
+                ValuesToXml(directory, "Items", dataValueHigh.ItemsAllBase.ToArray());
             }
             else
             {
@@ -661,7 +661,7 @@ namespace UniversalXmlV3.Main
             foreach (string dirInf in dirsInfoGroups)
             {
                 InfoGroup infoGroup = new InfoGroup (Path.GetFileName(dirInf));
-                (infoGroup).Items.AddRange(ValuesFromXml(dirInf, all).ToArray());
+                infoGroup.Items.AddRange(ValuesFromXml(dirInf, all).ToArray());
                 list.Add (infoGroup);
             }
             return list.ToArray();

@@ -90,7 +90,7 @@ namespace UniversalDataV3.NodeLoadSaveUpdate
           // Estimates total time as elapsed divided by items done times the total; with 0 items
           // done the division yields infinity, which FromSeconds rejects, and the catch shows
           // placeholders.
-          TimeSpan end = TimeSpan.FromSeconds((((double)dif.TotalSeconds) / ((double)itemProcessedActual)) * (double)pocet);
+          TimeSpan end = TimeSpan.FromSeconds((dif.TotalSeconds / itemProcessedActual) * pocet);
           progress.LabelTime = "Cas " + TimeUtil01.TimeToStringHourMinSec(dif) + " z " + TimeUtil01.TimeToStringHourMinSec(end);
         }
         catch

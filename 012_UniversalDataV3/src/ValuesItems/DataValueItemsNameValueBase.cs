@@ -92,7 +92,7 @@ namespace UniversalDataV3.ValuesItems
 		{
 			get 
 			{ 
-				return (ItemAnyValueBase[])values.ToArray(); 
+				return values.ToArray(); 
 			}
 			
 			set 
@@ -109,7 +109,7 @@ namespace UniversalDataV3.ValuesItems
 		/// </summary>
 		public override bool ValueToBase(int index, out ItemAnyValueBase data)
 		{
-			data = (ItemAnyValueBase)values[index];
+			data = values[index];
 			return true;
 		}
 		

@@ -27,7 +27,7 @@ namespace UniversalDataV3.Viewers
            " / FileName: " + dataValueImage.FileName;
         Image image = new Image();
         Border border = new Border() { BorderThickness = new Thickness(1.0), BorderBrush = EvtaDor.Graphics.Brushes.GetSolidColorBrush(Colors.Black), Child = image };
-        image.Source = (ImageSource)dataValueImage.ValueAsBitmapImage;
+        image.Source = dataValueImage.ValueAsBitmapImage;
         dlgSimpleGrid.GridMain.Children.Add(border);
         dlgSimpleGrid.ShowDialog();
         // ShowDialog returns only after the window is closed.

@@ -67,7 +67,7 @@ namespace UniversalDataV3.Viewers
         // Spreads the range over 0..255. For example, min 10 and max 61 give koef 0.2. A value of
         // 35.5 gives r = 127 and colour (255,128,128). The minimum shows white and the maximum
         // pure red.
-        double koef = (double) (max-min)/255  ;
+        double koef = (max-min)/255  ;
         foreach(var tile in matrixToShow.tiles)
         {
           double val = System.Convert.ToDouble(dataValueMatrix2DBase.GetValue(tile.posX, tile.posY));

@@ -65,7 +65,7 @@ namespace UniversalDataV3.Viewers
         // the one below. Its InfoGroups node comes before its child items.
         if(value.IsInfoItem)
         {
-          DataValueInfoHighBase dataValueInfoHigh=(DataValueInfoHighBase) (DataValueExtBase)value;
+          DataValueInfoHighBase dataValueInfoHigh=(DataValueInfoHighBase)value;
           if(dataValueInfoHigh.IsInfoGroups)
           {
             TreeViewItem treeViewInfoGroups = new TreeViewItem() {Header = "InfoGroups" };

@@ -15,7 +15,7 @@ namespace UniversalDataV3.ValuesItems
     /// <summary>
     /// Identificator of Number!
     /// </summary>
-    private Int64 an = 0;
+    private Int64 number = 0;
     
     /// <summary>
     /// Instance constructor!
@@ -92,8 +92,8 @@ namespace UniversalDataV3.ValuesItems
     {
         // Number is the numeric label written as XML attribute "T". It stays 0 unless a
         // constructor or the setter assigns it.
-        set { an = value; }
-        get { return an; }
+        set { number = value; }
+        get { return number; }
     }
 
 

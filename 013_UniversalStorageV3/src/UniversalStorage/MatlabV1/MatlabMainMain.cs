@@ -516,7 +516,7 @@ namespace UniversalStorage.MatlabV1
         {
             try
             {
-                return (devices[deviceIndex] as DataValueInfoHighBase).ItemsAllBase.Length;
+                return devices[deviceIndex].ItemsAllBase.Length;
             }
             catch(Exception ex)
             {
@@ -535,7 +535,7 @@ namespace UniversalStorage.MatlabV1
             {
                 List<string> seznam = new List<string>();
 
-                foreach (DataValueInfoSet value in (devices[deviceIndex] as DataValueInfoHigh2Base<DataValueInfoSet>).Items.All)
+                foreach (DataValueInfoSet value in devices[deviceIndex].Items.All)
                 {
                     seznam.Add(value.Name);
                 }
@@ -556,7 +556,7 @@ namespace UniversalStorage.MatlabV1
             }
             try
             {
-                return (devices[deviceIndex] as DataValueInfoHigh2Base<DataValueInfoSet>).Items[indexSet].Name;
+                return devices[deviceIndex].Items[indexSet].Name;
             }
             catch
             {
@@ -569,7 +569,7 @@ namespace UniversalStorage.MatlabV1
             try
             {
                 DataValueInfoSet set = GetSetInternal(identSet);
-                return (set as DataValueHighBase).ItemsAllBase.Length;
+                return set.ItemsAllBase.Length;
             }
             catch
             {
@@ -583,7 +583,7 @@ namespace UniversalStorage.MatlabV1
             {
                 DataValueInfoSet set = GetSetInternal(identSet);
                 List<string> seznam = new List<string>();
-                foreach (DataValueInfoList value in (set as DataValueInfoHigh2Base<DataValueInfoList>).Items.All)
+                foreach (DataValueInfoList value in set.Items.All)
                 {
                     seznam.Add(value.Name);
                 }
@@ -604,7 +604,7 @@ namespace UniversalStorage.MatlabV1
                     --indexList;
                 }
                 DataValueInfoSet set = GetSetInternal(identSet);
-                return (set as DataValueInfoHigh2Base<DataValueInfoList>).Items[indexList].Name;
+                return set.Items[indexList].Name;
             }
             catch
             {
@@ -618,7 +618,7 @@ namespace UniversalStorage.MatlabV1
             {
                 DataValueInfoSet set = GetSetInternal(identSet);
                 DataValueInfoList list = GetListInternal(set, identList);
-                return (list as DataValueHighBase).ItemsAllBase.Length;
+                return list.ItemsAllBase.Length;
             }
             catch
             {
@@ -633,7 +633,7 @@ namespace UniversalStorage.MatlabV1
                 DataValueInfoSet set = GetSetInternal(identSet);
                 DataValueInfoList list = GetListInternal(set, identList);
                 List<string> seznam = new List<string>();
-                foreach (DataValueExtBase value in (list as DataValueHighBase).ItemsAllBase)
+                foreach (DataValueExtBase value in list.ItemsAllBase)
                 {
                     seznam.Add(value.Name);
                 }
@@ -680,12 +680,12 @@ namespace UniversalStorage.MatlabV1
 
                 if (!IsIdentValid(identItems))
                 {
-                    return (list as DataValueHighBase).ItemsAllBase.Length;
+                    return list.ItemsAllBase.Length;
                 }
                 else
                 {
                     DataValueInfoItems items = GetItemsInternal(list, identItems);
-                    return (items as DataValueHighBase).ItemsAllBase.Length;
+                    return items.ItemsAllBase.Length;
                 }
             }
             catch
@@ -709,7 +709,7 @@ namespace UniversalStorage.MatlabV1
 
                 if (!IsIdentValid(identItems))
                 {
-                    foreach (DataValueExtBase value in (list as DataValueHighBase).ItemsAllBase)
+                    foreach (DataValueExtBase value in list.ItemsAllBase)
                     {
                         seznam.Add(value.Name);
                     }
@@ -718,7 +718,7 @@ namespace UniversalStorage.MatlabV1
                 {
                     DataValueInfoItems items = GetItemsInternal(list, identItems);
 
-                    foreach (DataValueExtBase value in (items as DataValueHighBase).ItemsAllBase)
+                    foreach (DataValueExtBase value in items.ItemsAllBase)
                     {
                         seznam.Add(value.Name);
                     }
@@ -885,11 +885,11 @@ namespace UniversalStorage.MatlabV1
                         --indexInt;
                     }
 
-                    return (devices[deviceIndex] as DataValueInfoHigh2Base<DataValueInfoSet>).Items[indexInt];
+                    return devices[deviceIndex].Items[indexInt];
                 }
                 else
                 {
-                    return (devices[deviceIndex] as DataValueInfoHigh2Base<DataValueInfoSet>).Items[ident.ToString()];
+                    return devices[deviceIndex].Items[ident.ToString()];
                 }
             }
             catch
@@ -910,11 +910,11 @@ namespace UniversalStorage.MatlabV1
                         --indexInt;
                     }
 
-                    return (set as DataValueInfoHigh2Base<DataValueInfoList>).Items[indexInt];
+                    return set.Items[indexInt];
                 }
                 else
                 {
-                    return (set as DataValueInfoHigh2Base<DataValueInfoList>).Items[ident.ToString()];
+                    return set.Items[ident.ToString()];
                 }
             }
             catch

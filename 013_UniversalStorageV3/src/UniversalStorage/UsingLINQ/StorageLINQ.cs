@@ -57,7 +57,7 @@ namespace UniversalStorage.UsingLINQ
             searchLINQOpenNodes.Insert (0, searchLINQDataNodeStart);
             
             if (iProgressActivity != null) 
-                iProgressActivity.Items ((uint)0);
+                iProgressActivity.Items (0);
             if (iProgressActivity != null) 
                 iProgressActivity.Start ();
             

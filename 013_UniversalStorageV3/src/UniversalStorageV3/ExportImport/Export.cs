@@ -162,7 +162,7 @@ namespace UniversalStorageV3.ExportImport
             {
                 if( infoGroup.Items.Get( ConstantItems.Patient.InfoGroups.BasicItems.Note ) != null )
                 {
-                    stringBuilderPath.Append(" (").Append(((DataValuePrimitiveString)infoGroup.Items.Get<DataValuePrimitiveString>(ConstantItems.Patient.InfoGroups.BasicItems.Note)).Value).Append(")");
+                    stringBuilderPath.Append(" (").Append(infoGroup.Items.Get<DataValuePrimitiveString>(ConstantItems.Patient.InfoGroups.BasicItems.Note).Value).Append(")");
                 }
             }
             catch
@@ -186,7 +186,7 @@ namespace UniversalStorageV3.ExportImport
             {
                 if (infoGroupDevice.Items.Get(ConstantItems.Device.InfoGroups.BasicItems.Note) != null)
                 {
-                    stringBuilderPath.Append(" (").Append(((DataValuePrimitiveString)infoGroupDevice.Items.Get<DataValuePrimitiveString>(ConstantItems.Device.InfoGroups.BasicItems.Note)).Value).Append(")");
+                    stringBuilderPath.Append(" (").Append(infoGroupDevice.Items.Get<DataValuePrimitiveString>(ConstantItems.Device.InfoGroups.BasicItems.Note).Value).Append(")");
                 }
             }
             catch

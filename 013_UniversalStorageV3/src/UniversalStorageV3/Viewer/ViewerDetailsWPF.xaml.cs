@@ -478,7 +478,7 @@ namespace UniversalStorageV3.Viewer
                     {
                         // The group label also shows the group's item count, for example
                         // "GroupName: Basic (Items = 4)".
-                        dataitem.Tag = "GroupName: " + ((DataValueBase)infoGroup).Name + " (Items = " + infoGroup.Items.Count + ")";
+                        dataitem.Tag = "GroupName: " + infoGroup.Name + " (Items = " + infoGroup.Items.Count + ")";
                         datall.Add(dataitem);
                     }
                 }

@@ -923,20 +923,20 @@ namespace UniversalStorageV3.Main
                 {
                 try
                     {
-                    DataNodeBase nn = null;
+                    DataNodeBase dataNodeBase = null;
                     // Every key must match: the node itself when its type equals the key,
                     // otherwise the ancestor of that type on its path. Names are compared exactly.
                     foreach (DataNodeBase.EnumType type in dataTypesAndNames.Keys)
                         {
                         if (c.value.dataNode.Type == type)
                             {
-                            nn = c.value.dataNode;
+                            dataNodeBase = c.value.dataNode;
                             }
                         else
                             {
-                            nn = c.GetPathNodeType(type).dataNode;
+                            dataNodeBase = c.GetPathNodeType(type).dataNode;
                             }
-                        if (nn.Value.Name != dataTypesAndNames[type])
+                        if (dataNodeBase.Value.Name != dataTypesAndNames[type])
                             {
                             return false;
                             }
@@ -995,21 +995,21 @@ namespace UniversalStorageV3.Main
             if (lastUsedProfile.Items.askForNameOfProfile)
                 {
                 string[] existProfiles = GetAllProfiles();
-                DlgSimpleComboBox ie = new DlgSimpleComboBox()
+                DlgSimpleComboBox dlg = new DlgSimpleComboBox()
                     {
                     TextHeader = "Vyber profilu / konfigurace uloziste",
                     TextLabel = "Existujici profily / konfigurace",
                     };
-                ie.Style = System.Windows.Forms.ComboBoxStyle.DropDown;
-                ie.ComboBoxValues = existProfiles.ToArray();
-                ie.ComboBoxValueAsString = profileName;
+                dlg.Style = System.Windows.Forms.ComboBoxStyle.DropDown;
+                dlg.ComboBoxValues = existProfiles.ToArray();
+                dlg.ComboBoxValueAsString = profileName;
                 // Cancel ends a WPF program; elsewhere (MATLAB) the last-used profile stays.
-                if (ie.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                if (dlg.ShowDialog() != System.Windows.Forms.DialogResult.OK)
                     {
                     ShutdownApplication();
                     return profileName;
                     }
-                profileName = ie.ComboBoxValueAsString;
+                profileName = dlg.ComboBoxValueAsString;
                 if (string.IsNullOrWhiteSpace(profileName))
                     {
                     profileName = "Default";

@@ -763,13 +763,13 @@ namespace UniversalStorageV3.Viewer
 
             DataValueInfoHighBase dataValueInfo = (DataValueInfoHighBase)dataNode.Value;
 
-            DlgItemsForm duuu = new DlgItemsForm
+            DlgItemsForm dlg = new DlgItemsForm
             {
                 StartPosition = System.Windows.Forms.FormStartPosition.CenterParent,
                 Name = dataValueInfo.Name,
                 Infos = dataValueInfo.InfoGroups,
             };
-            duuu.ShowDialog();
+            dlg.ShowDialog();
 
             InfoGroup infoGroup;
             // After the dialog, the displayed name is rebuilt from the edited info groups: first

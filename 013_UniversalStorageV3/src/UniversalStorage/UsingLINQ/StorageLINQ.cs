@@ -135,8 +135,7 @@ namespace UniversalStorage.UsingLINQ
 
         private void ExpandNode(DataNodeBase dataNodeBase)
         {
-            DataNodeBase[] ddf = dataNodeBase.GetChildren ();
-            searchLINQOpenNodes.InsertRange (0, ddf);
+            searchLINQOpenNodes.InsertRange (0, dataNodeBase.GetChildren ());
         }
         
         

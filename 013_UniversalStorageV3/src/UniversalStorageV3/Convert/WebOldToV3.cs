@@ -26,13 +26,12 @@ namespace UniversalStorageV3.Convert
         {
             foreach (DataUniversalWebOld.Others.InfoGroup infoGroupIn in infoGroupsIn.GetAll())
             {
-                UniversalDataV3.InfGroups.InfoGroup infoGroupNew =
+                UniversalDataV3.InfGroups.InfoGroup infoGroup =
                 new UniversalDataV3.InfGroups.InfoGroup()
                 {
                     Name = infoGroupIn.Name,
                     DateTime = infoGroupIn.DateTime
                 };
-                UniversalDataV3.InfGroups.InfoGroup infoGroup = infoGroupNew;
 
                 foreach (DataUniversalWebOld.Values.DataValueExtBase itemIn in infoGroupIn.Items.AllBase)
                 {

@@ -57,7 +57,7 @@ namespace UniversalStorage.UsingLINQ
             searchLINQOpenNodes.Insert (0, searchLINQDataNodeStart);
             
             if (iProgressActivity != null) 
-                iProgressActivity.Items ((uint)0);
+                iProgressActivity.Items (0);
             if (iProgressActivity != null) 
                 iProgressActivity.Start ();
             
@@ -135,8 +135,7 @@ namespace UniversalStorage.UsingLINQ
 
         private void ExpandNode(DataNodeBase dataNodeBase)
         {
-            DataNodeBase[] ddf = dataNodeBase.GetChildren ();
-            searchLINQOpenNodes.InsertRange (0, ddf);
+            searchLINQOpenNodes.InsertRange (0, dataNodeBase.GetChildren ());
         }
         
         

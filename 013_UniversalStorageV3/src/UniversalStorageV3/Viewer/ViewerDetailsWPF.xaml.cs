@@ -478,7 +478,7 @@ namespace UniversalStorageV3.Viewer
                     {
                         // The group label also shows the group's item count, for example
                         // "GroupName: Basic (Items = 4)".
-                        dataitem.Tag = "GroupName: " + ((DataValueBase)infoGroup).Name + " (Items = " + infoGroup.Items.Count + ")";
+                        dataitem.Tag = "GroupName: " + infoGroup.Name + " (Items = " + infoGroup.Items.Count + ")";
                         datall.Add(dataitem);
                     }
                 }
@@ -763,13 +763,13 @@ namespace UniversalStorageV3.Viewer
 
             DataValueInfoHighBase dataValueInfo = (DataValueInfoHighBase)dataNode.Value;
 
-            DlgItemsForm duuu = new DlgItemsForm
+            DlgItemsForm dlg = new DlgItemsForm
             {
                 StartPosition = System.Windows.Forms.FormStartPosition.CenterParent,
                 Name = dataValueInfo.Name,
                 Infos = dataValueInfo.InfoGroups,
             };
-            duuu.ShowDialog();
+            dlg.ShowDialog();
 
             InfoGroup infoGroup;
             // After the dialog, the displayed name is rebuilt from the edited info groups: first

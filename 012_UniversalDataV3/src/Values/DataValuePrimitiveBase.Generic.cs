@@ -70,9 +70,9 @@ namespace UniversalDataV3.Values
     public string ValueXml {
       get 
       { 
-        string ll;
-        ValueToString("V", out ll, UniversalDataV3.Convert.DataConvert.EnumStringFormat.XmlSmall);
-        return ll; 
+        string text;
+        ValueToString("V", out text, UniversalDataV3.Convert.DataConvert.EnumStringFormat.XmlSmall);
+        return text; 
       }
       set { ValueFromString("V", value, UniversalDataV3.Convert.DataConvert.EnumStringFormat.XmlSmall);}
     }

@@ -17,11 +17,11 @@ namespace Calibration
     {
         private static string textOut = null;
 
-        private static bool q;
+        private static bool yes;
         public static bool Yes
         {
-            get { return q; }
-            set { q = value; }
+            get { return yes; }
+            set { yes = value; }
         }
 
         public static void Start(ref DataMovement dataAGMIn)

@@ -301,8 +301,8 @@ namespace PohybTest
             // nothing until their angle is set.
             RotateTransform3D rotacniTranArmRight = new RotateTransform3D(new AxisAngleRotation3D(new Vector3D(0, 0, 1), 0), clovek.GetTransXYZ(EnumTransXYZ.ArmRight).Center);
             RotateTransform3D rotacniTranForeArmRight = new RotateTransform3D(new AxisAngleRotation3D(new Vector3D(0, 0, 1), 0), clovek.GetTransXYZ(EnumTransXYZ.ForeArmRight).Center);
-            RotateTransform3D rotacniTranChatran = new RotateTransform3D(new AxisAngleRotation3D(new Vector3D(0, 0, 1), 0), clovek.GetTransXYZ(EnumTransXYZ.TighLeft).Center);
-            RotateTransform3D rotacniTranSurikata = new RotateTransform3D(new AxisAngleRotation3D(new Vector3D(0, 0, 1), 0), clovek.GetTransXYZ(EnumTransXYZ.TighRight).Center);
+            RotateTransform3D rotacniTranTighLeft = new RotateTransform3D(new AxisAngleRotation3D(new Vector3D(0, 0, 1), 0), clovek.GetTransXYZ(EnumTransXYZ.TighLeft).Center);
+            RotateTransform3D rotacniTranTighRight = new RotateTransform3D(new AxisAngleRotation3D(new Vector3D(0, 0, 1), 0), clovek.GetTransXYZ(EnumTransXYZ.TighRight).Center);
 
             
             // A Transform3DGroup applies its children in order, first child first. Each chain
@@ -360,10 +360,10 @@ namespace PohybTest
             PostavaUtils.AddTransforms(clovek.GetTransXYZ(EnumTransXYZ.ArmLeft).Model, clovek.GetTransXYZ(EnumTransXYZ.ArmLeft).translate, rotacniTranArmL, rotacniTranBody);
             PostavaUtils.AddTransforms(clovek.GetTransXYZ(EnumTransXYZ.ForeArmLeft).Model, clovek.GetTransXYZ(EnumTransXYZ.ForeArmLeft).translate, rotacniTranForeArmL, rotacniTranBody);
             // The legs get no body stage, so the lower body does not follow torso rotation.
-            PostavaUtils.AddTransforms(clovek.GetTransXYZ(EnumTransXYZ.CalfRight).Model, clovek.GetTransXYZ(EnumTransXYZ.CalfRight).translate, rotacniTranSurikata, rotacniTranCalfR);
-            PostavaUtils.AddTransforms(clovek.GetTransXYZ(EnumTransXYZ.TighRight).Model, clovek.GetTransXYZ(EnumTransXYZ.TighRight).translate, rotacniTranSurikata, rotacniTranThighR);
-            PostavaUtils.AddTransforms(clovek.GetTransXYZ(EnumTransXYZ.TighLeft).Model, clovek.GetTransXYZ(EnumTransXYZ.TighLeft).translate, rotacniTranChatran, rotacniTranThighL);
-            PostavaUtils.AddTransforms(clovek.GetTransXYZ(EnumTransXYZ.CalfLeft).Model, clovek.GetTransXYZ(EnumTransXYZ.CalfLeft).translate, rotacniTranChatran, rotacniTranCalfL);
+            PostavaUtils.AddTransforms(clovek.GetTransXYZ(EnumTransXYZ.CalfRight).Model, clovek.GetTransXYZ(EnumTransXYZ.CalfRight).translate, rotacniTranTighRight, rotacniTranCalfR);
+            PostavaUtils.AddTransforms(clovek.GetTransXYZ(EnumTransXYZ.TighRight).Model, clovek.GetTransXYZ(EnumTransXYZ.TighRight).translate, rotacniTranTighRight, rotacniTranThighR);
+            PostavaUtils.AddTransforms(clovek.GetTransXYZ(EnumTransXYZ.TighLeft).Model, clovek.GetTransXYZ(EnumTransXYZ.TighLeft).translate, rotacniTranTighLeft, rotacniTranThighL);
+            PostavaUtils.AddTransforms(clovek.GetTransXYZ(EnumTransXYZ.CalfLeft).Model, clovek.GetTransXYZ(EnumTransXYZ.CalfLeft).translate, rotacniTranTighLeft, rotacniTranCalfL);
             PostavaUtils.AddTransforms(clovek.GetTransXYZ(EnumTransXYZ.Head).Model, clovek.GetTransXYZ(EnumTransXYZ.Head).translate, rotacniTranHead, rotacniTranBody);
 
             // These casts hold because InitRotateTransform always builds AxisAngleRotation3D.

@@ -802,9 +802,7 @@ namespace Module.Tasks.TaskRehabDesk
 
                     if (game[x, y].pieceType == OneItem.EnumPieceType.Target)
                     {
-                        var q = game[x, y];
-
-                        q.ptrModelVisual = Graphics3DUtils01.CreateBoxColorsOrTextures(null,
+                        game[x, y].ptrModelVisual = Graphics3DUtils01.CreateBoxColorsOrTextures(null,
                             new Point3D
                             {
                                 X = y / ((float)game.GetLength(0) / deskWidth) + size - deskWidth / 2,

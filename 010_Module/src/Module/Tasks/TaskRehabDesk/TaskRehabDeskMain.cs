@@ -157,7 +157,7 @@ namespace Module.Tasks.TaskRehabDesk
             TaskDescItemAdd(EnumTaskDescItem.Name, TaskInternalName);
             // The creation date is parsed from a fixed literal using the letter-separated format.
             TaskDescItemAdd(EnumTaskDescItem.DateCreator, DateTime.ParseExact(@"2011y10m03d", "yyyy'y'MM'm'dd'd'", null));
-            TaskDescItemAdd(EnumTaskDescItem.DateFinisher, new Version(major: 1, minor: 0, build: 0, revision: 0));
+            TaskDescItemAdd(EnumTaskDescItem.Version, new Version(major: 1, minor: 0, build: 0, revision: 0));
 
             #region info items
 

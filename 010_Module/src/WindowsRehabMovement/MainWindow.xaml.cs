@@ -44,7 +44,7 @@ namespace WindowsRehabMovement
             // settings again into an object that the tabs don't edit.
             SensorsBaseApp.SensorsForApp.Setup.IsLoaded = true;
 
-            framework.AppModuleVersionStr = "Verze: 2.00.001 (05.09.2014)" ;
+            framework.AppModuleVersionStr = ConstantsLocal.Version;
              
             framework.AddTaskTabConfigApp(SensorsBaseApp.SensorsForApp.ConfigTabs);
             

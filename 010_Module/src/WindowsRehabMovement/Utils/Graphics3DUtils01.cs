@@ -291,7 +291,6 @@ namespace WindowsRehabMovement.Utils
             for (int i = 0; i < n; i++) for (int j = 0; j < 4; j++)  points[i, j] += (Vector3D)center; 
              
              
-            MeshGeometry3D mesh = new MeshGeometry3D();
             MeshGeometry3D meshOut = new MeshGeometry3D();
             int meshCount = 0;
             Point3D[] pointsOK = new Point3D[8];

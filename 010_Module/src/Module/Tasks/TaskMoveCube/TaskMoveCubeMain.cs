@@ -105,7 +105,7 @@ namespace Module.Tasks.TaskMoveCube
 		protected override void TaskOnClose()
 		{
 			base.TaskOnClose();
-			TimerSpeed(300);
+			TimerSpeed(TaskConstants.TimerDefautSpeed);
 		}
 
 		protected override EnumTaskOnReturn TaskOnNew(EnumTaskAction action)

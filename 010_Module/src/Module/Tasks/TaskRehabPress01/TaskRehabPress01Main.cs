@@ -81,7 +81,7 @@ namespace Module.Tasks.TaskRehabPress01
         }
         protected override void TaskOnClose()
         {
-            TimerSpeed(300);
+            TimerSpeed(TaskConstants.TimerDefautSpeed);
             // Removes the bars and labels, so the next TaskOnNew has to rebuild them before
             // anything is drawn again.
             taskGUIItems[EnumNumber.Number1].grid.Children.Clear();

@@ -110,7 +110,7 @@ namespace Module.Tasks.TaskRehabTest3D01
       base.TaskOnClose();
       // The timer is set after base close; the viewport is then emptied so the next TaskOnNew
       // rebuilds the scene from scratch.
-      TimerSpeed(300);
+      TimerSpeed(TaskConstants.TimerDefautSpeed);
       taskGUIItems[EnumNumber.number_1].viewport3D.Children.Clear();
     }
 

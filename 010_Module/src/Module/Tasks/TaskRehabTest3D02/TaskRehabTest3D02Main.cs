@@ -135,7 +135,7 @@ namespace Module.Tasks.TaskRehabTest3D02
             base.TaskOnClose();
 
             // When the task closes, the timer is set to 300 after the base close has run.
-            TimerSpeed(300);
+            TimerSpeed(TaskConstants.TimerDefautSpeed);
 
             // Removing the scene on close means the next task does not inherit these visuals.
             taskGUIItems[EnumNumber.Number1].viewport3D.Children.Clear();

@@ -119,7 +119,7 @@ namespace Module.Tasks.TaskRotateTest
 		{
 			base.TaskOnClose();
 
-			TimerSpeed(300);
+			TimerSpeed(TaskConstants.TimerDefautSpeed);
 		}
 
 		protected override void TaskOnSizeChange()

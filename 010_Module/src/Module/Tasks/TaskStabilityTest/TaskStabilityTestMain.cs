@@ -94,7 +94,7 @@ namespace Module.Tasks.TaskStabilityTest
 		{
 			base.TaskOnClose();
 
-			TimerSpeed(300);
+			TimerSpeed(TaskConstants.TimerDefautSpeed);
 		}
 
 		protected override void TaskOnLevelChange(TaskConstants.EnumLevelChange action)

@@ -81,7 +81,7 @@ namespace Module.Tasks.TaskWalkingTest
 		{
 			base.TaskOnClose();
 
-			TimerSpeed(300);
+			TimerSpeed(TaskConstants.TimerDefautSpeed);
 		}
 
 		protected override void TaskOnSizeChange()

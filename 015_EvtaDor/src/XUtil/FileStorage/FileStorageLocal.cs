@@ -158,8 +158,7 @@ namespace XUtil.FileStorage
                 try
                 {
                     // The text is deserialized exactly as read.
-                    var a = xmlString;
-                    t = XmlSerialization.XmlStringToClass<T>(a);
+                    t = XmlSerialization.XmlStringToClass<T>(xmlString);
                 }
                 catch
                 {

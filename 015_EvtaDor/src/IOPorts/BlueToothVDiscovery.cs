@@ -55,15 +55,12 @@ columnName.Header = HeaderText + " Hledají se " + HeaderText2.Substring(0, seco
 //-------------------------------------------------------------------------
 public static async Task<BTDevice> DiscoverDevices()
 {
-BTDevice device = await DiscoverDevicesTask();
-return device;
+return await DiscoverDevicesTask();
 }
 //-------------------------------------------------------------------------
 public static BluetoothAddress LocalMacAddress(int index = 0)
 {
-BluetoothRadio radio = BluetoothRadio.Default;
-BluetoothAddress localAdress = radio.LocalAddress;
-return localAdress;
+return BluetoothRadio.Default.LocalAddress;
 }
 
 //-------------------------------------------------------------------------
@@ -179,9 +176,7 @@ return false;
 //-------------------------------------------------------------------------
 bool PairThisDevice(BluetoothDeviceInfo device, string pin)
 {
- bool success = false;
- success = BluetoothSecurity.PairRequest(device.DeviceAddress,pin);
- return success;
+ return BluetoothSecurity.PairRequest(device.DeviceAddress,pin);
 }
 string bAdr;
 public string TargetAddress { get => bAdr; set => bAdr=value; }
@@ -244,13 +239,11 @@ public string GetAddresStr()
 if (bluetoothDeviceInfo==null) return null;
 byte[] btAddress = bluetoothDeviceInfo.DeviceAddress.ToByteArray();
 StringBuilder sb = new StringBuilder();
-byte Byte;
 // Bytes are read from index 5 down to 0, most significant first, giving text like
 // "00:11:22:33:44:55".
 for (int i = 5; i >= 0; i--)
 {
-Byte = btAddress[i];
-sb.Append(Byte.ToString("X2")).Append(":");//HEX FORMAT
+sb.Append(btAddress[i].ToString("X2")).Append(":");//HEX FORMAT
 }
 // Drops the trailing colon left by the last byte.
 sb.Remove(sb.Length - 1, 1);

@@ -98,12 +98,11 @@ IsolatedStorageFile ISFile = locationType == EnumLocationType.IsolatedStorageApp
 using (ISFile)
 {
 // FileMode.Open throws on a missing file; the catch turns that into null.
-using (IsolatedStorageFileStream writeStream = new IsolatedStorageFileStream(fileName, System.IO.FileMode.Open, ISFile))
+using (IsolatedStorageFileStream readStream = new IsolatedStorageFileStream(fileName, System.IO.FileMode.Open, ISFile))
    {
-    using (StreamReader reader = new StreamReader(writeStream))
+    using (StreamReader reader = new StreamReader(readStream))
       {
-      string readData = reader.ReadToEnd();
-      return readData;
+      return reader.ReadToEnd();
      }
     }
     }

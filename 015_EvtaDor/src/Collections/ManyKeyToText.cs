@@ -39,8 +39,7 @@ namespace EvtaDor.Collections
                     }
 
                     var matchSquareLeft = Regex.Match(textLine, @"\[(.*?)\]");
-                    var assemblyName = matchSquareLeft.Value;
-                    var typeName = assemblyName.Trim('[', ']');
+                    var typeName = matchSquareLeft.Value.Trim('[', ']');
                     // Type names starting with "FrameworkClasses" resolve against assemblyFrm, all
                     // others against assembly.
                     object /*return type*/ rt = this.InvokeDynamic( typeName.StartsWith( "FrameworkClasses") ? assemblyFrm : assembly, typeName, "TaskInternalName", BindingFlags.GetField);
@@ -48,9 +47,7 @@ namespace EvtaDor.Collections
                     // are skipped silently.
                     if (rt != null)   // Only field TaskInternalName combined with specific assembly or with FrameworkClasses assembly
                     {
-                        var value = (string )rt;
-
-                        extLines.Add(new KeyAndValue<string, string>() { Key = value, Value = matchCart.Value.Trim('(', ')') });
+                        extLines.Add(new KeyAndValue<string, string>() { Key = (string)rt, Value = matchCart.Value.Trim('(', ')') });
                      }                    
                  }
             });

@@ -381,8 +381,8 @@ namespace Module.Tasks.TaskCviceni
         protected override void TaskOnClose()
         {
             base.TaskOnClose();
-            // Int32.MaxValue pushes the next task timer tick out of reach, so no detection step
-            // runs after closing.
+            // Int32.MaxValue is TimerSpeed's default, so the timer goes back to the default
+            // 300 ms interval.
             TimerSpeed(Int32.MaxValue);
         }
         /// <summary>

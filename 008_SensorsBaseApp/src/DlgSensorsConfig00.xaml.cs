@@ -98,10 +98,11 @@ namespace SensorsBaseApp
         /// </summary>
         public void GetValues(object obj)
         {
-            // SelectedItem is null when nothing in the list is selected, and it is the "---"
-            // string when the placeholder is chosen. Either value is stored as the port name.
+            // SelectedItem is the "---" string when the placeholder is chosen, and that is stored as
+            // the port name. It is null when nothing in the list is selected, as for a stored port
+            // that is not present now, and then the stored port name is kept.
             this.sensorsConfigApp.connectType = Enum02<SensorsSetup.EnumConnectType>.FromComboBox(this.ConnectType);
-            this.sensorsConfigApp.sensorComPort = (string)this.COMPort.SelectedItem;
+            this.sensorsConfigApp.sensorComPort = (string)this.COMPort.SelectedItem ?? this.sensorsConfigApp.sensorComPort;
             this.sensorsConfigApp.sensorComPortSpeed = Enum02<SerialPortV01.EnumBaudRate>.FromComboBox(this.COMPortSpeed);
 
             this.sensorsConfigApp.sensorUSBFTDIDesc = this.USBFTDIDesc.Text;
@@ -140,8 +141,9 @@ namespace SensorsBaseApp
         /// </summary>
         private void COMPortsAvailable()
         {
-            // Clearing empties the current selection, so a port picked earlier must be put back
-            // through Text or chosen again.
+            // Clearing empties the current selection, so the port picked earlier is selected again
+            // below when it is still present.
+            var selectedPort = this.COMPort.SelectedItem;
             this.COMPort.Items.Clear();
 
             this.COMPort.Items.Add("---");
@@ -150,6 +152,7 @@ namespace SensorsBaseApp
             {
                 this.COMPort.Items.Add(serialPortName);
             }
+            this.COMPort.SelectedItem = selectedPort;
         }
 
         /// <summary>

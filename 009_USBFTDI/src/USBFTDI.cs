@@ -192,16 +192,13 @@ namespace USBFTDI
         }
 
 
-        /// <summary>
-        /// Sets only the handle, not isOpen, so IsOpen stays false after a successful open here
-        /// unless the caller sets it.
-        /// </summary>
         public bool OpenDeviceByIndex(int deviceIndex)
         {
             ftStatus = USBFTDIConstants.FTStatus.OtherError;
             ftStatus = USBFTDIImports.FTOpen(deviceIndex, out ftHandle);
             if (ftStatus != USBFTDIConstants.FTStatus.OK)
                 return false;
+            isOpen = true;
             return true;
         }
         

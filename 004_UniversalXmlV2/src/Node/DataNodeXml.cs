@@ -135,7 +135,7 @@ namespace UniversalXmlV2.Node
 			string directory = dirName;
 
 			// Root nodes keep children directly in dirName; other nodes keep them in "Items".
-			if (dataValue != null && dataValue.DataType != UniversalDataV3.Constants.ConstantTypes.EnumDataValueType.Root)
+			if (Value != null && Value.DataType != UniversalDataV3.Constants.ConstantTypes.EnumDataValueType.Root)
 				directory = Path.Combine(directory, "Items");
 
 			if (chidrenCount == uint.MaxValue)
@@ -183,7 +183,7 @@ namespace UniversalXmlV2.Node
 
 		public override DataNodeBase[] GetChildren()
 		{
-			if (dataValue == null || (dataValue.DataType == UniversalDataV3.Constants.ConstantTypes.EnumDataValueType.Root))
+			if (Value == null || (Value.DataType == UniversalDataV3.Constants.ConstantTypes.EnumDataValueType.Root))
 				return GetChildren(dirName);
 			else
 				return GetChildren(Path.Combine(dirName, "Items"));
@@ -192,14 +192,14 @@ namespace UniversalXmlV2.Node
 		// Template adaption
 		public override DataNodeBase AddChild(DataValueExtBase dataValueChild, ushort index = 0)
 		{
-			if (dataValue == null || (dataValue.DataType == UniversalDataV3.Constants.ConstantTypes.EnumDataValueType.Root))
+			if (Value == null || (Value.DataType == UniversalDataV3.Constants.ConstantTypes.EnumDataValueType.Root))
 				return IntAddChild(dirName, dataValueChild);
 			else
 				return IntAddChild(Path.Combine(dirName, "Items"), dataValueChild);
 		}
 		public override DataNodeBase AddChild(DataValueExtBase dataValueChild, EnumAddChildType typeIn, ushort index = 0)
 		{
-			if (dataValue == null || (dataValue.DataType == UniversalDataV3.Constants.ConstantTypes.EnumDataValueType.Root))
+			if (Value == null || (Value.DataType == UniversalDataV3.Constants.ConstantTypes.EnumDataValueType.Root))
 				return IntAddChild(dirName, dataValueChild, typeIn);
 			else
 				return IntAddChild(Path.Combine(dirName, "Items"), dataValueChild, typeIn);

@@ -175,7 +175,7 @@ namespace UniversalXmlV3.Node
             // Children of ordinary values live in an "Items" subfolder; only a
             // DefinitionsNamespace value keeps them directly in dirName. A null value also uses
             // dirName.
-            if (dataValue != null && dataValue.DataType != DataValueType.DefinitionsNamespace) dirNameChildren = Path.Combine(dirNameChildren, @"Items");
+            if (Value != null && Value.DataType != DataValueType.DefinitionsNamespace) dirNameChildren = Path.Combine(dirNameChildren, @"Items");
 
             // uint.MaxValue marks the count as not yet computed; once computed, the result is
             // cached and later calls do not rescan the disk.
@@ -222,7 +222,7 @@ namespace UniversalXmlV3.Node
         public override DataNodeBase[] GetChildren()
         {
             // Same placement rule as ChildrenCount: ordinary values read children from "Items".
-            if (dataValue != null && dataValue.DataType != DataValueType.DefinitionsNamespace)
+            if (Value != null && Value.DataType != DataValueType.DefinitionsNamespace)
                 return base.GetChildren(Path.Combine(dirName, @"Items"));
 
             return base.GetChildren(this.dirName);
@@ -247,7 +247,7 @@ namespace UniversalXmlV3.Node
         public override DataNodeBase AddChild(DataValueExtBase dataValueChild, ushort index = 0)
         {
             // Same placement rule as ChildrenCount: ordinary values add children under "Items".
-            if (dataValue != null && dataValue.DataType != DataValueType.DefinitionsNamespace)
+            if (Value != null && Value.DataType != DataValueType.DefinitionsNamespace)
                 return IntAddChild(Path.Combine(dirName, @"Items"), dataValueChild, index);
 
             return IntAddChild(dirName, dataValueChild, index);
@@ -263,7 +263,7 @@ namespace UniversalXmlV3.Node
         /// <returns>Datovy uzel</returns>
         public override DataNodeBase AddChild(DataValueExtBase dataValueChild, EnumAddChildType typeIn, ushort index = 0)
         {
-            if (dataValue != null && dataValue.DataType != DataValueType.DefinitionsNamespace)
+            if (Value != null && Value.DataType != DataValueType.DefinitionsNamespace)
             {
                 return IntAddChild(Path.Combine(dirName, @"Items"), dataValueChild, typeIn, index);
             }

@@ -87,6 +87,24 @@ namespace ProjectTests.DataUniversalWebOldTests
             back.ValueXml = "9,9,9;8;7;6";
             Assert.Equal(8, back.Values[0, 0, 1]);
 
+            // a replaced array brings its sizes, an empty matrix has empty text, a text cell keeps its separators
+            m.Values = new int[1, 1] { { 5 } };
+            Assert.Equal("5", m.ValueXml);
+            back.Values = new int[1, 1, 1] { { { 6 } } };
+            Assert.Equal("6", back.ValueXml);
+            var empty = new DataValueMatrix2DInt32("E");
+            Assert.Contains("SizeX = 0", empty.ToString());
+            empty.ValueXml = empty.ValueXml;
+            Assert.Contains("SizeZ = 0", new DataValueMatrix3DInt32("E3").ToString());
+            Assert.Equal("", new DataValueMatrix3DInt32().ValueXml);
+            var texts = new DataValueMatrix2DString("S", 2, 1);
+            texts.Values[0, 0] = "a,b;c%2C";
+            var textsBack = new DataValueMatrix2DString("S", 2, 1) { ValueXml = texts.ValueXml };
+            Assert.Equal(new[,] { { "a,b;c%2C" }, { "" } }, textsBack.Values);
+            Assert.Equal("", new DataValueMatrix3DString("S3", 1, 1, 1).ValueXml);
+            Assert.Equal(1, new DataValueItemsDateTime(DataUniversalWebOld.DataValueType.EnumFormatType.Primitive, DataUniversalWebOld.DataValueType.EnumValueType.Double, "D",
+                new ItemDateTimeBase[] { new ItemDateTimePrimitiveDouble(1.5) }).Size);
+
             var v = new DataValueVersion("V", "1.2.3.4");
             v.FromString("5.6");
             Assert.Equal("05.06.003:004", v.ValueAsString);

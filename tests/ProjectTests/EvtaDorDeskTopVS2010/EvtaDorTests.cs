@@ -112,6 +112,7 @@ namespace ProjectTests.EvtaDorTests
             Assert.Equal(new[] { "text ř" }, await storage.LoadFilesAsText(new[] { "sub/t.txt" }));
             Assert.Equal(9, (await storage.LoadFileAsXmlClass<TestSetup>("sub", "Cviceni1.xml")).count);
             Assert.Null(await storage.LoadFileAsXmlClass<TestSetup>("sub", "missing.xml"));
+            await Assert.ThrowsAnyAsync<IOException>(() => storage.StoreFileAsBinary("missing", "b.bin", new byte[] { 1 }));
             await storage.DeleteDir("");
             Assert.False(Directory.Exists(dir));
         }

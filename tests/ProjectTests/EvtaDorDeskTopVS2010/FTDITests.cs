@@ -59,6 +59,9 @@ namespace ProjectTests.EvtaDorTests
             usb.OpenDeviceBySerialNumber("SNA001");
             Assert.Throws<USBChipFTDIException>(() => new FTDILow().OpenDeviceBySerialNumber("SNA001"));
             usb.CloseDevice();
+            Assert.True(usb.OpenDeviceByIndex(1));
+            Assert.True(usb.IsOpen);
+            usb.CloseDevice();
         }
     }
 }

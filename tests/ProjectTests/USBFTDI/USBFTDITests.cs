@@ -61,6 +61,9 @@ namespace ProjectTests.USBFTDITests
             Assert.False(usb.IsOpen);
             Assert.True(usb.OpenDeviceBySerialNumber("SNA001"));
             usb.CloseDevice();
+            Assert.True(usb.OpenDeviceByIndex(1));
+            Assert.True(usb.IsOpen);
+            usb.CloseDevice();
         }
     }
 }

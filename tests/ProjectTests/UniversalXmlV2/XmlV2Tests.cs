@@ -103,6 +103,7 @@ namespace ProjectTests.UniversalXmlV2Tests
             Assert.Equal(DataNodeBase.EnumType.Patient, node.Type);
             Assert.Empty(((DataValueInfoPatient)node.Value).ItemsAllBase);
             Assert.Equal(1u, node.ChildrenCount());
+            Assert.Equal(1u, new DataNodeXml(Path.Combine(dir, "V0000000"), false).ChildrenCount());
             node.Load();
             var back = (DataValueInfoPatient)node.Value;
             Assert.Equal(Xml(patient), Xml(back));

@@ -164,6 +164,7 @@ namespace ProjectTests.UniversalXmlV3Tests
             Assert.Equal("Visit2", visit.Value.Name);
             // children of the root lie in its folder, of others in Items/
             Assert.True(File.Exists(Path.Combine(dir, "V0000000", "Items", "V0000001", "Value.xml")));
+            Assert.Equal(2u, new DataNodeXml(Path.Combine(dir, "V0000000"), false).ChildrenCount());
             Assert.Null(patient.AddChild(new DataValueInfoVisit("VisitX"), DataNodeBase.EnumAddChildType.AddToChildren));
 
             var measure = root.GetChildren().Single().GetChild(0).GetChild(0);

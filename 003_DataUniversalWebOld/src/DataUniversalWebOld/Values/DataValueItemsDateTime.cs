@@ -144,17 +144,13 @@ namespace DataUniversalWebOld.Values
 
         public DataValueItemsDateTime(DataValueType.EnumFormatType formatType, DataValueType.EnumValueType valueType, string name) : base(formatType, valueType, name) { }
 
-        /// <summary>
-        /// The values argument is not stored, so this overload and the array overload below always
-        /// start empty.
-        /// </summary>
-        public DataValueItemsDateTime(DataValueType.EnumFormatType formatType, DataValueType.EnumValueType valueType, string name, List<ItemTimeSpanBase> values)
-            : base(formatType, valueType, name)
+        public DataValueItemsDateTime(DataValueType.EnumFormatType formatType, DataValueType.EnumValueType valueType, string name, List<ItemDateTimeBase> values)
+            : base(formatType, valueType, name, values)
         {
         }
 
-        public DataValueItemsDateTime(DataValueType.EnumFormatType formatType, DataValueType.EnumValueType valueType, string name, ItemTimeSpanBase[] values)
-            : base(formatType, valueType, name)
+        public DataValueItemsDateTime(DataValueType.EnumFormatType formatType, DataValueType.EnumValueType valueType, string name, ItemDateTimeBase[] values)
+            : base(formatType, valueType, name, values)
         {
         }
     }

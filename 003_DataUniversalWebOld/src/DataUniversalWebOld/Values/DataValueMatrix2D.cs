@@ -240,8 +240,7 @@ namespace DataUniversalWebOld.Values
         {
             this.sizeX = sizeX;
             this.sizeY = sizeY;
-            // A new array holds default cells: false, 0, 0.0, or null for strings. When a string
-            // cell is written to text while still null, ToString throws.
+            // A new array holds default cells: false, 0, 0.0, or null for strings.
             values = new T[sizeX, sizeY];
         }
 
@@ -259,6 +258,11 @@ namespace DataUniversalWebOld.Values
             set
             {
                 values = value;
+                if (value != null)
+                {
+                    sizeX = value.GetLength(0);
+                    sizeY = value.GetLength(1);
+                }
                 // The change flag records that the whole array was replaced.
                 change = true;
             }
@@ -287,9 +291,8 @@ namespace DataUniversalWebOld.Values
                     sb.Remove(sb.Length - 1, 1);
                     sb.Append(";");
                 }
-                // This drops the final ';'. When sizeY is 0 the builder is empty here, and
-                // Remove(-1, 1) throws ArgumentOutOfRangeException.
-                sb.Remove(sb.Length - 1, 1);
+                // This drops the final ';'. When sizeY is 0 the builder is empty and the text too.
+                if (sb.Length > 0) sb.Remove(sb.Length - 1, 1);
 
                 return sb.ToString();
             }
@@ -307,16 +310,16 @@ namespace DataUniversalWebOld.Values
                 string[] splitedY = value.Split(delimiter);
               
 
-                for (int y = 0; y < splitedY.Length; y++)
+                for (int y = 0; y < splitedY.Length && y < sizeY; y++)
                 {
                     // This local hides the field of the same name. ValueFromString still writes to
                     // the field.
                     string[] values = splitedY[y].Split(',');
                     for (int x = 0; x < values.Length; x++)
                     {
-                        // The text's position maps straight to the cell index. A text with more
-                        // rows or columns than the array makes ValueFromString throw
-                        // IndexOutOfRangeException.
+                        // The text's position maps straight to the cell index. Rows past the
+                        // array are skipped; a text with more columns than the array makes
+                        // ValueFromString throw IndexOutOfRangeException.
                         ValueFromString(x, y, values[x]);
                     }
                 }
@@ -360,10 +363,8 @@ namespace DataUniversalWebOld.Values
         public override string ToString()
         {
             ToStringStart(DataValueBase.EnumToStringFormat.OneLine);
-            // The sizes shown are read from the array itself, not from sizeX and sizeY. Calling
-            // this while the array is null throws NullReferenceException.
-            sb.Append("SizeX = ").Append(values.GetLength(0)).Append(", ");
-            sb.Append("SizeY = ").Append(values.GetLength(1)).Append(", ");
+            sb.Append("SizeX = ").Append(sizeX).Append(", ");
+            sb.Append("SizeY = ").Append(sizeY).Append(", ");
             sb.Append("Value = ").Append("...").Append(", ");
 
             ToStringEnd(DataValueBase.EnumToStringFormat.OneLine);
@@ -585,6 +586,19 @@ namespace DataUniversalWebOld.Values
         { }
 
         /// <summary>
+        /// Konwertuje komórkę macierzy na tekst
+        /// </summary>
+        /// <param name="x">pozycja w pionie</param>
+        /// <param name="y">pozycja w poziomie</param>
+        /// <returns>string</returns>
+        public override string ValueToString(int x, int y)
+        {
+            // An empty cell is written as empty text. '%', ',' and ';' are written as %25, %2C and
+            // %3B, so a cell's text never splits into other cells.
+            return (values[x, y] ?? string.Empty).Replace("%", "%25").Replace(",", "%2C").Replace(";", "%3B");
+        }
+
+        /// <summary>
         /// Konwertuje tekst na macierze
         /// </summary>
         /// <param name="x">pozycja w pionie</param>
@@ -592,8 +606,8 @@ namespace DataUniversalWebOld.Values
         /// <param name="value">tekst</param>
         public override void ValueFromString(int x, int y, string value)
         {
-            // The text is stored exactly as received, with no parsing.
-            values[x, y] = value;
+            // This undoes what ValueToString escaped.
+            values[x, y] = value.Replace("%2C", ",").Replace("%3B", ";").Replace("%25", "%");
         }
     }
 

@@ -272,6 +272,12 @@ namespace DataUniversalWebOld.Values
             set
             {
                 values = value;
+                if (value != null)
+                {
+                    sizeX = value.GetLength(0);
+                    sizeY = value.GetLength(1);
+                    sizeZ = value.GetLength(2);
+                }
                 // The change flag marks that the whole array was replaced.
                 change = true;
             }
@@ -300,7 +306,8 @@ namespace DataUniversalWebOld.Values
                         sb.Append(";");
                     }
                 }
-                sb.Remove(sb.Length - 1, 1);
+                // With no rows the builder is empty and the text too.
+                if (sb.Length > 0) sb.Remove(sb.Length - 1, 1);
                 return sb.ToString();
             }
             set
@@ -340,8 +347,7 @@ namespace DataUniversalWebOld.Values
         /// <returns>string</returns>
         public virtual string ValueToString(int x,int y, int z)
         {
-            // The default conversion uses the element's ToString under the current culture. A null
-            // string cell throws NullReferenceException.
+            // The default conversion uses the element's ToString under the current culture.
             return values[x, y, z].ToString();
         }
 
@@ -367,11 +373,9 @@ namespace DataUniversalWebOld.Values
         public override string ToString()
         {
             ToStringStart(DataValueBase.EnumToStringFormat.OneLine);
-            // The sizes shown are read from the array itself. Calling this while the array is null
-            // throws NullReferenceException.
-            sb.Append("SizeX = ").Append(values.GetLength(0)).Append(", ");
-            sb.Append("SizeY = ").Append(values.GetLength(1)).Append(", ");
-            sb.Append("SizeZ = ").Append(values.GetLength(2)).Append(", ");
+            sb.Append("SizeX = ").Append(sizeX).Append(", ");
+            sb.Append("SizeY = ").Append(sizeY).Append(", ");
+            sb.Append("SizeZ = ").Append(sizeZ).Append(", ");
             sb.Append("Value = ").Append("...").Append(", ");
 
             ToStringEnd(DataValueBase.EnumToStringFormat.OneLine);
@@ -600,6 +604,20 @@ namespace DataUniversalWebOld.Values
         { }
 
         /// <summary>
+        /// Konwertuje komórkę macierzy na tekst
+        /// </summary>
+        /// <param name="x">pozycja w pionie</param>
+        /// <param name="y">pozycja w poziomie</param>
+        /// <param name="z">pozycja w głąb</param>
+        /// <returns>string</returns>
+        public override string ValueToString(int x, int y, int z)
+        {
+            // An empty cell is written as empty text. '%', ',' and ';' are written as %25, %2C and
+            // %3B, so a cell's text never splits into other cells.
+            return (values[x, y, z] ?? string.Empty).Replace("%", "%25").Replace(",", "%2C").Replace(";", "%3B");
+        }
+
+        /// <summary>
         /// Konwertuje tekst na macierze
         /// </summary>
         /// <param name="x">pozycja w pionie</param>
@@ -608,8 +626,8 @@ namespace DataUniversalWebOld.Values
         /// <param name="value">tekst</param>
         public override void ValueFromString(int x, int y, int z, string value)
         {
-            // The text is stored as received, with no parsing.
-            values[x, y, z] = value;
+            // This undoes what ValueToString escaped.
+            values[x, y, z] = value.Replace("%2C", ",").Replace("%3B", ";").Replace("%25", "%");
         }
     }
 }

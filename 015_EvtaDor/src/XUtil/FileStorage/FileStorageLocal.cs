@@ -174,8 +174,8 @@ namespace XUtil.FileStorage
         }
 
         /// <summary>
-        /// Write failures are swallowed; the task always completes successfully. apend and parms
-        /// are ignored, so the file is always overwritten.
+        /// A write failure faults the task, as for text. apend and parms are ignored, so the file
+        /// is always overwritten.
         /// </summary>
         public Task StoreFileAsBinary(string path, string name, byte[] data, bool apend = false, EnumOtherParams parms = EnumOtherParams.None)
         {
@@ -184,8 +184,10 @@ namespace XUtil.FileStorage
             {
                 File.WriteAllBytes(Path.Combine(baseAddress, path, name), data);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ts.SetException(ex);
+                return ts.Task;
             }
             ts.SetResult(null);
             return ts.Task;

@@ -124,6 +124,8 @@ namespace Module.Tasks.TaskRehabCup
     //======================================================================================================================
     protected override void TaskOnClose()
     {
+      // The beep stops with the task; SetTransform starts it again past the limit.
+      timerSound.Stop();
       base.TaskOnClose();
     }
 

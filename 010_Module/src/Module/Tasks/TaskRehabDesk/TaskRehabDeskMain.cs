@@ -401,7 +401,10 @@ namespace Module.Tasks.TaskRehabDesk
 
         protected override TaskConstants.EnumTaskOnReturn TaskOnNew(TaskConstants.EnumTaskAction action)
         {
-            flags = EnumFlags.NewGame | EnumFlags.NewTexture;
+            // The task's own buttons set the flags they want before they ask for New (BTNNew), so
+            // their layout is kept. Any other New builds a new game with new textures.
+            if (action != TaskConstants.EnumTaskAction.BTNNew)
+                flags = EnumFlags.NewGame | EnumFlags.NewTexture;
 
             // The user and target start at the desk centre before the world is rebuilt.
             userTranslate.OffsetZ = userTranslate.OffsetX = targetTranslate.OffsetZ = targetTranslate.OffsetX = 0f;

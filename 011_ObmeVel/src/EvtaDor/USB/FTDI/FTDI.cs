@@ -327,6 +327,7 @@ namespace EvtaDor.USB.FTDI
                 // isOpen unchanged.
                 return false;
             }
+            isOpen = true;
             return true;
         }
 
